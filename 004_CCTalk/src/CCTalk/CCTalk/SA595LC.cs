@@ -1,0 +1,228 @@
+using System;
+using System.Linq;
+using System.Text;
+using hardware.Common.CoinHoppers;
+using hardware.Common.Enums;
+using hardware.Common.PortSettings;
+using System.IO.Ports;
+using Helpers.Tracing;
+using CCTalk.Structs;
+using System.Collections;
+using System.Text.RegularExpressions;
+
+namespace CCTalk
+{
+    public class SA595LC : ICoinHopper, IDisposable
+    {
+        #region Properties
+        static CCTalkClient Client { get; set; }
+
+        protected SerialPort Port { get; set; }
+
+        protected int CoinNominal { get; set; }
+
+        protected bool HopperIsEmpty { get; set; }
+
+        protected byte[] SecureBytes { get; set; }
+        #endregion
+
+        #region Constructor
+        public SA595LC(string portName, int coinNominal, PortSettings portSettings)
+        {
+            Client = new CCTalkClient();
+            Client.DestinationAddress = 3; // 0x03
+            HopperIsEmpty = false;
+            CoinNominal = coinNominal;
+
+            Port = new SerialPort(portName);
+            PortSettingsSetter.SetPortSettings(Port, portSettings);
+            Port.ReadTimeout = Port.WriteTimeout = 500;
+            if (!Port.IsOpen)
+                Port.Open();
+            Client.Port = Port;
+        }
+        #endregion
+
+        #region  IModule
+        public CoinHopperModel HopperModel
+        {
+            get { return CoinHopperModel.SA_592_LC; }
+        }
+
+        public string HopperName
+        {
+            get
+            {
+                return Helpers.EnumHelper.GetTypeDescription(HopperModel);
+            }
+        }
+
+        public int Nominal
+        {
+            get { return CoinNominal; }
+        }
+
+        public bool IsEmpty
+        {
+            get { return HopperIsEmpty; }
+        }
+
+        private void CheckCoinsInHopper()
+        {
+            try
+            {
+                byte[] result = null;
+                if (Client.Send2(new SRequest((byte)Command.GetStatus), out result))
+                {
+                    BitArray status = new BitArray(new byte[] { result[1] });                    
+                    bool lowLevel = status[0];
+                    bool higherLevel = status[4];
+                    if (higherLevel)
+                        if (lowLevel)
+                            HopperIsEmpty = true;
+                }
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+        public bool Init()
+        {
+            bool res = false;
+            try
+            {
+                byte[] result = null;
+                bool Stats = Client.Send2(new SRequest((byte)Command.SimplePoll), out result);
+                if (Stats && result != null && result.Length == 1 && result[0] == 0)
+                {
+                    if (Client.Send2(new SRequest((byte)Command.DeviceTypeID), out result))
+                    {
+                        string param = Encoding.ASCII.GetString(result, 1, result.Length - 1);
+                        if (Regex.IsMatch(param, "[pP]ayout"))
+                            if (Client.Send2(new SRequest((byte)Command.ModelName), out result))
+                            {
+                                param = Encoding.ASCII.GetString(result, 1, result.Length - 1);
+                                if (param == "SA-595LC")
+                                    if (Client.Send2(new SRequest((byte)Command.ProtocolID), out result))
+                                    {
+                                        SecureBytes = new byte[result.Length - 1];
+                                        Array.Copy(result, 1, SecureBytes, 0, result.Length - 1);
+                                        res = true;
+                                    }
+                                CheckCoinsInHopper();
+                            }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                res = false;
+            }
+            finally
+            {
+                if (Port.IsOpen)
+                    Port.Close();
+            }
+            return res;
+        }
+
+        public int ReturnCoins(int count)
+        {
+            int ReturnCount = 0;
+            try
+            {
+                if (count <= 0)
+                    throw new Exception("нечего выдавать");
+                if (!Port.IsOpen)
+                    Port.Open();
+                byte[] result = null;
+                byte[] program_coins = new byte[] { 165 };
+                Client.Send2(new SRequest((byte)Command.SetCoinsPerPulse) { data = program_coins }, out result);
+                byte s_max = 25;
+                // wait pool
+                while (count > 0)
+                {
+                    System.Threading.Thread.Sleep(250);
+                    int cnt = count;
+                    if (count > s_max)
+                        cnt = s_max;
+                    count -= cnt;
+                    byte[] data = SecureBytes;
+                    Array.Resize(ref data, data.Length + 1);
+                    data[data.Length - 1] = (byte)cnt;
+                    int try_pool_hopper = 0;
+                    byte BeforeEvent = 0;
+                    if (Client.Send2(new SRequest((byte)Command.DispenseHopperCoins) { data = data }, out result))
+                        do
+                        {
+                            System.Threading.Thread.Sleep(100);
+                            if (!Client.Send2(new SRequest((byte)Command.DispenseHopperStatus), out result))
+                                break;
+                            if (result[3] == BeforeEvent)
+                                try_pool_hopper++;
+                            else
+                            {
+                                try_pool_hopper = 0;
+                                BeforeEvent = result[3];
+                            }
+                            BeforeEvent = result[3];
+                            if (try_pool_hopper >= 10)
+                            {
+                                count = 0;
+                                Client.Send2(new SRequest((byte)Command.ResetDevice), out result);
+                                System.Threading.Thread.Sleep(333);
+                                break;
+                            }
+                        } while (result[2] != 0);
+                    ReturnCount += BeforeEvent;
+                }
+                CheckCoinsInHopper();
+            }
+            catch
+            {
+            }
+            return ReturnCount;
+        }
+        #endregion
+
+        #region CleanUp
+        public void Dispose()
+        {
+            try
+            {
+                if (Port != null)
+                {
+                    if (Port.IsOpen)
+                        Port.Close();
+                    Port.Dispose();
+                }
+            }
+            catch (Exception ex)
+            {
+                Logs.Trace(ex, TraceCategoryEnum.HARDWARE);
+            }
+        }
+        #endregion
+
+        #region for communication
+        private bool Send(SRequest aRequest, out byte[] aAnswer, int attemptions = 1)
+        {
+            SAnswerData aAnswerHeader = CDescription.AnswerData[aRequest.command];
+            if (aRequest.timeout == 0)
+                aRequest.timeout = 500;
+            if (!Client.Send2(aRequest, out aAnswer, attemptions))
+                return false;
+            bool ACK = aAnswer != null && aAnswer.Length == 1 && aAnswer[0] == 0;
+            if (aAnswerHeader.DT == EDeviceType.ACK && !ACK)
+                return false;
+            if (aAnswerHeader.DT == EDeviceType.Data || aAnswerHeader.DT == EDeviceType.Date)
+            {
+                if (aAnswerHeader.size >= aAnswer.Length)
+                    return false;
+            }
+            aAnswer = aAnswer.Skip(1).Take(aAnswer.Length - 1).ToArray();
+            return true;
+        }
+        #endregion
+    }
+}

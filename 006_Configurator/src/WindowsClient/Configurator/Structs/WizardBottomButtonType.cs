@@ -1,0 +1,8 @@
+namespace Configurator.Structs
+{
+	public enum WizardBottomButtonType
+	{
+		Apply,
+		Exit
+	}
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Configurator
+{
+    public class StartUp
+    {
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            SingleInstanceApplicationWrapper wrapper = new SingleInstanceApplicationWrapper();
+            wrapper.Run(args);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Configurator.Structs
+{
+    class Limit
+    {
+        public int Minimum { get; set; }
+
+        public int Maximum { get; set; }
+    }
+}

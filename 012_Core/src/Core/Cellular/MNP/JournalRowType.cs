@@ -1,0 +1,7 @@
+namespace Core.Cellular.MNP {
+    public enum JournalRowType {
+        Creating = 1,
+        Loading = 2,
+        Return = 3
+    }
+}

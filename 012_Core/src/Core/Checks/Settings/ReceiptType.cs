@@ -1,0 +1,7 @@
+namespace Core.Checks.Settings {
+    public enum ReceiptType {
+        Regular,
+        Short,
+        Law
+    }
+}

@@ -1,0 +1,5 @@
+namespace Core.Control.ParametrizedTasks {
+    public enum ParametrizedTask {
+        ValidatorFirmwareUpdate
+    }
+}

@@ -1,0 +1,8 @@
+namespace Core.Control.Statuses {
+    public enum AdminMenuStatusType {
+        Info,
+        Error,
+        FatalError,
+        Invisible
+    }
+}

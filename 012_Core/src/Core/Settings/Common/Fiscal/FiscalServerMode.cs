@@ -1,0 +1,9 @@
+namespace Core.Settings.Common.Fiscal {
+    public enum FiscalServerMode {
+        None,
+        Hard,
+        Agile,
+        FiscalSupport,
+        FiscalFarm
+    }
+}

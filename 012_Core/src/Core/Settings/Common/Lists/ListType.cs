@@ -1,0 +1,6 @@
+namespace Core.Settings.Common.Lists {
+    public enum ListType {
+        WhiteList,
+        BlackList
+    }
+}

@@ -1,0 +1,6 @@
+namespace Core.Settings.Common.Monitor {
+    public enum MonitorWorkMode {
+        AlwaysOn,
+        ByTime
+    }
+}

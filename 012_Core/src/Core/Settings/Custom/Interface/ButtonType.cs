@@ -1,0 +1,9 @@
+using System;
+
+namespace Core.Settings.Custom.Interface {
+    [Serializable]
+    public enum ThirdButtonType {
+        CustomTemplate,
+        Overseas
+    }
+}

@@ -1,0 +1,5 @@
+namespace Core.Settings {
+    public interface IAutoValidate {
+        bool IsValid { get; }
+    }
+}

@@ -1,0 +1,82 @@
+using hardware.Common.BillAcceptors;
+using hardware.Common.Cashregisters;
+using hardware.Common.Printers;
+
+namespace Core.Control.Statuses
+{
+	/// <summary>
+	/// Класс для конвертации статусов устройств в статусы терминала
+	/// </summary>
+	public static class StatusConverter
+	{
+		public static StatusEnum Convert(PrinterStateEnum status)
+		{
+			switch (status)
+			{
+				case PrinterStateEnum.PrinterDisabled:
+					return StatusEnum.PrinterDisabled;
+				case PrinterStateEnum.NoPaper:
+					return StatusEnum.NoPaper;
+				case PrinterStateEnum.PaperNearEnd:
+					return StatusEnum.PaperNearEnd;
+				case PrinterStateEnum.PaperJammed:
+					return StatusEnum.PaperJammed;
+				case PrinterStateEnum.PrintError:
+					return StatusEnum.PrintError;
+				case PrinterStateEnum.PrinterInitError:
+					return StatusEnum.PrinterInitError;
+				case PrinterStateEnum.PrinterUnknownError:
+					return StatusEnum.PrinterUnknownError;
+				case PrinterStateEnum.PrinterCowerOpened:
+					return StatusEnum.PrinterCowerOpened;
+				case PrinterStateEnum.CutterError:
+					return StatusEnum.CutterError;
+				default:
+					return StatusEnum.Regular;
+			}
+		}
+
+		public static StatusEnum Convert(BillAcceptorStateEnum status)
+		{
+			switch (status)
+			{
+				case BillAcceptorStateEnum.BillAcceptorDisabled:
+					return StatusEnum.BillAcceptorDisabled;
+				case BillAcceptorStateEnum.CasseteOut:
+					return StatusEnum.CasseteOut;
+				case BillAcceptorStateEnum.CasseteFull:
+					return StatusEnum.CasseteFull;
+				case BillAcceptorStateEnum.BillAcceptorJammed:
+				case BillAcceptorStateEnum.BillsJammed:
+					return StatusEnum.BillAcceptorJammed;
+				case BillAcceptorStateEnum.BillAcceptorUnknownError:
+					return StatusEnum.BillAcceptorUnknownError;
+				default:
+					return StatusEnum.Regular;
+			}
+		}
+
+		public static StatusEnum Convert(CashregisterStateEnum status)
+		{
+			switch (status)
+			{
+				case CashregisterStateEnum.FiscalStorageNoConnection:
+					return StatusEnum.CashregisterFiscalStorageNoConnection;
+				case CashregisterStateEnum.NotFiscally:
+					return StatusEnum.CashregisterNotFiscally;
+				case CashregisterStateEnum.OFDWaitingTimeExceeded:
+					return StatusEnum.CashregisterOFDWaitingTimeExceeded;
+				case CashregisterStateEnum.PrinterError:
+					return StatusEnum.CashregisterPrinterError;
+				case CashregisterStateEnum.CashregisterInitError:
+					return StatusEnum.CashregisterInitError;
+				case CashregisterStateEnum.CashregisterUnknownError:
+					return StatusEnum.CashregisterUnknownError;
+				case CashregisterStateEnum.CashregisterNoConnection:
+					return StatusEnum.CashregisterNoConnection;
+				default:
+					return StatusEnum.Regular;
+			}
+		}
+	}
+}

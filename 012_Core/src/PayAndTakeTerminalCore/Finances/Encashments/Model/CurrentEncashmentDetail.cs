@@ -1,0 +1,9 @@
+using System;
+
+namespace Core.Finances.Encashments.Model
+{
+    public class CurrentEncashmentDetail : EncashmentDetail
+    {
+        public String Signature { get; set; }
+    }
+}

@@ -1,0 +1,45 @@
+namespace BellaTro.Enums {
+    /// <summary>
+    /// Кнопки.
+    /// </summary>
+    public enum NormeVoControlButton {
+        Back,
+        Next,
+        Exit,
+        Offer,
+        Email,
+        Refresh,
+        Login,
+        Message,
+        GetWin,
+        OpenTicket,
+        CashOut,
+        ChangeBalance,
+        ChangePinCode,
+        UpdateBalance,
+        PlaySound,
+        ActivateAccept,
+        DeactivateAccept,
+        // игры
+        RandomGame,
+        SpecialGame,
+        GameRusLoto,
+        GameLoto4x20,
+        GameJoker,
+        GameBingo75,
+        GameLoto6x45,
+        GameMatchBall,
+        GameLoto5x36,
+        GameZodiac,
+        GameRapido,
+        GameRapido2,
+        GameLoto12x24,
+        GameDuel,
+        GameTop3,
+        GameKeno,
+        GameHouse,
+        GameLoto6x36,
+        GameGoldenShoe,
+        GameLoto7x49,
+    }
+}

@@ -1,0 +1,12 @@
+namespace BellaTro.Enums {
+    /// <summary>
+    /// Список вкладок
+    /// </summary>
+    public enum NormeVoPage {
+        Index,
+        Main,
+        Cabinet,
+        RusLoto,
+        RusLotoSpecial,
+    }
+}

@@ -1,0 +1,40 @@
+using System;
+using Helpers.Checkers;
+
+namespace GUIModel.FieldValidators
+{
+    /// <summary>
+    /// Валидатор ИНН
+    /// </summary>
+    class ITNValidator : IFieldValidator
+    {
+        #region Methods
+        /// <summary>
+        /// Метод, проверяющий соответствие значения в поле критериям валидации
+        /// </summary>
+        public bool Validate(string value)
+        {
+            try
+            {
+                if (!BankPaymentDetailsChecker.CheckITN(value))
+                {
+                    throw new Exception();
+                }
+                return true;
+            }
+            catch
+            {
+                ErrorText = "Заведомо неверный ИНН";
+            }
+            return false;
+        } 
+        #endregion
+
+        #region IFieldValidator members
+        /// <summary>
+        /// Текст ошибки
+        /// </summary>
+        public string ErrorText { get; private set; }
+        #endregion
+    }
+}

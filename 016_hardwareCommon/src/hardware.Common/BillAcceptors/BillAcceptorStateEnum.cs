@@ -1,0 +1,14 @@
+namespace hardware.Common.BillAcceptors
+{
+    public enum BillAcceptorStateEnum
+    {
+        Regular = 0,
+        UnitDisabled,
+        CasseteOut,
+        CasseteFull,
+        BillValidatorJammed,
+        CassetteJammed,
+        UnknownError,
+        Fishing,
+    }
+}

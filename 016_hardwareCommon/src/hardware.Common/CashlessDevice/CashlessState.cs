@@ -1,0 +1,9 @@
+namespace hardware.Common.CashlessDevice
+{
+    public enum CashlessState
+    {
+        Wait,
+        Active,
+        Payment
+    }
+}

@@ -1,0 +1,8 @@
+namespace hardware.Common.Enums
+{
+    public enum BillAcceptorModel : byte
+    {
+        None = 0,
+        CCNet
+    }
+}

@@ -1,0 +1,8 @@
+namespace hardware.Common.Enums
+{
+    public enum BillDispenserModel : byte
+    {
+        None = 0,
+        GalratixLDCM1000
+    }
+}

@@ -1,0 +1,8 @@
+namespace hardware.Common.Enums
+{
+    public enum CashlessDeviceModel : byte
+    {
+        None = 0,
+        KitPos
+    }
+}

@@ -1,0 +1,10 @@
+namespace hardware.Common.Enums
+{
+    public enum CoinAcceptorModel : byte
+    {
+        None = 0,
+        NRI13,
+        Microcoin,
+        SCA1,
+    }
+}

@@ -1,0 +1,8 @@
+namespace hardware.Common.Enums
+{
+    public enum WatchDogModel : byte
+    {
+        None = 0,
+        OSMP
+    }
+}

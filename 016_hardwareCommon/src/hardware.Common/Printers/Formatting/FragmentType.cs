@@ -1,0 +1,10 @@
+namespace hardware.Common.Printers.Formatting
+{
+    public enum FragmentType
+	{
+        Text = 0,
+        Separator,
+        Enter,
+        Space
+	}
+}

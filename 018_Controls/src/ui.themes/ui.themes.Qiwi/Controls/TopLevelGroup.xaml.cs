@@ -1,0 +1,12 @@
+namespace ui.themes.Qiwi.Controls
+{
+    using System.Windows.Controls;
+
+    public partial class TopLevelGroup : UserControl
+    {
+        public TopLevelGroup()
+        {
+            InitializeComponent();
+        }
+    }
+}

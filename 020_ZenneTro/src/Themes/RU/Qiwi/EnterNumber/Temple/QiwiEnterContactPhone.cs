@@ -1,0 +1,44 @@
+using ZenneTro.UI.Themes.RU.Qiwi.Helpers;
+using ui.Shared.PageInterfaces;
+using ui.Shared.Structs;
+using ui.themes.Qiwi;
+
+using GUIModel.Helpers;
+using Core.Statistics;
+
+namespace ZenneTro.UI.Themes.RU.Qiwi
+{
+    internal class QiwiEnterContactPhone : Base.Implementations.BaseEnterContactPhonePage<EnterNumber.ContactPhone>
+    {
+        public QiwiEnterContactPhone(App app)
+            : base(app)
+        {
+        }
+
+        public override void Handle()
+        {
+            Application.CurrentPageType = new QiwiIndex(Application);
+        }
+
+        protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
+        {
+            if (obj == NavigationBarButton.Archive) // В начальное меню
+            {
+                Application.CurrentPageType = new QiwiIndex(Application);
+                return;
+            }
+
+            if (obj == NavigationBarButton.Back) // В начальное меню
+            {
+                Application.CurrentPageType = new QiwiMain(Application);
+                return;
+            }
+
+            if (obj == NavigationBarButton.AddCheck) // В неоплаченные платежи
+            {
+                Application.CurrentPageType = new QiwiPayments(Application);
+                return;
+            }
+        }
+    }
+}

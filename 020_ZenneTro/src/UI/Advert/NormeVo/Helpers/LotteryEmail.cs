@@ -1,0 +1,62 @@
+namespace ZenneTro.UI.Advert.NormeVo.Helpers
+{
+	using Core.Finances.FiscalHistory;
+	using ClientServer;
+	using global::Helpers.Tracing;
+	using global::Helpers.Crypto;
+
+	using Core.Extensions;
+	using Core.Finances.Payments.Model;
+	using Core.Finances.Payments;
+	using Core.Control.Commands;
+
+	using GUIModel.Logic;
+	using GUIModel.Model;
+	using GUIModel.Model.ProviderModel;
+	using GUIModel.Model.Xml;
+
+	using hardware.Common.QRCode;
+	using hardware.Common.Printers.Formatting;
+
+	using Devices = ZenneTro.Hardware;
+
+    using System.Net.Mail;
+
+	using global::Helpers;
+	using BellaTro.Static;
+
+
+	/// <summary>
+	/// Email клиент
+	/// </summary>
+	public class LotteryEmail
+	{
+		private readonly MailAddress FromAddress = new MailAddress("check@kiosk-mail.example");
+
+		private readonly string Password = "<SMTP_PASSWORD>";
+
+		/// <summary>
+		/// Отправка emailа
+		/// </summary>
+		/// <param name="mailMessage"></param>
+		public void SendEmail(MailMessage mailMessage)
+		{
+			try
+			{
+				mailMessage.From = this.FromAddress;
+				mailMessage.To.Add(mailMessage.From);
+				mailMessage.Headers.Add("DKIM-Signature", "v=DKIM1; k=rsa; t=s; p=MIGfMA0GCSqGSIb3DQEBAQUAA4GNADCBiQKBgQD4QKIF13//HGgBCmP4P9R7QwvDE0lHCZgwfsdizSyvcj/yjDqgMuH2N5AnxbDWcQ7WOlzNfO0Yfw1s8K05uB8n2g9aq+WukqC3p852rXmDx+UVwhyyVyvwXDIkpN7QIOv6KQtWI4fEaEtS0Qa/VG+7RQOzEpENAYMxKn5TnJZElwIDAQAB");
+
+
+				SmtpClient smtpClient = new SmtpClient("smtp.yandex.ru", 25);
+				smtpClient.EnableSsl = true;
+				smtpClient.UseDefaultCredentials = false;
+				smtpClient.Credentials = new System.Net.NetworkCredential(this.FromAddress.Address, this.Password);
+				smtpClient.DeliveryMethod = SmtpDeliveryMethod.Network;
+				smtpClient.Send(mailMessage);
+			}
+			catch
+			{}
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace ZenneTro.UI.Base.Abstractions
+{
+	using System.Windows;
+
+	interface IBasePageType : IBaseState
+	{
+		DependencyObject Dependency { get; }
+	}
+}

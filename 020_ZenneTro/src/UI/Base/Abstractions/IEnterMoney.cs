@@ -1,0 +1,7 @@
+namespace ZenneTro.UI.Base.Abstractions
+{
+	interface IEnterMoney
+	{
+		void HandleCall(int value);
+	}
+}

@@ -1,0 +1,100 @@
+using Core.Settings.Common.Fiscal;
+using Helpers.Tracing;
+using ZenneTro.UI.Base.Implementations;
+using ui.Shared.Structs;
+using ui.themes.Regional;
+
+namespace ZenneTro.UI.Themes.RU.Regional
+{
+    class RegionalEnterMoney : BaseEnterMoneyPage<EnterMoney>
+    {
+        public RegionalEnterMoney(App app) : base(app)
+        {
+        }
+
+        #region Overrides of BasePageType<EnterMoney>
+
+        public override void Inicialize()
+        {
+            base.Inicialize();
+        }
+
+        #endregion
+
+        #region Implementation of IBaseState
+
+        public override void BeforeNavigateOnNextPage()
+        {
+            base.BeforeNavigateOnNextPage();
+        }
+
+        public override void DownloadComplete()
+        {
+            base.DownloadComplete();
+        }
+
+        #endregion
+
+        #region Overrides of BaseEnterMoneyPage<EnterMoney>
+
+        public override void Handle()
+        {
+            if (Application.Prepayment.AmountAll != 0)
+            {
+                Logs.Message(string.Format("Платеж принят. Провайдер: {0}, сумма: {1}, номер {2}", Application.Prepayment.Provider.UIElement.Label,
+                                        Application.Prepayment.AmountAll, Application.Prepayment.Requisites));
+
+                Application.AttemptCounter.AddSuccessAttempt();
+
+                if (Application.FiscalServer.Mode == FiscalServerMode.Fn || Application.FiscalServer.Mode == FiscalServerMode.FnServer)
+                {
+                    Application.CurrentPageType = new RegionalProcessPayment(Application);
+                }
+                else if (Application.FiscalServer.Mode == FiscalServerMode.Kpk
+                    || Application.FiscalServer.Mode == FiscalServerMode.KpkServer)
+                {
+                    if (Application.PrintingIsAvailable)
+                    {
+                        Application.CurrentPageType = new RegionalProcessPayment(Application);
+                    }
+                    else
+                    {
+                        Application.CurrentPageType = new RegionalEMail(Application);
+                    }
+                }
+                else
+                {
+                    if (Application.OtherSettings.NotPrintChecks)
+                    {
+                        Application.CurrentPageType = new RegionalEMail(Application);
+                    }
+                    else
+                    {
+                        Application.CurrentPageType = new RegionalReady(Application);
+                    }
+                }
+            }
+            else
+            {
+                Logs.Message("Платеж завершился неудачей");
+                Application.AttemptCounter.AddUnsuccessAttempt();
+                Application.CurrentPageType = new RegionalIndex(Application);
+            }
+        }
+
+        #endregion
+
+        #region Overrides of BasePageType<EnterMoney>
+
+        protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
+        {
+            if (obj == NavigationBarButton.BtnCancel || obj == NavigationBarButton.BtnBack)
+            {
+                if (Application.BillAcceptor == null || !Application.BillAcceptor.IsBusy)
+                    Handle();
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,92 @@
+using Core.Settings.Common.Fiscal;
+using ZenneTro.UI.Base.Abstractions;
+using ZenneTro.UI.Base.Implementations;
+using ZenneTro.UI.Helpers;
+using ZenneTro.UI.Themes.RU.Regional.Helpers;
+using ui.Shared.Structs;
+using ui.themes.Regional;
+
+namespace ZenneTro.UI.Themes.RU.Regional
+{
+    class RegionalValidation : BaseValidationPage<Validation>
+    {
+        public RegionalValidation(App app) : base(app)
+        {
+        }
+
+        #region Implementation of IBaseState
+
+        public override void Inicialize()
+        {
+            base.Inicialize();
+        }
+
+        public override void BeforeNavigateOnNextPage()
+        {
+            base.BeforeNavigateOnNextPage();
+        }
+
+        public override void DownloadComplete()
+        {
+            base.DownloadComplete();
+        }
+
+        public override void Handle()
+        {
+            Application.CurrentPageType = new RegionalIndex(Application);
+        }
+
+        #endregion
+
+        #region Private Methods
+
+        private IBaseState EnterMoneyPage()
+        {
+            if (GUIElementFacade.IsFixedSummProvider(Application.Prepayment.Provider.Provider.ProviderId))
+            {
+                return new RegionalEnterMoneyFixedSum(Application);
+            }
+            else
+            {
+                return new RegionalEnterMoney(Application);
+            }
+        }
+
+        #endregion
+
+        #region Overrides of BaseValidationPage<Validation>
+
+        protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
+        {
+            if (obj == NavigationBarButton.BtnHome)
+            {
+                Application.CurrentPageType = RegionalPageFactory.GetEnterNumberPage(Application, Application.Prepayment.Provider);
+            }
+            else if (obj == NavigationBarButton.BtnCancel)
+            {
+                Application.CurrentPageType = new RegionalIndex(Application);
+            }
+            else if (obj == NavigationBarButton.BtnPay)
+            {
+                if (Application.FiscalServer.Mode == FiscalServerMode.FnServer)
+                {
+                    Application.CurrentPageType = new RegionalValidationServer(Application);
+                }
+                else if (Application.FiscalServer.Mode == FiscalServerMode.Kpk
+                    || Application.FiscalServer.Mode == FiscalServerMode.KpkServer)
+                {
+                    if (Application.PrintingIsAvailable)
+                    {
+                        Application.CurrentPageType = EnterMoneyPage();
+                    }
+                }
+                else
+                {
+                    Application.CurrentPageType = EnterMoneyPage();
+                }
+            }
+        }
+
+        #endregion
+    }
+}

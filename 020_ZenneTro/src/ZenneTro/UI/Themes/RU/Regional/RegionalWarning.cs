@@ -1,0 +1,52 @@
+using ZenneTro.UI.Base.Implementations;
+using ui.Shared.Structs;
+using ui.themes.Regional;
+
+namespace ZenneTro.UI.Themes.RU.Regional
+{
+    class RegionalWarning : BaseMessagePage<Warning>
+    {
+        public RegionalWarning(App app)
+            : base(app, string.Empty)
+        {
+        }
+
+        #region Implementation of IBaseState
+
+        public override void Inicialize()
+        {
+            base.Inicialize();
+        }
+
+        public override void BeforeNavigateOnNextPage()
+        {
+        }
+
+        public override void DownloadComplete()
+        {
+        }
+
+        public override void Handle()
+        {
+            Application.CurrentPageType = new RegionalIndex(Application);
+        }
+
+        #endregion
+
+        #region Overrides of BaseMessagePage<Warning>
+
+        protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
+        {
+            if (obj == NavigationBarButton.BtnCancel)
+            {
+                Application.CurrentPageType = new RegionalIndex(Application);
+            }
+            else if (obj == NavigationBarButton.BtnPay)
+            {
+                Application.CurrentPageType = new RegionalEnterMoney(Application);
+            }
+        }
+
+        #endregion
+    }
+}

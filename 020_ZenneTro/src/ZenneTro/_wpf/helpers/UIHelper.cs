@@ -1,0 +1,40 @@
+using System.Net.Mail;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Media.Animation;
+using System.Windows.Threading;
+using Core.ConverterText;
+using Core.Helper;
+using Core.Settings.Payments;
+using GUIModel.Helpers;
+using Helpers;
+using Helpers.Text;
+using Network;
+using Qiwi.ConfigurationHelpers;
+using ui.Shared;
+using ui.Shared.Animations;
+using ui.Shared.PageInterfaces;
+using Additional;
+using Helpers.Net;
+
+namespace ZenneTro.UI.Helpers
+{
+	public static class UIHelper
+	{
+		public static void DrawRequisites(GUIModel.Model.ProviderModel.Provider provider, IConfirmationPage page, string requisites)
+		{
+			if (GUIModel.Helpers.ProviderHelper.IsSimpleNumber(provider))
+			{
+				page.SetFormattedNumber(provider.Fields[0].FieldType == GUIModel.Model.ProviderModel.Fields.FieldTypeEnum.Mobile
+					? CellularMaskFormatter.FormatPhone(requisites)
+					: (provider.Fields[0] as GUIModel.Model.ProviderModel.Fields.TextField).Prefix + requisites);
+			}
+			else
+			{
+				CompositeNumber compositeNumber = new CompositeNumber(requisites, provider);
+				page.SetFields(compositeNumber.Fields);
+			}
+		}
+	}
+}

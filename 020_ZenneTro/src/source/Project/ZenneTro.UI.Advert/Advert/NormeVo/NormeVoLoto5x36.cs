@@ -1,0 +1,122 @@
+namespace ZenneTro.UI.Advert.NormeVo
+{
+    using ui.advert.NormeVo;
+    using ui.advert.NormeVo.Helpers;
+    using BellaTro;
+    using BellaTro.Draws;
+    using BellaTro.Enums;
+    using BellaTro.RequestResponse;
+    using ZenneTro.UI.Advert.NormeVo.Helpers;
+    using ZenneTro.UI.Base.Implementations;
+    using Core.Control.Statuses;
+
+    /// <summary>
+    /// Implementation of "NormeVoLoto5x36" page.
+    /// </summary>
+    internal class NormeVoLoto5x36 : BasePageType<Loto5x36>
+    {
+        private bool Randomize { get; set; }
+
+        private LotteryMusicPlayer MusicPlayer { get; set; }
+
+        /// <summary>
+        /// Initializes a new instance of NormeVoLoto5x36 class.
+        /// </summary>
+        /// <param name="app">The app instance.</param>
+        /// <param name="randomize">Should combination be randomized.</param>
+        public NormeVoLoto5x36(App app, bool randomize = false)
+            : base(app)
+        {
+            this.MusicPlayer = new LotteryMusicPlayer(app.SoundsIsOn);
+
+            Randomize = randomize;
+
+            Page = new Loto5x36();
+
+            Page.onControlButtonClick += new System.Action<NormeVoControlButton>(this.Page_onControlButtonClick);
+
+            if (!Randomize)
+            {
+                this.MusicPlayer.PlaySound(LotterySound.Intro);
+            }
+        }
+        
+        private void Page_onControlButtonClick(NormeVoControlButton obj)
+        {
+            switch (obj)
+            {
+                case NormeVoControlButton.Main:
+                    Application.CurrentPageType = new NormeVoMain(Application, false);
+                    break;
+
+                case NormeVoControlButton.Sound:
+                    this.MusicPlayer.PlaySound(this.Page.Sound);
+                    break;
+
+                case NormeVoControlButton.Play:
+
+                    if (StatusWrapper.HasFatalStatus || !Application.PrintingIsAvailable)
+                    {
+                        string message = "Aвтомат временно не принимает платежи";
+                        string message2 = "Попробуйте повторить операцию позже";
+
+                        Application.CurrentPageType = new NormeVoMessage(Application, message, message2, NormeVoPage.RusLotoSpecial);
+                    }
+                    else
+                    {
+                        Application.CurrentPageType = new NormeVoPhone(Application);
+                    }
+
+                    break;
+            }
+        }
+
+        public override void Inicialize()
+        {
+        }
+
+        public override void BeforeNavigateOnNextPage()
+        {
+            BellaTro.Static.LotteryCurrentGame.Game = NormeVoGame.Loto5x36;
+            BellaTro.Static.LotteryCurrentGame.Combination = this.Page.Combination;
+            BellaTro.Static.LotteryCurrentGame.CombinationCost = this.Page.CombinationCost;
+            BellaTro.Static.LotteryCurrentGame.DrawNumber = this.Page.DrawNumber;
+            BellaTro.Static.LotteryCurrentGame.StopSale = BellaTro.Static.LotteryDraws.Loto5x36Draw.SaleStop;
+            BellaTro.Static.LotteryCurrentGame.DrawsCount = this.Page.DrawsCount;
+            BellaTro.Static.LotteryCurrentGame.Multiplier = this.Page.Multiplier;
+        }
+
+        public override void DownloadComplete()
+        {
+            if (Randomize)
+            {
+                Page.RandomizeCombination();
+            }
+        }
+
+        public override int TimeOnPage
+        {
+            get { return 300; }
+        }
+
+        public override void Handle()
+        {
+            if (TimedOut)
+            {
+                BellaTro.Static.LotteryPlayer.LogOut();
+            }
+
+            Application.CurrentPageType = new NormeVoMain(Application, false);
+        }
+
+        public override bool MayBeRefresh
+        {
+            get { return true; }
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+        }
+    }
+}

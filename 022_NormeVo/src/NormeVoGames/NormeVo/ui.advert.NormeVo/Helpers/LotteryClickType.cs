@@ -1,0 +1,4 @@
+namespace ui.advert.NormeVo.Helpers
+{
+    public enum LotteryClickType { Field, MultipleDraw, Multiplier }
+}

@@ -1,0 +1,30 @@
+using System.Windows.Controls;
+
+using Core.Control.Statuses;
+
+using ui.Shared.Helpers;
+
+namespace ui.Shared.Admin.Controls
+{
+    public partial class TerminalStatusControl : UserControl
+    {
+        public TerminalStatusControl(AdminMenuStatusType type, string text)
+        {
+            InitializeComponent();
+
+            StatusText.Text = text;
+            switch (type)
+            {
+                case AdminMenuStatusType.Warning:
+                    StatusImage.Source = BitmapLoader.GetImage("Warning.png");
+                    break;
+                case AdminMenuStatusType.Information:
+                    StatusImage.Source = BitmapLoader.GetImage("Information.png");
+                    break;
+                case AdminMenuStatusType.Error:
+                    StatusImage.Source = BitmapLoader.GetImage("Cancel.png");
+                    break;
+            }
+        }
+    }
+}

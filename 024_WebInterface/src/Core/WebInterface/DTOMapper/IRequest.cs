@@ -1,0 +1,8 @@
+namespace DataTransferObjects
+{
+    public interface IRequest
+    {
+        string RequestType { get; }
+        string ExtensionData { get; }
+    }
+}

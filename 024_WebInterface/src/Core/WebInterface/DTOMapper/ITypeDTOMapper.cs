@@ -1,0 +1,8 @@
+namespace DataTransferObjects
+{
+    public interface ITypeDTOMapper
+    {
+        BaseDTO getDTO();
+        void Process(BaseDTO dto);
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace WebInterface.Exceptions
+{
+    public sealed class NoSuccessCallException : Exception
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace DataTransferObjects
+{
+    public interface IValidateIntegrity
+    {
+        bool IsValid { get; }
+    }
+}

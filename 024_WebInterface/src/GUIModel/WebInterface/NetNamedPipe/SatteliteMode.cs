@@ -1,0 +1,7 @@
+namespace WebInterface.NetNamedPipe
+{
+    public enum SatteliteMode : int
+    {
+        Watch = 0, Update = 1
+    }
+}

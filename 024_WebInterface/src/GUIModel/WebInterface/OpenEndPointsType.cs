@@ -1,0 +1,6 @@
+namespace WebInterface
+{
+	public enum EndPointsType : byte {
+		 Open = 0
+	}
+}
