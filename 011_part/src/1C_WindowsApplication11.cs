@@ -1101,7 +1101,7 @@ namespace Helpers.Helpers
 					File.Delete(fname + ".zip");
 				if (zip.Entries.Count == 1)
 				{
-					zip.Entries[0].FileName = des;
+					zip.Entries.First().FileName = des;
 					zip.Name = des + ".zip";
 					zip.Save(fname + ".zip");
 				}
