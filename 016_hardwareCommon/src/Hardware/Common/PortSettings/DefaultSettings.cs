@@ -134,9 +134,7 @@ namespace hardware.Common.PortSettings
         {
             switch (model)
             {
-                case CoinAcceptorModel.AzkoyaModel:
-                case CoinAcceptorModel.ChampionModel:
-                case CoinAcceptorModel.CashcodeModel:
+                default:
                     var championSettings = Default;
                     championSettings.BaudRate = 9600;
                     championSettings.Parity = Parity.None;

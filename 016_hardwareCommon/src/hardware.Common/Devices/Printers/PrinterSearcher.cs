@@ -11,10 +11,10 @@ namespace hardware.Common.Printers
     {
         private readonly static Dictionary<byte, PrinterModel> printerModels = new Dictionary<byte, PrinterModel>
         {
-            { 0x27, PrinterModel.Citizen },
+            { 0x27, PrinterModel.CitizenCST2000 },
 			{ 0x51, PrinterModel.CitizenPPU700 },
 			{ 0x75, PrinterModel.CitizenCST2000 },
-			{ 0x20, PrinterModel.Epson },
+			{ 0x20, PrinterModel.EpsonEUT422 },
 			{ 0x5D, PrinterModel.EpsonEUT422 },
 			{ 0x95, PrinterModel.EpsonEUT422 },
             { 0xA8, PrinterModel.Star },

@@ -64,11 +64,11 @@ namespace hardware.Common.Printers.Formatting
                         {
                             fontStyle = FontStyles.Italic;
                         }
-                        if ((fragment.Attributes & FontAttributes.Width2) > 0)
+                        if ((fragment.Attributes & FontAttributes.DoubleWidth) > 0)
                         {
                             fontSize += 3;
                         }
-                        if ((fragment.Attributes & FontAttributes.Height2) > 0)
+                        if ((fragment.Attributes & FontAttributes.DoubleHeight) > 0)
                         {
                             fontSize += 3;
                         }

@@ -12,9 +12,9 @@ namespace hardware.Common.Printers.Formatting
             {"b", FontAttributes.Bold },
             {"i", FontAttributes.Italic },
             {"u", FontAttributes.Underline },
-            {"w2", FontAttributes.Width2 },
-            {"h2", FontAttributes.Height2 },
-            {"barcode", FontAttributes.Barcode }
+            {"w2", FontAttributes.DoubleWidth },
+            {"h2", FontAttributes.DoubleHeight },
+            {"barcode", FontAttributes.BarCode }
         };
 
         static Dictionary<string, PrintJustify> justifyDictionary = new Dictionary<string, PrintJustify>

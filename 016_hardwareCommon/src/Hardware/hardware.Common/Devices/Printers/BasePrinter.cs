@@ -332,7 +332,7 @@ namespace hardware.Common.Printers
             var offsetcommand = new byte[] { 0x1D, 0x48, 0x00 };
             var barcmdcommand = new byte[] {0x1d, 0x6b};
             byte[] printbccommand=null;
-            if (bc_type == BarcodeTypeEnum.UPCA)
+            if (bc_type == BarcodeTypeEnum.EAN13)
                 printbccommand = barcmdcommand.
                     Concat(new byte[] {0x02}).
                     Concat(System.Text.Encoding.Default.GetBytes(text)).
