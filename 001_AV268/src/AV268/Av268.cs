@@ -20,7 +20,7 @@ namespace AV268
         #endregion
 
         #region Конфигурирование
-        public override PrinterModel PrinterType => PrinterModel.Av268;
+        public override PrinterModel PrinterType => PrinterModel.AV268;
         #endregion
 
         #region Конструктор
@@ -48,7 +48,7 @@ namespace AV268
                 }
                 catch
                 {
-                    printerStatus = PrinterStateEnum.Disconnected;
+                    printerStatus = PrinterStateEnum.UnitDisabled;
                 }
             }
 
@@ -67,15 +67,15 @@ namespace AV268
             {
                 try
                 {
-                    PrinterStateEnum printerStatus = PrinterStateEnum.Ok;
+                    PrinterStateEnum printerStatus = PrinterStateEnum.Regular;
 
-                    if (printerStatus == PrinterStateEnum.Ok || printerStatus == PrinterStateEnum.SheetIsNearlyOver)
+                    if (printerStatus == PrinterStateEnum.Regular || printerStatus == PrinterStateEnum.PaperNearEnd)
                     {
-                        if(Av268Settings.FontSize == Av268FontSize.A)
+                        if(Av268Settings.FontSize == Av268FontSize.FontA)
                         {
                             WritePort(Commands.SetFontTypeA);
                         }
-                        else if (Av268Settings.FontSize == Av268FontSize.B)
+                        else if (Av268Settings.FontSize == Av268FontSize.FontB)
                         {
                             WritePort(Commands.SetFontTypeB);
                         }
@@ -90,14 +90,14 @@ namespace AV268
 
                         WritePort(Commands.CutPaper(Av268Settings.PartialCut));
 
-                        return PrinterStateEnum.Ok;
+                        return PrinterStateEnum.Regular;
                     }
 
                     return printerStatus;
                 }
                 catch
                 {
-                    return PrinterStateEnum.PortWriteError;
+                    return PrinterStateEnum.PrintError;
                 }
             }
         }
@@ -110,7 +110,7 @@ namespace AV268
             {
                 ThrowException();
             }
-            return PrinterStateEnum.Ok;
+            return PrinterStateEnum.Regular;
         }
         #endregion
 
@@ -121,15 +121,15 @@ namespace AV268
             {
                 try
                 {
-                    PrinterStateEnum printerStatus = PrinterStateEnum.Ok;
+                    PrinterStateEnum printerStatus = PrinterStateEnum.Regular;
 
-                    if (printerStatus == PrinterStateEnum.Ok || printerStatus == PrinterStateEnum.SheetIsNearlyOver)
+                    if (printerStatus == PrinterStateEnum.Regular || printerStatus == PrinterStateEnum.PaperNearEnd)
                     {
-                        if (Av268Settings.FontSize == Av268FontSize.A)
+                        if (Av268Settings.FontSize == Av268FontSize.FontA)
                         {
                             WritePort(Commands.SetFontTypeA);
                         }
-                        else if (Av268Settings.FontSize == Av268FontSize.B)
+                        else if (Av268Settings.FontSize == Av268FontSize.FontB)
                         {
                             WritePort(Commands.SetFontTypeB);
                         }
@@ -138,13 +138,13 @@ namespace AV268
 
                         foreach (PrintFragment fragment in fragments)
                         {
-                            if (fragment.FragmentType == FragmentType.InfoString)
+                            if (fragment.FragmentType == FragmentType.Separator)
                             {
                                 fragment.FragmentText = new string(fragment.FragmentText[0], 42);
                             }
 
                             byte printMode = (byte)fragment.Attributes;
-                            if (Av268Settings.FontSize == Av268FontSize.A)
+                            if (Av268Settings.FontSize == Av268FontSize.FontA)
                             {
                                 printMode |= 0x10;
                             }
@@ -161,14 +161,14 @@ namespace AV268
 
                         WritePort(Commands.CutPaper(Av268Settings.PartialCut));
 
-                        return PrinterStateEnum.Ok;
+                        return PrinterStateEnum.Regular;
                     }
 
                     return printerStatus;
                 }
                 catch
                 {
-                    return PrinterStateEnum.PortWriteError;
+                    return PrinterStateEnum.PrintError;
                 }
             }
         }
@@ -181,15 +181,15 @@ namespace AV268
             {
                 try
                 {
-                    PrinterStateEnum printerStatus = PrinterStateEnum.Ok;
+                    PrinterStateEnum printerStatus = PrinterStateEnum.Regular;
 
-                    if (printerStatus == PrinterStateEnum.Ok || printerStatus == PrinterStateEnum.SheetIsNearlyOver)
+                    if (printerStatus == PrinterStateEnum.Regular || printerStatus == PrinterStateEnum.PaperNearEnd)
                     {
-                        if (Av268Settings.FontSize == Av268FontSize.A)
+                        if (Av268Settings.FontSize == Av268FontSize.FontA)
                         {
                             WritePort(Commands.SetFontTypeA);
                         }
-                        else if (Av268Settings.FontSize == Av268FontSize.B)
+                        else if (Av268Settings.FontSize == Av268FontSize.FontB)
                         {
                             WritePort(Commands.SetFontTypeB);
                         }
@@ -198,13 +198,13 @@ namespace AV268
 
                         foreach (PrintFragment fragment in fragments)
                         {
-                            if (fragment.FragmentType == FragmentType.InfoString)
+                            if (fragment.FragmentType == FragmentType.Separator)
                             {
                                 fragment.FragmentText = new string(fragment.FragmentText[0], 42);
                             }
 
                             byte printMode = (byte)fragment.Attributes;
-                            if (Av268Settings.FontSize == Av268FontSize.A)
+                            if (Av268Settings.FontSize == Av268FontSize.FontA)
                             {
                                 printMode |= 0x10;
                             }
@@ -227,14 +227,14 @@ namespace AV268
 
                         WritePort(Commands.CutPaper(Av268Settings.PartialCut));
 
-                        return PrinterStateEnum.Ok;
+                        return PrinterStateEnum.Regular;
                     }
 
                     return printerStatus;
                 }
                 catch
                 {
-                    return PrinterStateEnum.PortWriteError;
+                    return PrinterStateEnum.PrintError;
                 }
             }
         }
@@ -248,7 +248,7 @@ namespace AV268
         /// </summary>
         private PrinterStateEnum GetStatus(bool print)
         {
-            return PrinterStateEnum.Ok;
+            return PrinterStateEnum.Regular;
         }
         #endregion
 

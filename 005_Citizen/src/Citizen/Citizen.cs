@@ -17,7 +17,7 @@ namespace Citizen
 {
     #region CitizenClasses
 
-    public abstract class CitizenPrinter : BasePrinter
+    public abstract class CitizenPrinter : BasePrinter, IPrinter
     {
         protected static object _locker = new object();
 
@@ -95,12 +95,12 @@ namespace Citizen
                     PrinterStateEnum state = GetStatus(true);
                     Thread.Sleep(20);
 
-                    if (state == PrinterStateEnum.Normal || state == PrinterStateEnum.PrinterRollPaperNearEnd)
+                    if (state == PrinterStateEnum.Regular || state == PrinterStateEnum.PaperNearEnd)
                     {
                         WritePort(Commands.Initialize);
                         WritePort(Commands.SelectRusCharacterTable);
 
-                        if (PrinterType == PrinterModel.CitizenPPU700 && _printerSettings.PaperSize == PaperSizeEnum.Paper58mm)
+                        if (PrinterType == PrinterModel.CitizenPPU700 && _printerSettings.PaperSize == PaperSizeEnum.Width58)
                         {
                             margin += 21;
                         }
@@ -121,7 +121,7 @@ namespace Citizen
                         {
                             WritePort(Commands.PrintAndFeedNLines(Convert.ToByte(_printerSettings.BottomEmptyLineCount)));
                         }
-                        else if (PrinterType == PrinterModel.CitizenCTS)
+                        else if (PrinterType == PrinterModel.CitizenCST2000)
                         {
                             for (int i = 0; i < _printerSettings.BottomEmptyLineCount; i++)
                             {
@@ -137,14 +137,14 @@ namespace Citizen
                 }
                 catch (Exception)
                 {
-                    return PrinterStateEnum.PrintFailed;
+                    return PrinterStateEnum.PrintError;
                 }
             }
         }
 
         protected override PrinterStateEnum InitConcrete(PrinterSettings settings)
         {
-            int lineLen = _printerSettings.PaperSize == PaperSizeEnum.Paper80mm ? 72 : 54;
+            int lineLen = _printerSettings.PaperSize == PaperSizeEnum.Width80 ? 72 : 54;
 
             if (_printerSettings.LeftMargin > 0)
             {
@@ -160,9 +160,9 @@ namespace Citizen
             {
                 maxLineLength = (int)((203 * lineLen) / (25.4f * charPitch));
             }
-            else if (_printerSettings.PaperSize == PaperSizeEnum.Paper58mm)
+            else if (_printerSettings.PaperSize == PaperSizeEnum.Width58)
             {
-                if (PrinterType == PrinterModel.CitizenCTS)
+                if (PrinterType == PrinterModel.CitizenCST2000)
                 {
                     maxLineLength = fontTypeA ? 36 : 48;
                 }
@@ -171,7 +171,7 @@ namespace Citizen
                     maxLineLength = fontTypeA ? 34 : 45;
                 }
             }
-            else if (_printerSettings.PaperSize == PaperSizeEnum.Paper80mm)
+            else if (_printerSettings.PaperSize == PaperSizeEnum.Width80)
             {
                 maxLineLength = fontTypeA ? 48 : 64;
             }
@@ -185,7 +185,7 @@ namespace Citizen
             }
             catch (Exception)
             {
-                return PrinterStateEnum.Init_failed;
+                return PrinterStateEnum.InitError;
             }
         }
 
@@ -197,7 +197,7 @@ namespace Citizen
                 {
                     PrinterStateEnum state = GetStatus(true);
                     Thread.Sleep(20);
-                    if (state == PrinterStateEnum.Normal || state == PrinterStateEnum.PrinterRollPaperNearEnd)
+                    if (state == PrinterStateEnum.Regular || state == PrinterStateEnum.PaperNearEnd)
                     {
                         WritePort(Commands.Initialize);
                         WritePort(Commands.SelectRusCharacterTable);
@@ -213,16 +213,16 @@ namespace Citizen
 
                         foreach (PrintFragment fragment in fragments)
                         {
-                            if (fragment.FragmentType == FragmentType.Fill)
+                            if (fragment.FragmentType == FragmentType.Separator)
                             {
                                 fragment.FragmentText = new string(fragment.FragmentText[0], maxLineLength);
                             }
 
                             WritePort(Commands.SelectJustify(Convert.ToByte(fragment.Justify)));
 
-                            if (fragment.attrApplied(FontAttributes.Barcode) && supportBarCode)
+                            if (fragment.attrApplied(FontAttributes.BarCode) && supportBarCode)
                             {
-                                PrintBarCode(fragment.FragmentText, BarcodeTypeEnum.Code128, fragment.Justify);
+                                PrintBarCode(fragment.FragmentText, BarcodeTypeEnum.CODE128, fragment.Justify);
                                 Thread.Sleep(10);
                             }
                             else
@@ -245,7 +245,7 @@ namespace Citizen
                         {
                             WritePort(Commands.PrintAndFeedNLines(Convert.ToByte(_printerSettings.BottomEmptyLineCount)));
                         }
-                        else if (PrinterType == PrinterModel.CitizenCTS)
+                        else if (PrinterType == PrinterModel.CitizenCST2000)
                         {
                             for (int i = 0; i < _printerSettings.BottomEmptyLineCount; i++)
                             {
@@ -261,7 +261,7 @@ namespace Citizen
                 }
                 catch (Exception)
                 {
-                    return PrinterStateEnum.PrintFailed;
+                    return PrinterStateEnum.PrintError;
                 }
             }
         }
@@ -276,7 +276,7 @@ namespace Citizen
                 {
                     PrinterStateEnum state = GetStatus(true);
                     Thread.Sleep(20);
-                    if (state == PrinterStateEnum.Normal || state == PrinterStateEnum.PrinterRollPaperNearEnd)
+                    if (state == PrinterStateEnum.Regular || state == PrinterStateEnum.PaperNearEnd)
                     {
                         WritePort(Commands.Initialize);
                         WritePort(Commands.SelectRusCharacterTable);
@@ -300,19 +300,19 @@ namespace Citizen
 
                         foreach (PrintFragment fragment in fragments)
                         {
-                            if (fragment.FragmentType == FragmentType.Fill)
+                            if (fragment.FragmentType == FragmentType.Separator)
                             {
                                 fragment.FragmentText = new string(fragment.FragmentText[0], maxLineLength);
                             }
 
-                            if (fragment.attrApplied(FontAttributes.Barcode) && supportBarCode)
+                            if (fragment.attrApplied(FontAttributes.BarCode) && supportBarCode)
                             {
                                 
                                 WritePort(Commands.SelectJustify(Convert.ToByte(fragment.Justify)));
-                                PrintBarCode(fragment.FragmentText, BarcodeTypeEnum.Code128, fragment.Justify);
+                                PrintBarCode(fragment.FragmentText, BarcodeTypeEnum.CODE128, fragment.Justify);
                                 Thread.Sleep(10);
                             }
-                            else if (fragment.FragmentType == FragmentType.Tab)
+                            else if (fragment.FragmentType == FragmentType.Space)
                             {
                                 tab = true;
                             }
@@ -328,7 +328,7 @@ namespace Citizen
                         {
                             WritePort(Commands.PrintAndFeedNLines(Convert.ToByte(_printerSettings.BottomEmptyLineCount)));
                         }
-                        else if (PrinterType == PrinterModel.CitizenCTS)
+                        else if (PrinterType == PrinterModel.CitizenCST2000)
                         {
                             for (int i = 0; i < _printerSettings.BottomEmptyLineCount; i++)
                             {
@@ -344,7 +344,7 @@ namespace Citizen
                 }
                 catch (Exception)
                 {
-                    return PrinterStateEnum.PrintFailed;
+                    return PrinterStateEnum.PrintError;
                 }
             }
         }
@@ -418,13 +418,13 @@ namespace Citizen
             byte[] answer = ReadPort();
             if (answer.Length != 1)
             {
-                return PrinterStateEnum.NoAnswer;
+                return PrinterStateEnum.UnitDisabled;
             }
             if ((answer[0] & 0b00001100) == 0x00)
             {
-                return PrinterStateEnum.Normal;
+                return PrinterStateEnum.Regular;
             }
-            return PrinterStateEnum.PrinterRollPaperNearEnd;
+            return PrinterStateEnum.PaperNearEnd;
         }
 
         private PrinterStateEnum GetStatus(bool print)
@@ -434,28 +434,28 @@ namespace Citizen
             byte[] answer = ReadPort();
             if (answer.Length != 1)
             {
-                return PrinterStateEnum.NoAnswer;
+                return PrinterStateEnum.UnitDisabled;
             }
             // Отказ
             if ((answer[0] & 0x04) != 0)
             {
-                return PrinterStateEnum.PrintErrorMotor;
+                return PrinterStateEnum.HardwareError;
             }
             // Открытая крышка
             if ((answer[0] & 0x20) != 0)
             {
-                return PrinterStateEnum.PrinterCoverOpen;
+                return PrinterStateEnum.CowerOpened;
             }
             // Проблемы с бумагой
             if ((answer[0] & 0x40) != 0)
             {
-                return print ? PrinterStateEnum.PrintFailed : PrinterStateEnum.NoPaperInRoll;
+                return print ? PrinterStateEnum.PrintError : PrinterStateEnum.NoPaper;
             }
-            if (PrinterType == PrinterModel.CitizenCTS)
+            if (PrinterType == PrinterModel.CitizenCST2000)
             {
                 return GetPaperStatus();
             }
-            return PrinterStateEnum.Normal;
+            return PrinterStateEnum.Regular;
         }
     }
 
@@ -598,10 +598,10 @@ namespace Citizen
 
             switch (fontSize)
             {
-                case CitizenPPUFontSize.Normal:
+                case CitizenPPUFontSize.FontA:
                     charPitch = 12;
                     break;
-                case CitizenPPUFontSize.Small:
+                case CitizenPPUFontSize.FontB:
                     charPitch = 9;
                     break;
             }
@@ -609,9 +609,9 @@ namespace Citizen
             #endregion
 
             leftMargin = _printerSettings.LeftMargin;
-            fontTypeA = ppu700Settings.FontSize == CitizenPPUFontSize.Normal;
+            fontTypeA = ppu700Settings.FontSize == CitizenPPUFontSize.FontA;
 
-            if (_printerSettings.PaperSize == PaperSizeEnum.Paper58mm)
+            if (_printerSettings.PaperSize == PaperSizeEnum.Width58)
             {
                 leftMargin += 21;
             }
@@ -627,7 +627,7 @@ namespace Citizen
         {
             get
             {
-                return PrinterModel.CitizenCTS;
+                return PrinterModel.CitizenCST2000;
             }
         }
 
@@ -652,10 +652,10 @@ namespace Citizen
 
             switch (fontSize)
             {
-                case CitizenCTSFontSize.Normal:
+                case CitizenCTSFontSize.FontA:
                     charPitch = 12;
                     break;
-                case CitizenCTSFontSize.Small:
+                case CitizenCTSFontSize.FontB:
                     charPitch = 9;
                     break;
             }
@@ -663,7 +663,7 @@ namespace Citizen
             #endregion
 
             leftMargin = _printerSettings.LeftMargin;
-            fontTypeA = ctsSettings.FontSize == CitizenCTSFontSize.Normal;
+            fontTypeA = ctsSettings.FontSize == CitizenCTSFontSize.FontA;
             partialCut = ctsSettings.PartialCut;
 
             return base.InitConcrete(settings);

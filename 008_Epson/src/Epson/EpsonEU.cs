@@ -36,7 +36,7 @@ namespace Epson
       {
       get
         {
-        return PrinterModel.EpsonEU;
+        return PrinterModel.EpsonEUT422;
         }
       }
 
@@ -103,7 +103,7 @@ namespace Epson
           }
         catch
           {
-          return PrinterStateEnum.Unknown;
+          return PrinterStateEnum.UnknownError;
           }
         }
       }
@@ -118,7 +118,7 @@ namespace Epson
         try
           {
           var printerStatus = this.GetStatus(true);
-          if (printerStatus == PrinterStateEnum.Ok || printerStatus == PrinterStateEnum.PaperIsOver)
+          if (printerStatus == PrinterStateEnum.Regular || printerStatus == PrinterStateEnum.PaperNearEnd)
             {
             this.WritePort(Commands.Initialize);
             Thread.Sleep(100);
@@ -142,7 +142,7 @@ namespace Epson
           }
         catch (Exception)
           {
-          return PrinterStateEnum.DeviceError;
+          return PrinterStateEnum.PrintError;
           }
         }
       }
@@ -154,10 +154,10 @@ namespace Epson
         ThrowException();
         }
 
-      if (this.epsonSettings.FontSize == EpsonFontSize.Normal) charPitch = 12;
-      else if (this.epsonSettings.FontSize == EpsonFontSize.Small) charPitch = 9;
+      if (this.epsonSettings.FontSize == EpsonFontSize.FontA) charPitch = 12;
+      else if (this.epsonSettings.FontSize == EpsonFontSize.FontB) charPitch = 9;
 
-      int areaWidth = (_printerSettings.PaperSize == PaperSizeEnum.Size80) ? 72 : 54;
+      int areaWidth = (_printerSettings.PaperSize == PaperSizeEnum.Width80) ? 72 : 54;
 
       if (_printerSettings.LeftMargin > 0)
         {
@@ -172,10 +172,10 @@ namespace Epson
         maxLineLength = (int)((203 * areaWidth) / (25.4f * charPitch));
       else
         {
-        if (((PrinterSettings)epsonSettings).PaperSize == PaperSizeEnum.Size58)
-          maxLineLength = epsonSettings.FontSize == EpsonFontSize.Normal ? 36 : 48;
-        else if (((PrinterSettings)epsonSettings).PaperSize == PaperSizeEnum.Size80)
-          maxLineLength = epsonSettings.FontSize == EpsonFontSize.Normal ? 48 : 64;
+        if (((PrinterSettings)epsonSettings).PaperSize == PaperSizeEnum.Width58)
+          maxLineLength = epsonSettings.FontSize == EpsonFontSize.FontA ? 36 : 48;
+        else if (((PrinterSettings)epsonSettings).PaperSize == PaperSizeEnum.Width80)
+          maxLineLength = epsonSettings.FontSize == EpsonFontSize.FontA ? 48 : 64;
         }
 
       try
@@ -187,7 +187,7 @@ namespace Epson
         }
       catch (Exception)
         {
-        return PrinterStateEnum.NotConnected;
+        return PrinterStateEnum.UnitDisabled;
         }
       }
 
@@ -198,7 +198,7 @@ namespace Epson
         try
           {
           var printerStatus = this.GetStatus(true);
-          if (printerStatus == PrinterStateEnum.Ok || printerStatus == PrinterStateEnum.PaperIsOver)
+          if (printerStatus == PrinterStateEnum.Regular || printerStatus == PrinterStateEnum.PaperNearEnd)
             {
             this.WritePort(Commands.Initialize);
             Thread.Sleep(100);
@@ -211,18 +211,18 @@ namespace Epson
             int prev_length = 0;
             foreach (var fragment in fragments)
               {
-              if (fragment.FragmentType == FragmentType.Tab)
+              if (fragment.FragmentType == FragmentType.Separator)
                 {
                 fragment.FragmentText = new string(fragment.FragmentText[0], maxLineLength);
                 }
 
-              if (fragment.attrApplied(FontAttributes.Barcode) && supportBarCode == true)
+              if (fragment.attrApplied(FontAttributes.BarCode) && supportBarCode == true)
                 {
                 this.WritePort(Commands.SelectJustify((byte)fragment.Justify));
                 PrintBarCode(fragment.FragmentText, BarcodeTypeEnum.CODE128, fragment.Justify);
                 Thread.Sleep(10);
                 }
-              else if (fragment.FragmentType == FragmentType.LastTab)
+              else if (fragment.FragmentType == FragmentType.Space)
                 {
                 tab = true;
                 }
@@ -246,7 +246,7 @@ namespace Epson
           }
         catch (Exception)
           {
-          return PrinterStateEnum.DeviceError;
+          return PrinterStateEnum.PrintError;
           }
         }
       }
@@ -258,7 +258,7 @@ namespace Epson
         try
           {
           var printerStatus = this.GetStatus(true);
-          if (printerStatus == PrinterStateEnum.Ok || printerStatus == PrinterStateEnum.PaperIsOver)
+          if (printerStatus == PrinterStateEnum.Regular || printerStatus == PrinterStateEnum.PaperNearEnd)
             {
             this.WritePort(Commands.Initialize);
             Thread.Sleep(100);
@@ -271,18 +271,18 @@ namespace Epson
             int prev_length = 0;
             foreach (var fragment in fragments)
               {
-              if (fragment.FragmentType == FragmentType.Tab)
+              if (fragment.FragmentType == FragmentType.Separator)
                 {
                 fragment.FragmentText = new string(fragment.FragmentText[0], maxLineLength);
                 }
 
-              if (fragment.attrApplied(FontAttributes.Barcode) && supportBarCode == true)
+              if (fragment.attrApplied(FontAttributes.BarCode) && supportBarCode == true)
                 {
                 this.WritePort(Commands.SelectJustify((byte)fragment.Justify));
                 PrintBarCode(fragment.FragmentText, BarcodeTypeEnum.CODE128, fragment.Justify);
                 Thread.Sleep(10);
                 }
-              else if (fragment.FragmentType == FragmentType.LastTab)
+              else if (fragment.FragmentType == FragmentType.Space)
                 {
                 tab = true;
                 }
@@ -308,7 +308,7 @@ namespace Epson
           }
         catch (Exception)
           {
-          return PrinterStateEnum.DeviceError;
+          return PrinterStateEnum.PrintError;
           }
         }
       }
@@ -340,7 +340,7 @@ namespace Epson
 
       this.WritePort(Commands.SelectJustify((byte)frag.Justify));
       byte printMode = (byte)frag.Attributes;
-      if (this.epsonSettings.FontSize == EpsonFontSize.Small)
+      if (this.epsonSettings.FontSize == EpsonFontSize.FontB)
         {
         printMode |= 0x1;
         }
@@ -364,10 +364,10 @@ namespace Epson
       {
       this.WritePort(Commands.StatusTransmission);
       var status = this.ReadPort();
-      if (status.Length != 1) return PrinterStateEnum.ResponseError;
-      if ((status[0] & 0x4) != 0) return PrinterStateEnum.CashDrawerOpen;
-      if ((status[0] & 0x20) != 0) return PrinterStateEnum.CoverIsOpened;
-      if ((status[0] & 0x40) != 0) return print ? PrinterStateEnum.DeviceError : PrinterStateEnum.NotConnected;
+      if (status.Length != 1) return PrinterStateEnum.UnitDisabled;
+      if ((status[0] & 0x4) != 0) return PrinterStateEnum.CowerOpened;
+      if ((status[0] & 0x20) != 0) return PrinterStateEnum.NoPaper;
+      if ((status[0] & 0x40) != 0) return print ? PrinterStateEnum.PrintError : PrinterStateEnum.UnitDisabled;
       return this.GetPaperStatus();
       }
 
@@ -376,10 +376,10 @@ namespace Epson
       this.WritePort(Commands.GetPaperRollSensorStatus);
       Thread.Sleep(200);
       var paperStatus = this.ReadPort();
-      if (paperStatus.Length != 1) return PrinterStateEnum.ResponseError;
-      if ((paperStatus[0] & 0x60) != 0) return PrinterStateEnum.CoverIsOpened;
-      if ((paperStatus[0] & 12) == 0) return PrinterStateEnum.Ok;
-      return PrinterStateEnum.PaperIsOver;
+      if (paperStatus.Length != 1) return PrinterStateEnum.UnitDisabled;
+      if ((paperStatus[0] & 0x60) != 0) return PrinterStateEnum.NoPaper;
+      if ((paperStatus[0] & 12) == 0) return PrinterStateEnum.Regular;
+      return PrinterStateEnum.PaperNearEnd;
       }
 
     private PrinterStateEnum GetErrorStatus()
@@ -387,25 +387,25 @@ namespace Epson
       this.WritePort(Commands.GetErrorStatus);
       Thread.Sleep(200);
       var errorStatus = this.ReadPort();
-      if (errorStatus.Length != 1) return PrinterStateEnum.ResponseError;
-      return PrinterStateEnum.Ok;
+      if (errorStatus.Length != 1) return PrinterStateEnum.UnitDisabled;
+      return PrinterStateEnum.Regular;
       }
 
     private bool HardwareErrorDetected(out PrinterStateEnum status)
       {
-      status = PrinterStateEnum.Ok;
+      status = PrinterStateEnum.Regular;
       this.WritePort(Commands.GetErrorStatus);
       Thread.Sleep(200);
       var errorStatus = this.ReadPort();
-      if (errorStatus.Length != 1) status = PrinterStateEnum.ResponseError;
+      if (errorStatus.Length != 1) status = PrinterStateEnum.UnitDisabled;
       if ((errorStatus[0] & 0x4) != 0)
         {
-        status = PrinterStateEnum.MechanicalError;
+        status = PrinterStateEnum.HardwareError;
         return true;
         }
       else if ((errorStatus[0] & 0x8) != 0)
         {
-        status = PrinterStateEnum.PaperCutterStoped;
+        status = PrinterStateEnum.CutterError;
         return true;
         }
       else if ((errorStatus[0] & 0x20) != 0) { status = PrinterStateEnum.HardwareError; return true; }
@@ -439,12 +439,12 @@ namespace Epson
 
     private void SetPrintMode()
       {
-      if (this.epsonSettings.FontSize == EpsonFontSize.Normal)
+      if (this.epsonSettings.FontSize == EpsonFontSize.FontA)
         {
         this.WritePort(Commands.SetFontTypeA);
         this.WritePort(Commands.SetLineSpacing(26)); // Line spacing >= 24
         }
-      else if (this.epsonSettings.FontSize == EpsonFontSize.Small)
+      else if (this.epsonSettings.FontSize == EpsonFontSize.FontB)
         {
         this.WritePort(Commands.SetFontTypeB);
         this.WritePort(Commands.SetLineSpacing(20)); // Line spacing >= 17

@@ -25,7 +25,7 @@ namespace WinPrinter
 
 		private WindowsPrinterSettings winSettings => (WindowsPrinterSettings)_printerSettings;
 
-		public override PrinterModel PrinterType => PrinterModel.Windows;
+		public override PrinterModel PrinterType => PrinterModel.WindowsPrinter;
 
 		public override PrinterStateEnum GetStatus()
 		{
@@ -37,20 +37,20 @@ namespace WinPrinter
 					{
 						if (WindowsPrinterHelper.PrintQueueIsEmpty)
 						{
-							return PrinterStateEnum.Ready;
+							return PrinterStateEnum.Regular;
 						}
 
 						return PrinterStateEnum.Busy;
 					}
 
-					return PrinterStateEnum.NotConnected;
+					return PrinterStateEnum.UnitDisabled;
 				}
 
-				return PrinterStateEnum.NotConnected;
+				return PrinterStateEnum.UnitDisabled;
 			}
 			catch
 			{
-				return PrinterStateEnum.NotConnectedException;
+				return PrinterStateEnum.UnknownError;
 			}
 		}
 
@@ -58,7 +58,7 @@ namespace WinPrinter
 		{
 			var status = GetStatus();
 			var linesToFeed = string.Empty;
-			if (status == PrinterStateEnum.Ready)
+			if (status == PrinterStateEnum.Regular)
 			{
 				if (_printerSettings.BottomEmptyLineCount > 0)
 				{
@@ -110,7 +110,7 @@ namespace WinPrinter
 				ThrowException();
 			}
 
-			if (this._printerSettings.PaperSize == PaperSizeEnum.Paper58mm)
+			if (this._printerSettings.PaperSize == PaperSizeEnum.Width58)
 			{
 				margins = new Margins(30, 50, 5, 10);
 			}
@@ -130,14 +130,14 @@ namespace WinPrinter
 			catch (System.Exception ex)
 			{
 				Logs.Trace("WindowsPrinter.InitConcrete(...)", ex, TraceCategoryEnum.Error);
-				return PrinterStateEnum.NonWorkableStateException;
+				return PrinterStateEnum.InitError;
 			}
 		}
 
 		protected override PrinterStateEnum PrintReceiptByFragmentsConcrete(List<PrintFragment> fragments)
 		{
 			var status = GetStatus();
-			if (status == PrinterStateEnum.Ready)
+			if (status == PrinterStateEnum.Regular)
 			{
 				ThreadPool.QueueUserWorkItem(delegate
 				{
@@ -165,7 +165,7 @@ namespace WinPrinter
 			var separatorLength = GetSeparatorLength('-', font, e);
 			foreach (var item in fragments)
 			{
-				if (item.FragmentType == FragmentType.LineFillingSeparator)
+				if (item.FragmentType == FragmentType.Separator)
 				{
 					item.FragmentText = new string(item.FragmentText[0], separatorLength);
 				}
@@ -175,7 +175,7 @@ namespace WinPrinter
 				var sizeF = e.Graphics.MeasureString(item.FragmentText, font, e.MarginBounds.Size, StringFormat.GenericTypographic, out charactersFitted, out linesFilled);
 				e.Graphics.DrawString(item.FragmentText, font, Brushes.Black, x, y, StringFormat.GenericTypographic);
 				x += sizeF.Width;
-				if (item.FragmentType == FragmentType.NewLine)
+				if (item.FragmentType == FragmentType.Enter)
 				{
 					y += sizeF.Height;
 					x = e.MarginBounds.X;

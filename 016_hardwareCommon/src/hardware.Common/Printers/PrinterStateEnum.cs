@@ -12,6 +12,7 @@ namespace hardware.Common.Printers
         CowerOpened,
         CutterError,
         HardwareError,
-        UnknownError 
+        UnknownError,
+        Busy
 	}
 }

@@ -1,0 +1,58 @@
+using System.Linq;
+using System.Text;
+using AV268;
+using hardware.Common.Enums;
+using hardware.Common.PortSettings;
+using hardware.Common.Printers;
+using hardware.Common.Printers.Formatting;
+using hardware.Common.Printers.Settings.Concrete;
+using hardware.Common.Printers.Settings.Concrete.Types;
+using Tests.Serial;
+using Xunit;
+
+namespace Tests.Printers
+{
+	public class AV268Tests
+	{
+		private static readonly Encoding Cp866 = Encoding.GetEncoding(866);
+
+		[Fact]
+		public void ReceiptReachesThePrinter()
+		{
+			using (var pty = new PtyPair())
+			{
+				IPrinter printer = new Av268(pty.DevicePort, DefaultSettings.GetPrinterPortSettings(PrinterModel.AV268));
+				using (printer)
+				{
+					Assert.Equal(PrinterStateEnum.Regular, printer.Initialize(new Av268PrinterSettings { FontSize = Av268FontSize.FontA, PartialCut = true }));
+
+					var state = printer.PrintReceiptByFragments(PrintFragmentUtility.ParseText("<b>Оплата</b>\r\nСумма: 100,00"));
+
+					Assert.Equal(PrinterStateEnum.Regular, state);
+					Assert.True(pty.WaitFor(new byte[] { 0x1B, 0x6D }));
+					byte[] bytes = pty.Received;
+					Assert.Equal(new byte[] { 0x1B, 0x21, 0x10, 0x1B, 0x25, 0x00 }, bytes.Take(6));
+					Assert.True(PtyPair.IndexOf(bytes, Cp866.GetBytes("Оплата")) > 0);
+					Assert.True(PtyPair.IndexOf(bytes, Cp866.GetBytes("Сумма: 100,00")) > 0);
+				}
+			}
+		}
+
+		[Fact]
+		public void LostPortGivesPrintError()
+		{
+			IPrinter printer;
+			using (var pty = new PtyPair())
+			{
+				printer = new Av268(pty.DevicePort, DefaultSettings.GetPrinterPortSettings(PrinterModel.AV268));
+				printer.Initialize(new Av268PrinterSettings());
+			}
+			using (printer)
+			{
+				// AV268 не сообщает состояние: без ответа оно всегда Regular, ошибка видна при записи
+				Assert.Equal(PrinterStateEnum.Regular, printer.GetStatus());
+				Assert.Equal(PrinterStateEnum.PrintError, printer.PrintReceipt("Чек"));
+			}
+		}
+	}
+}
