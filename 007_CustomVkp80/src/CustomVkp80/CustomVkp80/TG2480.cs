@@ -43,7 +43,7 @@ namespace CustomVkp80
                 }
                 catch
                 {
-                    status = PrinterStateEnum.Offline;
+                    status = PrinterStateEnum.UnitDisabled;
                 }
             }
 
@@ -82,7 +82,7 @@ namespace CustomVkp80
                     var leftMargin = _printerSettings.LeftMargin;
                     var status = GetTotalStatus();
                     Thread.Sleep(20);
-                    if (status == PrinterStateEnum.Ok || status == PrinterStateEnum.PaperNearEnd)
+                    if (status == PrinterStateEnum.Regular || status == PrinterStateEnum.PaperNearEnd)
                     {
                         WritePort(Commands.Initialize);
                         Thread.Sleep(300);
@@ -120,7 +120,7 @@ namespace CustomVkp80
                 }
                 catch (Exception)
                 {
-                    return PrinterStateEnum.IncorrectSetup;
+                    return PrinterStateEnum.PrintError;
                 }
             }
         }
@@ -136,11 +136,11 @@ namespace CustomVkp80
             var maxUsingLineWidth = 76 - leftMargin;
 
             var fontSize = tgSettings.FontSize;
-            if (fontSize == CustomTG2480FontSize.Small)
+            if (fontSize == CustomTG2480FontSize.FontA)
             {
                 charPitch = 15;
             }
-            else if (fontSize == CustomTG2480FontSize.Big)
+            else if (fontSize == CustomTG2480FontSize.FontB)
             {
                 charPitch = 20;
             }
@@ -156,11 +156,11 @@ namespace CustomVkp80
             }
             else
             {
-                if (fontSize == CustomTG2480FontSize.Small)
+                if (fontSize == CustomTG2480FontSize.FontA)
                 {
                     maxLineLength = 42;
                 }
-                else if (fontSize == CustomTG2480FontSize.Big)
+                else if (fontSize == CustomTG2480FontSize.FontB)
                 {
                     maxLineLength = 56;
                 }
@@ -172,7 +172,7 @@ namespace CustomVkp80
                 {
                     var status = GetTotalStatus();
                     Thread.Sleep(20);
-                    if (status == PrinterStateEnum.Ok)
+                    if (status == PrinterStateEnum.Regular)
                     {
                         WritePort(Commands.Initialize);
                         Thread.Sleep(200);
@@ -185,7 +185,7 @@ namespace CustomVkp80
                     }
                     catch (Exception)
                     {
-                        status = PrinterStateEnum.BadProtocol;
+                        status = PrinterStateEnum.UnitDisabled;
                         return status;
                     }
 
@@ -194,7 +194,7 @@ namespace CustomVkp80
                 }
                 catch (Exception)
                 {
-                    return PrinterStateEnum.IncorrectParameters;
+                    return PrinterStateEnum.InitError;
                 }
             }
         }
@@ -207,7 +207,7 @@ namespace CustomVkp80
                 {
                     var status = GetTotalStatus();
                     Thread.Sleep(20);
-                    if (status == PrinterStateEnum.Ok || status == PrinterStateEnum.PaperNearEnd)
+                    if (status == PrinterStateEnum.Regular || status == PrinterStateEnum.PaperNearEnd)
                     {
                         WritePort(Commands.Initialize);
                         Thread.Sleep(100);
@@ -220,15 +220,15 @@ namespace CustomVkp80
                         bool tab = false;
                         foreach (var frag in fragments)
                         {
-                            if (frag.FragmentType == FragmentType.Tab)
+                            if (frag.FragmentType == FragmentType.Space)
                             {
                                 tab = true;
                                 continue;
                             }
-                            if (frag.attrApplied(FontAttributes.Barcode) && supportBarCode)
+                            if (frag.attrApplied(FontAttributes.BarCode) && supportBarCode)
                             {
                                 WritePort(Commands.SelectJustify((byte)frag.Justify));
-                                PrintBarCode(frag.FragmentText, BarcodeTypeEnum.Code128, frag.Justify);
+                                PrintBarCode(frag.FragmentText, BarcodeTypeEnum.CODE128, frag.Justify);
                                 Thread.Sleep(10);
                                 continue;
                             }
@@ -254,7 +254,7 @@ namespace CustomVkp80
                 }
                 catch (Exception)
                 {
-                    return PrinterStateEnum.IncorrectSetup;
+                    return PrinterStateEnum.PrintError;
                 }
             }
         }
@@ -267,7 +267,7 @@ namespace CustomVkp80
                 {
                     var status = GetTotalStatus();
                     Thread.Sleep(20);
-                    if (status == PrinterStateEnum.Ok || status == PrinterStateEnum.PaperNearEnd)
+                    if (status == PrinterStateEnum.Regular || status == PrinterStateEnum.PaperNearEnd)
                     {
                         WritePort(Commands.Initialize);
                         Thread.Sleep(100);
@@ -280,15 +280,15 @@ namespace CustomVkp80
                         bool tab = false;
                         foreach (var frag in fragments)
                         {
-                            if (frag.FragmentType == FragmentType.Tab)
+                            if (frag.FragmentType == FragmentType.Space)
                             {
                                 tab = true;
                                 continue;
                             }
-                            if (frag.attrApplied(FontAttributes.Barcode) && supportBarCode)
+                            if (frag.attrApplied(FontAttributes.BarCode) && supportBarCode)
                             {
                                 WritePort(Commands.SelectJustify((byte)frag.Justify));
-                                PrintBarCode(frag.FragmentText, BarcodeTypeEnum.Code128, frag.Justify);
+                                PrintBarCode(frag.FragmentText, BarcodeTypeEnum.CODE128, frag.Justify);
                                 Thread.Sleep(10);
                                 continue;
                             }
@@ -318,7 +318,7 @@ namespace CustomVkp80
                 }
                 catch (Exception)
                 {
-                    return PrinterStateEnum.IncorrectSetup;
+                    return PrinterStateEnum.PrintError;
                 }
             }
         }
@@ -344,12 +344,12 @@ namespace CustomVkp80
 
         private void SetPrintMode()
         {
-            if (tgSettings.FontSize == CustomTG2480FontSize.Small)
+            if (tgSettings.FontSize == CustomTG2480FontSize.FontA)
             {
                 SetPrintMode(Commands.SelectFontA);
                 WritePort(Commands.SetLineFeedWidth(50));
             }
-            else if (tgSettings.FontSize == CustomTG2480FontSize.Big)
+            else if (tgSettings.FontSize == CustomTG2480FontSize.FontB)
             {
                 SetPrintMode(Commands.SelectFontB);
                 WritePort(Commands.SetLineFeedWidth(50));
@@ -358,7 +358,7 @@ namespace CustomVkp80
 
         private int PrintFragment(PrintFragment frag, int currentPos, bool tab = false)
         {
-            if (frag.FragmentType == FragmentType.FullLengthSeparator)
+            if (frag.FragmentType == FragmentType.Separator)
             {
                 frag.FragmentText = new string(frag.FragmentText[0], maxLineLength);
             }
@@ -366,7 +366,7 @@ namespace CustomVkp80
             var buff = encoding.GetBytes(frag.FragmentText.Replace("\r", string.Empty));
             var length = buff.Length;
 
-            if (frag.FragmentType == FragmentType.NoJustify)
+            if (frag.FragmentType == FragmentType.Enter)
             {
                 WritePort(buff);
                 Thread.Sleep(10);
@@ -376,7 +376,7 @@ namespace CustomVkp80
             WritePort(Commands.SelectJustify((byte) frag.Justify));
             var attrs = (byte) frag.Attributes;
 
-            if (tgSettings.FontSize == CustomTG2480FontSize.Big)
+            if (tgSettings.FontSize == CustomTG2480FontSize.FontB)
             {
                 attrs |= 1;
             }
@@ -404,7 +404,7 @@ namespace CustomVkp80
             else if (tab)
             {
                 var tabLength = 0;
-                if ((frag.Attributes & FontAttributes.Center) == FontAttributes.Center)
+                if (frag.Justify == PrintJustify.Center)
                 {
                     tabLength = (maxLineLength - (currentPos + length) * 2) / 2;
                 }
@@ -529,7 +529,7 @@ namespace CustomVkp80
 
             if (answer.Length != 6)
             {
-                return PrinterStateEnum.BadProtocol;
+                return PrinterStateEnum.UnitDisabled;
             }
 
             var sensors = answer[2];
@@ -539,7 +539,7 @@ namespace CustomVkp80
 
             if ((error & (byte) 0x01) > 0 || (error & (byte) 0x02) > 0)
             {
-                return PrinterStateEnum.CoverIsOpened;
+                return PrinterStateEnum.CowerOpened;
             }
 
             if ((sensors & (byte) 0x01) > 0)
@@ -549,15 +549,15 @@ namespace CustomVkp80
 
             if ((status & (byte) 0x40) > 0)
             {
-                return PrinterStateEnum.PaperError;
+                return PrinterStateEnum.PaperJammed;
             }
 
             if ((status2 & (byte) 0x01) > 0)
             {
-                return PrinterStateEnum.OutPaper;
+                return PrinterStateEnum.CutterError;
             }
 
-            return PrinterStateEnum.Ok;
+            return PrinterStateEnum.Regular;
         }
 
         /// <summary>
@@ -572,10 +572,10 @@ namespace CustomVkp80
 
             if (status.Length != 1)
             {
-                return PrinterStateEnum.BadProtocol;
+                return PrinterStateEnum.UnitDisabled;
             }
 
-            return ((status[0] & 0x60) == 0 ? PrinterStateEnum.Ok : PrinterStateEnum.NoPaper);
+            return ((status[0] & 0x60) == 0 ? PrinterStateEnum.Regular : PrinterStateEnum.NoPaper);
         }
 
         #endregion
@@ -622,7 +622,7 @@ namespace CustomVkp80
 
         public override PrinterModel PrinterType
         {
-            get { return PrinterModel.User; }
+            get { return PrinterModel.CustomTG2480; }
         }
 
         #endregion

@@ -19,7 +19,7 @@ namespace Star
         private static readonly object _locker = new object();
         private bool _initialized;
         private StarSettings starSettings => (StarSettings)_printerSettings;
-        public override PrinterModel PrinterType => PrinterModel.STAR;
+        public override PrinterModel PrinterType => PrinterModel.Star;
 
         private Encoding encoding = Encoding.GetEncoding(1251);
         private int linesToFeed = 3;
@@ -41,7 +41,7 @@ namespace Star
                 }
                 catch (Exception ex)
                 {
-                    state = PrinterStateEnum.PRINTER_STATE_GENERAL_ERROR;
+                    state = PrinterStateEnum.UnknownError;
                 }
             }
             return state;
@@ -53,21 +53,21 @@ namespace Star
             var readENQ = ReadPort();
             if (readENQ.Length != 1)
             {
-                return PrinterStateEnum.PRINTER_STATE_CONNECTION_FAILED;
+                return PrinterStateEnum.UnitDisabled;
             }
             if ((readENQ[0] & (byte)0x08) != 0)
             {
-                return PrinterStateEnum.PRINTER_STATE_PAPER_END;
+                return PrinterStateEnum.NoPaper;
             }
             if ((readENQ[0] & (byte)0x04) != 0 || (readENQ[0] & (byte)0x04) != 0)
             {
                 if (print)
                 {
-                    return PrinterStateEnum.PRINTER_STATE_TIMEOUT;
+                    return PrinterStateEnum.PrintError;
                 }
                 else
                 {
-                    return PrinterStateEnum.PRINTER_STATE_DEVICE_BUSY;
+                    return PrinterStateEnum.Busy;
                 }
             }
 
@@ -75,14 +75,14 @@ namespace Star
             var readEOT = ReadPort();
             if ((readEOT[0] & (byte)0x04) != 0)
             {
-                return PrinterStateEnum.PRINTER_STATE_OK;
+                return PrinterStateEnum.Regular;
             }
             if ((readEOT[0] & (byte)0x08) == 0)
             {
-                return PrinterStateEnum.PRINTER_STATE_OK;
+                return PrinterStateEnum.Regular;
             }
 
-            return PrinterStateEnum.PRINTER_STATE_PAPER_END;
+            return PrinterStateEnum.NoPaper;
         }
 
         protected override PrinterStateEnum PrintConcrete(string msg)
@@ -93,7 +93,7 @@ namespace Star
                 try
                 {
                     resultState = GetStatus(true);
-                    if (resultState == PrinterStateEnum.PRINTER_STATE_OK || resultState == PrinterStateEnum.PRINTER_STATE_PAPER_ENDING)
+                    if (resultState == PrinterStateEnum.Regular || resultState == PrinterStateEnum.PaperNearEnd)
                     {
                         WritePort(Commands.Init);
                         Thread.Sleep(200);
@@ -118,7 +118,7 @@ namespace Star
                 }
                 catch (Exception ex)
                 {
-                    resultState = PrinterStateEnum.PRINTER_STATE_TIMEOUT;
+                    resultState = PrinterStateEnum.PrintError;
                 }
             }
             return resultState;
@@ -126,7 +126,7 @@ namespace Star
 
         private void SetMargins()
         {
-            if (_printerSettings.PaperSize == PaperSizeEnum.PaperSize58)
+            if (_printerSettings.PaperSize == PaperSizeEnum.Width58)
             {
                 if ((_printerSettings.LeftMargin + _printerSettings.PrintableAreaWidth) > 54 || _printerSettings.PrintableAreaWidth == 0)
                 {
@@ -141,12 +141,12 @@ namespace Star
 
         private void SetPrintMode()
         {
-            if (starSettings.FontSize == StarFontSize.A)
+            if (starSettings.FontSize == StarFontSize.FontA)
             {
                 WritePort(Commands.SetCharacterFontA);
                 WritePort(Commands.GetLineSpacing(true));
             }
-            else if (starSettings.FontSize == StarFontSize.B)
+            else if (starSettings.FontSize == StarFontSize.FontB)
             {
                 WritePort(Commands.SetCharacterFontB);
                 WritePort(Commands.GetLineSpacing(true));
@@ -160,12 +160,12 @@ namespace Star
             {
                 ThrowException();
             }
-            if (starSettings.FontSize == StarFontSize.B)
+            if (starSettings.FontSize == StarFontSize.FontB)
             {
                 charPitch = 9;
             }
 
-            int maxWidth = _printerSettings.PaperSize == PaperSizeEnum.PaperSize80 ? 74 : 54;
+            int maxWidth = _printerSettings.PaperSize == PaperSizeEnum.Width80 ? 74 : 54;
             if (_printerSettings.LeftMargin > 0)//если сдвиг область печати уменьшается
             {
                 maxWidth -= _printerSettings.LeftMargin;
@@ -179,13 +179,13 @@ namespace Star
             {
                 maxLineLength = (int)((203 * maxWidth) / (25.4f * charPitch));
             }
-            else if (starSettings.PaperSize == PaperSizeEnum.PaperSize58)
+            else if (starSettings.PaperSize == PaperSizeEnum.Width58)
             {
-                maxLineLength = starSettings.FontSize == StarFontSize.A ? 36 : 48;
+                maxLineLength = starSettings.FontSize == StarFontSize.FontA ? 36 : 48;
             }
-            else if (starSettings.PaperSize == PaperSizeEnum.PaperSize80)
+            else if (starSettings.PaperSize == PaperSizeEnum.Width80)
             {
-                maxLineLength = starSettings.FontSize == StarFontSize.A ? 48 : 64;
+                maxLineLength = starSettings.FontSize == StarFontSize.FontA ? 48 : 64;
             }
 
             if (_printerSettings.BottomEmptyLineCount > 0)
@@ -198,9 +198,9 @@ namespace Star
                 state = GetStatus(false);
                 switch (state)
                 {
-                    case PrinterStateEnum.PRINTER_STATE_OK:
-                    case PrinterStateEnum.PRINTER_STATE_PAPER_END:
-                    case PrinterStateEnum.PRINTER_STATE_PAPER_ENDING:
+                    case PrinterStateEnum.Regular:
+                    case PrinterStateEnum.NoPaper:
+                    case PrinterStateEnum.PaperNearEnd:
                         CyrylicCodePage();
                         break;
                 }
@@ -209,7 +209,7 @@ namespace Star
             }
             catch (Exception ex)
             {
-                return PrinterStateEnum.PRINTER_STATE_DEVICE_BUSY;
+                return PrinterStateEnum.Busy;
             }
         }
 
@@ -221,7 +221,7 @@ namespace Star
                 try
                 {
                     resultState = GetStatus(true);
-                    if (resultState == PrinterStateEnum.PRINTER_STATE_OK || resultState == PrinterStateEnum.PRINTER_STATE_PAPER_ENDING)
+                    if (resultState == PrinterStateEnum.Regular || resultState == PrinterStateEnum.PaperNearEnd)
                     {
                         WritePort(Commands.Init);
                         Thread.Sleep(200);
@@ -240,7 +240,7 @@ namespace Star
 
                         foreach (var fragment in fragments)
                         {
-                            if (fragment.FragmentType == FragmentType.SEPARATOR)//если разделитель, то заносим его на полную длину строки
+                            if (fragment.FragmentType == FragmentType.Separator)//если разделитель, то заносим его на полную длину строки
                             {
                                 fragment.FragmentText = new string(fragment.FragmentText[0], maxLineLength);
                             }
@@ -299,7 +299,7 @@ namespace Star
                 }
                 catch (Exception ex)
                 {
-                    resultState = PrinterStateEnum.PRINTER_STATE_TIMEOUT;
+                    resultState = PrinterStateEnum.PrintError;
                 }
             }
             return resultState;

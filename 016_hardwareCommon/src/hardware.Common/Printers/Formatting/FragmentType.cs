@@ -5,6 +5,7 @@ namespace hardware.Common.Printers.Formatting
         Text = 0,
         Separator,
         Enter,
-        Space
+        Space,
+        QR_CODE_MODEL
 	}
 }

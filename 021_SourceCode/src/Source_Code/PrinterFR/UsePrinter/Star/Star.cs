@@ -8,12 +8,10 @@ using hardware.Common.Printers.Formatting;
 using hardware.Common.Printers.Fonts;
 using hardware.Common.Printers.Settings;
 using hardware.Common.PortSettings;
-using hardware.Ports;
 using hardware.Common.Enums;
 using System.Threading;
 using hardware.Common.Printers.Settings.Concrete.Types;
 using hardware.Common.Printers.Settings.Concrete;
-using hardware.Common.Printers.Types.Concrete;
 using hardware.Common.QRCode;
 
 namespace Star
@@ -43,7 +41,7 @@ namespace Star
         /// <summary>
         /// Тип УПП
         /// </summary>
-        public override PrinterModel PrinterType => PrinterModel.StarESCPOS;
+        public override PrinterModel PrinterType => PrinterModel.StarEscPos;
 
         public override PrinterStateEnum GetStatus()
         {
@@ -55,7 +53,7 @@ namespace Star
                 }
                 catch
                 {
-                    return PrinterStateEnum.Timeout;
+                    return PrinterStateEnum.UnitDisabled;
                 }
             }
         }
@@ -87,7 +85,7 @@ namespace Star
                 try
                 {
                     var status = GetStatus(true);
-                    if (status == PrinterStateEnum.OK || status == PrinterStateEnum.PaperNearlyEnded)
+                    if (status == PrinterStateEnum.Regular || status == PrinterStateEnum.PaperNearEnd)
                     {
                         WritePort(PosCommands.Initialize);
                         Thread.Sleep(100);
@@ -112,7 +110,7 @@ namespace Star
         private void SetMargins()
         {
             //Для 58 бумаги есть особенности - нельзя задать отступы и ширину печати в сумме больше чем 52 символа.
-            if (_printerSettings.PaperSize == PaperSizeEnum.Paper58MM && ((_printerSettings.LeftMargin + _printerSettings.PrintableAreaWidth) > 52 ||
+            if (_printerSettings.PaperSize == PaperSizeEnum.Width58 && ((_printerSettings.LeftMargin + _printerSettings.PrintableAreaWidth) > 52 ||
                 _printerSettings.PrintableAreaWidth == 0))
             {
                 WritePort(PosCommands.SetLeftMargin(_printerSettings.LeftMargin));
@@ -129,12 +127,12 @@ namespace Star
 
         private void SetPrintMode()
         {
-            if (starSettings.FontSize == StarFontSize.NormalSize)
+            if (starSettings.FontSize == StarFontSize.FontA)
             {
                 WritePort(PosCommands.SetFontTypeA);
                 WritePort(PosCommands.SetLineSpacing(26));
             }
-            else if (starSettings.FontSize == StarFontSize.SmallSize)
+            else if (starSettings.FontSize == StarFontSize.FontB)
             {
                 WritePort(PosCommands.SetFontTypeB);
                 WritePort(PosCommands.SetLineSpacing(20));
@@ -148,7 +146,7 @@ namespace Star
                 try
                 {
                     var status = GetStatus(true);
-                    if (status == PrinterStateEnum.OK || status == PrinterStateEnum.PaperNearlyEnded)
+                    if (status == PrinterStateEnum.Regular || status == PrinterStateEnum.PaperNearEnd)
                     {
                         WritePort(PosCommands.Initialize);
                         Thread.Sleep(100);
@@ -160,18 +158,18 @@ namespace Star
                         foreach (var f in fragments)
                         {
                             //если delimiter - повторяем его первый символ до конца строки
-                            if (f.FragmentType == FragmentType.Delimiter)
+                            if (f.FragmentType == FragmentType.Separator)
                                 f.FragmentText = new string(f.FragmentText[0], maxLineLength);
 
                             if (f.attrApplied(FontAttributes.BarCode) && supportBarCode)
                             {
-                                WritePort(Commands.SelectJustify((byte)f.Justify));
-                                PrintBarCode(f.FragmentText, BarcodeTypeEnum.Code128, f.Justify);
+                                WritePort(PosCommands.SelectJustify((byte)f.Justify));
+                                PrintBarCode(f.FragmentText, BarcodeTypeEnum.CODE128, f.Justify);
                                 Thread.Sleep(10);
                             }                                
                             else
                             {
-                                if (f.FragmentType == FragmentType.Tab)
+                                if (f.FragmentType == FragmentType.Space)
                                 {
                                     fragment_with_tab = true;
                                     continue;
@@ -201,7 +199,7 @@ namespace Star
                 try
                 {
                     var status = GetStatus(true);
-                    if (status == PrinterStateEnum.OK || status == PrinterStateEnum.PaperNearlyEnded)
+                    if (status == PrinterStateEnum.Regular || status == PrinterStateEnum.PaperNearEnd)
                     {
                         WritePort(PosCommands.Initialize);
                         Thread.Sleep(100);
@@ -213,18 +211,18 @@ namespace Star
                         foreach (var f in fragments)
                         {
                             //если delimiter - повторяем его первый символ до конца строки
-                            if (f.FragmentType == FragmentType.Delimiter)
+                            if (f.FragmentType == FragmentType.Separator)
                                 f.FragmentText = new string(f.FragmentText[0], maxLineLength);
 
                             if (f.attrApplied(FontAttributes.BarCode) && supportBarCode)
                             {
-                                WritePort(Commands.SelectJustify((byte)f.Justify));
-                                PrintBarCode(f.FragmentText, BarcodeTypeEnum.Code128, f.Justify);
+                                WritePort(PosCommands.SelectJustify((byte)f.Justify));
+                                PrintBarCode(f.FragmentText, BarcodeTypeEnum.CODE128, f.Justify);
                                 Thread.Sleep(10);
                             }
                             else
                             {
-                                if (f.FragmentType == FragmentType.Tab)
+                                if (f.FragmentType == FragmentType.Space)
                                 {
                                     fragment_with_tab = true;
                                     continue;
@@ -269,7 +267,7 @@ namespace Star
 
             WritePort(PosCommands.SelectJustify((byte)frag.Justify));
             byte attr = (byte)frag.Attributes;
-            if (starSettings.FontSize == StarFontSize.SmallSize)
+            if (starSettings.FontSize == StarFontSize.FontB)
                 attr |= 1;
             WritePort(PosCommands.SelectPrintMode(attr));
             if (tab && addSymbols > 0)
@@ -292,10 +290,10 @@ namespace Star
             if (starSettings == null)
                 ThrowException();
 
-            if (starSettings.FontSize == StarFontSize.SmallSize)
+            if (starSettings.FontSize == StarFontSize.FontB)
                 charPitch = 9;
 
-            int paperWidth = _printerSettings.PaperSize == PaperSizeEnum.Paper80MM ? 74 : 54;
+            int paperWidth = _printerSettings.PaperSize == PaperSizeEnum.Width80 ? 74 : 54;
 
             if (_printerSettings.LeftMargin > 0)
                 paperWidth -= _printerSettings.LeftMargin;
@@ -305,10 +303,10 @@ namespace Star
 
             if (_printerSettings.PrintableAreaWidth > 0 || _printerSettings.LeftMargin > 0)
                 maxLineLength = (int)(203 * paperWidth / (25.4f * charPitch));
-            else if (_printerSettings.PaperSize == PaperSizeEnum.Paper58MM)
-                maxLineLength = starSettings.FontSize == StarFontSize.NormalSize ? 36 : 48;
-            else if (_printerSettings.PaperSize == PaperSizeEnum.Paper80MM)
-                maxLineLength = starSettings.FontSize == StarFontSize.NormalSize ? 42 : 56;
+            else if (_printerSettings.PaperSize == PaperSizeEnum.Width58)
+                maxLineLength = starSettings.FontSize == StarFontSize.FontA ? 36 : 48;
+            else if (_printerSettings.PaperSize == PaperSizeEnum.Width80)
+                maxLineLength = starSettings.FontSize == StarFontSize.FontA ? 42 : 56;
 
             try
             {
@@ -316,7 +314,7 @@ namespace Star
             }
             catch (Exception)
             {
-                return PrinterStateEnum.PortBusyError;
+                return PrinterStateEnum.UnitDisabled;
             }           
         }
 
@@ -330,10 +328,10 @@ namespace Star
             WritePort(PosCommands.GetPaperRollSensorStatus);
             var response = ReadPort();
             if (response.Length != 1)
-                return PrinterStateEnum.DeviceResponseTimeoutExceed;           
+                return PrinterStateEnum.UnitDisabled;           
             if ((response[0] & 0xc) == 0)
-                return PrinterStateEnum.OK;  
-            return PrinterStateEnum.PaperNearlyEnded;
+                return PrinterStateEnum.Regular;  
+            return PrinterStateEnum.PaperNearEnd;
         }
 
         /// <summary>
@@ -346,16 +344,16 @@ namespace Star
             WritePort(PosCommands.StatusTransmission);
             var response = ReadPort();
             if (response.Length != 1)
-                return PrinterStateEnum.DeviceResponseTimeoutExceed;
+                return PrinterStateEnum.UnitDisabled;
             if ((response[0] & 0x4) != 0)
-                return PrinterStateEnum.PaperError;            
+                return PrinterStateEnum.CowerOpened;            
             if ((response[0] & 0x20) != 0)
-                return PrinterStateEnum.HeadSensorError;
+                return PrinterStateEnum.NoPaper;
             if ((response[0] & 0x40) != 0)
             {
                 if (print)
                     return PrinterStateEnum.UnknownError;
-                return PrinterStateEnum.PortBusyError;
+                return PrinterStateEnum.UnitDisabled;
             }                
             return GetPaperStatus();
         }              
