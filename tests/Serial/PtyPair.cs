@@ -17,6 +17,7 @@ namespace Tests.Serial
 		private readonly Process socat;
 		private readonly FileStream far;
 		private readonly List<byte> received = new List<byte>();
+		private readonly List<byte> pending = new List<byte>();
 		private readonly List<KeyValuePair<byte[], byte[]>> replies = new List<KeyValuePair<byte[], byte[]>>();
 
 		public PtyPair()
@@ -44,6 +45,12 @@ namespace Tests.Serial
 		{
 			get { lock (received) return received.ToArray(); }
 		}
+
+		/// <summary>
+		/// Устройство, отвечающее на целые запросы: получает байты после последнего ответа,
+		/// возвращает ответ или null, пока запрос не дочитан
+		/// </summary>
+		public Func<byte[], byte[]> Responder { get; set; }
 
 		/// <summary>
 		/// Когда принятые байты кончаются запросом query, устройство отвечает answer
@@ -90,9 +97,14 @@ namespace Tests.Serial
 					lock (received)
 					{
 						received.AddRange(buffer.Take(count));
+						pending.AddRange(buffer.Take(count));
+						if (Responder != null)
+							answer = Responder(pending.ToArray());
 						foreach (var reply in replies)
-							if (received.Count >= reply.Key.Length && received.Skip(received.Count - reply.Key.Length).SequenceEqual(reply.Key))
+							if (pending.Count >= reply.Key.Length && pending.Skip(pending.Count - reply.Key.Length).SequenceEqual(reply.Key))
 								answer = reply.Value;
+						if (answer != null)
+							pending.Clear();
 					}
 					if (answer != null)
 						far.Write(answer, 0, answer.Length);

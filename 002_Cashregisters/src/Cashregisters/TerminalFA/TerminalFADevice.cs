@@ -182,14 +182,14 @@ namespace Cashregisters.TerminalFA
                         }
                         else
                         {
-                            throw new CashregisterException(CashregisterStateEnum.RequestTimeout, string.Empty);
+                            throw new CashregisterException(CashregisterStateEnum.NoAnswer, string.Empty);
                         }
                     }
                 }
             }
             catch (System.IO.IOException exc)
             {
-                throw new CashregisterException(CashregisterStateEnum.RequestTimeout, exc.Message);
+                throw new CashregisterException(CashregisterStateEnum.NoAnswer, exc.Message);
             }
             catch
             {
@@ -233,7 +233,7 @@ namespace Cashregisters.TerminalFA
                         }
                         else
                         {
-                            return CashregisterStateEnum.RequestTimeout;
+                            return CashregisterStateEnum.NoAnswer;
                         }
 
                         cmd = CommandGenerator.GetCommand(KitCommand.GetFnStatus);
@@ -255,13 +255,13 @@ namespace Cashregisters.TerminalFA
                         }
                         else
                         {
-                            return CashregisterStateEnum.RequestTimeout;
+                            return CashregisterStateEnum.NoAnswer;
                         }
 
                         if (fnLifePhase == 1 || (fnLifePhase & 0x04) > 0)
                         {
                             NotFiscally = true;
-                            return CashregisterStateEnum.NotFiscallyAfterWork;
+                            return CashregisterStateEnum.NotFiscally;
                         }
 
                         cmd = CommandGenerator.GetCommand(KitCommand.GetFnInfo);
@@ -277,7 +277,7 @@ namespace Cashregisters.TerminalFA
                                 if (defaultTax == 0)
                                 {
                                     NotFiscally = true;
-                                    return CashregisterStateEnum.NotFiscallyAfterWork;
+                                    return CashregisterStateEnum.NotFiscally;
                                 }
 
                                 RNM = Encoding.ASCII.GetString(response, 1, 20).Trim();
@@ -288,19 +288,19 @@ namespace Cashregisters.TerminalFA
 
                                 return DefaultTaxType == TaxType.Unknown
                                     ? CashregisterStateEnum.UnknownError
-                                    : CashregisterStateEnum.OK;
+                                    : CashregisterStateEnum.Regular;
                             }
 
                             return TerminalFAHelper.ConvertState((ErrorCode) response[1]);
                         }
 
-                        return CashregisterStateEnum.RequestTimeout;
+                        return CashregisterStateEnum.NoAnswer;
                     }
                 }
             }
             catch (System.IO.IOException)
             {
-                throw new CashregisterException(CashregisterStateEnum.RequestTimeout, string.Empty);
+                throw new CashregisterException(CashregisterStateEnum.NoAnswer, string.Empty);
             }
             catch
             {
@@ -317,10 +317,10 @@ namespace Cashregisters.TerminalFA
             CashregisterStateEnum response;
 
             if(NotFiscally)
-                return CashregisterStateEnum.NotFiscallyAfterWork;
+                return CashregisterStateEnum.NotFiscally;
 
             if (DefaultTaxType == TaxType.Unknown)
-                return CashregisterStateEnum.Needed24Hours;
+                return CashregisterStateEnum.InitError;
 
             var monitorLocked = false;
             try
@@ -336,11 +336,11 @@ namespace Cashregisters.TerminalFA
 
                     if (state.PrinterStatus != TerminalFAPrinterStatus.OK)
                     {
-                        return CashregisterStateEnum.NotOperable;
+                        return CashregisterStateEnum.PrinterError;
                     }
                 }
 
-                response = CashregisterStateEnum.OK;
+                response = CashregisterStateEnum.Regular;
             }
             finally
             {
@@ -360,10 +360,10 @@ namespace Cashregisters.TerminalFA
         public CashregisterStateEnum Validate()
         {
             if (NotFiscally)
-                return CashregisterStateEnum.NotFiscallyAfterWork;
+                return CashregisterStateEnum.NotFiscally;
 
             if (DefaultTaxType == TaxType.Unknown)
-                return CashregisterStateEnum.Needed24Hours;
+                return CashregisterStateEnum.InitError;
 
             CashregisterStateEnum result;
             try
@@ -400,7 +400,7 @@ namespace Cashregisters.TerminalFA
 
                                 if (errCode == ErrorCode.OK)
                                 {
-                                    result = CashregisterStateEnum.OK;
+                                    result = CashregisterStateEnum.Regular;
                                 }
                                 else
                                 {
@@ -421,7 +421,7 @@ namespace Cashregisters.TerminalFA
 
                                         if (errCode == ErrorCode.OK)
                                         {
-                                            result = CashregisterStateEnum.OK;
+                                            result = CashregisterStateEnum.Regular;
                                         }
                                         else
                                             throw new CashregisterException(TerminalFAHelper.ConvertState(errCode), errCode.GetTypeDescription()); 
@@ -447,7 +447,7 @@ namespace Cashregisters.TerminalFA
                             var errCode = OpenSession();
                             if (errCode == ErrorCode.OK)
                             {
-                                result = CashregisterStateEnum.OK;
+                                result = CashregisterStateEnum.Regular;
                             }
                             else
                             {
@@ -465,7 +465,7 @@ namespace Cashregisters.TerminalFA
             }
             catch (System.IO.IOException)
             {
-                result = CashregisterStateEnum.RequestTimeout;
+                result = CashregisterStateEnum.NoAnswer;
             }
 
             return result;
@@ -511,11 +511,11 @@ namespace Cashregisters.TerminalFA
                     Print(text);
                     Cut();
                 }
-                return PrinterStateEnum.OK;
+                return PrinterStateEnum.Regular;
             }
             catch
             {
-                return PrinterStateEnum.ErrorDuringPrinting;
+                return PrinterStateEnum.PrintError;
             }
         }
 
@@ -537,11 +537,11 @@ namespace Cashregisters.TerminalFA
                     }
                     Cut();
                 }
-                return PrinterStateEnum.OK;
+                return PrinterStateEnum.Regular;
             }
             catch
             {
-                return PrinterStateEnum.ErrorDuringPrinting;
+                return PrinterStateEnum.PrintError;
             }
         }
 
@@ -690,12 +690,12 @@ namespace Cashregisters.TerminalFA
                             errorCode.GetTypeDescription());
                     }
 
-                    throw new CashregisterException(CashregisterStateEnum.RequestTimeout, string.Empty);
+                    throw new CashregisterException(CashregisterStateEnum.NoAnswer, string.Empty);
                 }
             }
             catch (System.IO.IOException)
             {
-                throw new CashregisterException(CashregisterStateEnum.RequestTimeout, string.Empty);
+                throw new CashregisterException(CashregisterStateEnum.NoAnswer, string.Empty);
             }
             catch
             {
@@ -734,12 +734,12 @@ namespace Cashregisters.TerminalFA
                             errorCode.GetTypeDescription());
                     }
 
-                    throw new CashregisterException(CashregisterStateEnum.RequestTimeout, string.Empty);
+                    throw new CashregisterException(CashregisterStateEnum.NoAnswer, string.Empty);
                 }
             }
             catch (System.IO.IOException)
             {
-                throw new CashregisterException(CashregisterStateEnum.RequestTimeout, string.Empty);
+                throw new CashregisterException(CashregisterStateEnum.NoAnswer, string.Empty);
             }
             catch
             {
@@ -866,13 +866,13 @@ namespace Cashregisters.TerminalFA
                                 errorCode.GetTypeDescription());
                         }
 
-                        throw new CashregisterException(CashregisterStateEnum.RequestTimeout, string.Empty);
+                        throw new CashregisterException(CashregisterStateEnum.NoAnswer, string.Empty);
                     }
                 }
             }
             catch (System.IO.IOException)
             {
-                throw new CashregisterException(CashregisterStateEnum.RequestTimeout, string.Empty);
+                throw new CashregisterException(CashregisterStateEnum.NoAnswer, string.Empty);
             }
             catch
             {

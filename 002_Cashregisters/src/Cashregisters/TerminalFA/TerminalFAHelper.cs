@@ -14,21 +14,21 @@ namespace Cashregisters.TerminalFA
         {
             if (code == ErrorCode.OK)
             {
-                return CashregisterStateEnum.OK;
+                return CashregisterStateEnum.Regular;
             }
 
             if (code == ErrorCode.WrongStatePrinter)
             {
-                return CashregisterStateEnum.NotOperable;
+                return CashregisterStateEnum.PrinterError;
             }
             if (code == ErrorCode.FiscalStorageNoConnect)
             {
-                return CashregisterStateEnum.NeedPrinting;                
+                return CashregisterStateEnum.FiscalStorageNoConnection;                
             }
 
             if (code == ErrorCode.WaitingTimeExceeded)
             {
-                return CashregisterStateEnum.WaitingForOperation;
+                return CashregisterStateEnum.OFDWaitingTimeExceeded;
             }
 
             return CashregisterStateEnum.UnknownError;
