@@ -17,7 +17,7 @@ namespace CCNet
     {
         private SerialPort Port { get; set; }
 
-        private BillAcceptorStateEnum _state = BillAcceptorStateEnum.Idle;
+        private BillAcceptorStateEnum _state = BillAcceptorStateEnum.Regular;
 
         private byte[] buffer;
 
@@ -73,7 +73,7 @@ namespace CCNet
         #region Свойства интерфейса IBillAcceptor
         public BillAcceptorModel BillAcceptorType
         {
-            get { return BillAcceptorModel.CCNET; }
+            get { return BillAcceptorModel.CCNet; }
         }
 
         public string BillAcceptor
@@ -194,9 +194,9 @@ namespace CCNet
                         }
                         else
                         {
-                            if (type == ResponseType.NO_ANSWER && _state != BillAcceptorStateEnum.Disconnected)
+                            if (type == ResponseType.NO_ANSWER && _state != BillAcceptorStateEnum.UnitDisabled)
                             {
-                                _state = BillAcceptorStateEnum.Disconnected;
+                                _state = BillAcceptorStateEnum.UnitDisabled;
                                 OnChangeStatus?.Invoke(_state);
                             }
                             SendCommand(CCNetCommand.NACK);
@@ -559,14 +559,14 @@ namespace CCNet
         {
             switch (state)
             {
-                case 27: return BillAcceptorStateEnum.Disconnected;
-                case 65: return BillAcceptorStateEnum.CassetFull;
-                case 66: return BillAcceptorStateEnum.DropCassete;
-                case 67: return BillAcceptorStateEnum.JamAcceptor;
-                case 68: return BillAcceptorStateEnum.JamStacker;
-                case 71: return BillAcceptorStateEnum.FailureCoil;
-                case 69: return BillAcceptorStateEnum.Pause;
-                default: return BillAcceptorStateEnum.Idle;
+                case 27: return BillAcceptorStateEnum.UnitDisabled;
+                case 65: return BillAcceptorStateEnum.CasseteFull;
+                case 66: return BillAcceptorStateEnum.CasseteOut;
+                case 67: return BillAcceptorStateEnum.BillValidatorJammed;
+                case 68: return BillAcceptorStateEnum.CassetteJammed;
+                case 71: return BillAcceptorStateEnum.UnknownError;
+                case 69: return BillAcceptorStateEnum.Fishing;
+                default: return BillAcceptorStateEnum.Regular;
             }
         }
         #endregion

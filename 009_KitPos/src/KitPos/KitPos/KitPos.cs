@@ -110,7 +110,7 @@ namespace KitPos
             SerialWrite(Command.SetValue, Enc.GetBytes("LOGIN="    + Login));
             SerialWrite(Command.SetValue, Enc.GetBytes("PASSWORD=" + Password));
 
-            CState = CashlessState.WaitCommand;
+            CState = CashlessState.Wait;
             if (OnChangeState != null) OnChangeState(CState);
         }
 
@@ -120,7 +120,7 @@ namespace KitPos
         /// </summary>
         public bool OperationInProgress
         {
-            get { return CState == CashlessState.InProgress; }
+            get { return CState == CashlessState.Payment; }
         }
 
         /// <summary>
@@ -242,8 +242,8 @@ namespace KitPos
             {
                 switch (CState)
                 {
-                    case CashlessState.WaitCommand: Console.WriteLine("Ридер ожидает команду. Можем активировать"); break;
-                    case CashlessState.Prepare:
+                    case CashlessState.Wait: Console.WriteLine("Ридер ожидает команду. Можем активировать"); break;
+                    case CashlessState.Active:
                         Console.WriteLine("Ридер уже активирован");
                         if (activateSum != PaymentSum)
                         {
@@ -256,7 +256,7 @@ namespace KitPos
                             return;
                         }
                         break;
-                    case CashlessState.InProgress:
+                    case CashlessState.Payment:
                         Logs.Message("Платеж уже проводится. Отбой команды активации.");
                         return;
                 }
@@ -277,21 +277,21 @@ namespace KitPos
             lock (Locker)
             {
                 // На самом деле, порт может быть уже закрыт, когда пришел статус неправильной суммы
-                if (!Port.IsOpen && CState != CashlessState.WaitCommand)
+                if (!Port.IsOpen && CState != CashlessState.Wait)
                 {
-                    CState = CashlessState.WaitCommand;
+                    CState = CashlessState.Wait;
                     if (OnChangeState != null) OnChangeState(CState);
                 }
 
                 switch (CState)
                 {
-                    case CashlessState.WaitCommand: Console.WriteLine("Ридер уже деактивирован."); break;
-                    case CashlessState.Prepare:
+                    case CashlessState.Wait: Console.WriteLine("Ридер уже деактивирован."); break;
+                    case CashlessState.Active:
                         Console.WriteLine("Отправляем команду деактивации ридера.");
                         SerialWrite(Command.BreakSession, null);
                         Thread.Sleep(250);
                         break;
-                    case CashlessState.InProgress: Console.WriteLine("Платеж уже в обработке. Ждем завершения"); break;
+                    case CashlessState.Payment: Console.WriteLine("Платеж уже в обработке. Ждем завершения"); break;
                 }
             }
         }
@@ -371,9 +371,9 @@ namespace KitPos
                             case State.ConfigError:
                             case State.ConnectionError:
                             case State.PaymentError:
-                                if (CState != CashlessState.WaitCommand)
+                                if (CState != CashlessState.Wait)
                                 {
-                                    CState = CashlessState.WaitCommand;
+                                    CState = CashlessState.Wait;
                                     if (OnChangeState != null) OnChangeState(CState);
                                 }
                                 break;
@@ -445,9 +445,9 @@ namespace KitPos
             // Ответ
             SerialWrite(Command.Answer, rdata, cashlesAnswer.Number);
             
-            if (CState != CashlessState.WaitCommand)
+            if (CState != CashlessState.Wait)
             {
-                CState = CashlessState.WaitCommand;
+                CState = CashlessState.Wait;
                 if (OnChangeState != null) OnChangeState(CState);
             }
         }
@@ -466,7 +466,7 @@ namespace KitPos
                     // Игнорируем GANMA. Тип работы с нами определяется портом.
                     PortString = st.Replace("PORT=", string.Empty);
 
-                    CState = CashlessState.InProgress;
+                    CState = CashlessState.Payment;
                     if (OnChangeState != null) OnChangeState(CState);
                 }
             }
@@ -572,18 +572,18 @@ namespace KitPos
                     {
                         case Command.StartSession:
                             PaymentSum = (data[1] << 8) + data[0];
-                            if (CState != CashlessState.Prepare)
+                            if (CState != CashlessState.Active)
                             {
-                                CState = CashlessState.Prepare;
+                                CState = CashlessState.Active;
                                 if (OnChangeState != null) OnChangeState(CState);
                             }
                             break;
 
                         case Command.BreakSession:
                             PaymentSum = 0;
-                            if (CState != CashlessState.WaitCommand)
+                            if (CState != CashlessState.Wait)
                             {
-                                CState = CashlessState.WaitCommand;
+                                CState = CashlessState.Wait;
                                 if (OnChangeState != null) OnChangeState(CState);
                             }
                             break;

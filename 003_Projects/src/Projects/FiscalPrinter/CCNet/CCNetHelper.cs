@@ -2,7 +2,7 @@ namespace CCNet
 {
     internal static class CCNetHelper
     {
-        public static int GetTimeout(CCNetCommand command)
+        public static int GetTimeout(this CCNetCommand command)
         {
             switch (command)
             {

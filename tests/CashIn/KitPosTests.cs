@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using hardware.Common.CashlessDevice;
+using hardware.Common.Enums;
+using hardware.Common.PortSettings;
+using KitPos.Enums;
+using KitPos.Helpers;
+using Tests.Serial;
+using Xunit;
+
+namespace Tests.CashIn
+{
+	public class KitPosTests
+	{
+		[Fact]
+		public void RequestsAndAnswersAreFramed()
+		{
+			byte[] request = RequestBuilder.GetRequest(Command.StartSession, 7, new byte[] { 0x2C, 0x01 });
+			Assert.Equal(new byte[] { 0x3A, 0x24, 7, 2, 0, 0x2C, 0x01, 0x0A }, request);
+
+			// Кадр длиной в 64 байта дополняется нулем
+			Assert.Equal(65, RequestBuilder.GetRequest(Command.SetValue, 1, new byte[58]).Length);
+
+			var answer = ResponseParser.GetAnswer(new byte[] { 0x3A, 0x3E, 9, 1, 0, 0x05, 0x0A });
+			Assert.Equal(AnswerType.Answer, answer.Type);
+			Assert.Equal(9, answer.Number);
+			Assert.Equal(new byte[] { 0x05 }, answer.Data);
+		}
+
+		[Fact]
+		public void CardPaymentFromArmingToSumAccepted()
+		{
+			var standIn = new KitPosStandIn();
+			using (var pty = new PtyPair())
+			{
+				pty.Responder = standIn.Answer;
+				ICashlessDevice reader = new global::KitPos.KitPos(pty.DevicePort, "kiosk", "secret", DefaultSettings.GetCashlessPortSettings(CashlessDeviceModel.KitPos));
+				using (reader)
+				{
+					int accepted = 0;
+					var states = new List<CashlessState>();
+					reader.SumAccepted += sum => accepted = sum;
+					reader.OnChangeState += state => { lock (states) states.Add(state); };
+
+					reader.StartAccept(300);
+					new Thread(reader.WorkCycle) { IsBackground = true }.Start();
+
+					Assert.True(SpinWait.SpinUntil(() => accepted != 0, 20000));
+					Assert.Equal(300, accepted);
+					Assert.Equal("PAY 300", standIn.BankRequest);
+					lock (states)
+						Assert.Equal(new[] { CashlessState.Wait, CashlessState.Active, CashlessState.Payment, CashlessState.Wait }, states.ToArray());
+				}
+			}
+		}
+	}
+}
