@@ -639,7 +639,7 @@ namespace CCTalk
 		{
 		}
 
-		public override CoinAcceptorModel CoinAcceptorType => CoinAcceptorModel.MicrocoinSp;
+		public override CoinAcceptorModel CoinAcceptorType => CoinAcceptorModel.Microcoin;
 
 		public override string CoinAcceptor => EnumHelper.GetTypeDescription(CoinAcceptorType);
 

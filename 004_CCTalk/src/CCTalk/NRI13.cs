@@ -14,7 +14,7 @@ namespace CCTalk
 
         public override CoinAcceptorModel CoinAcceptorType
         {
-            get { return CoinAcceptorModel.NRI_13; }
+            get { return CoinAcceptorModel.NRI13; }
         }
 
         public override string CoinAcceptor

@@ -164,7 +164,7 @@ namespace Galratix
 
 		public virtual BillDispenserModel DispenserModel
 		{
-			get { return BillDispenserModel.Unknown; }
+			get { return BillDispenserModel.None; }
 		}
 
 		public virtual void Dispose()

@@ -12,7 +12,7 @@ namespace Galratix
 
 
 	
-	     public BillDispenserModel Model { get { return BillDispenserModel.GalratixLCDM1000; } }
+	     public override BillDispenserModel DispenserModel { get { return BillDispenserModel.GalratixLDCM1000; } }
                         
 				
 

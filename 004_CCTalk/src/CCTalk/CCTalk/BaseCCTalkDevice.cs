@@ -125,16 +125,16 @@ namespace CCTalk
         {
             byte[] aAnswer = null;
             Client.Port = Port;
-            SRequest aRequest = new SRequest((byte)Command.InhibitAcceptor)
+            SRequest aRequest = new SRequest((byte)Command.PartialEnable)
             {
                 data = mInhibitMask
             };
             if (!Send(aRequest, out aAnswer))
                 return false;
-            aRequest = new SRequest((byte)Command.SeNonCrit) { data = new byte[] { 0 } };
+            aRequest = new SRequest((byte)Command.AllEnable) { data = new byte[] { 0 } };
             if (!Send(aRequest, out aAnswer))
                 return false;
-            aRequest = new SRequest((byte)Command.GetActiveValue);
+            aRequest = new SRequest((byte)Command.GetLastStatuses);
             if (!Send(aRequest, out aAnswer))
                 return false;
             ECounter = aAnswer[0];
@@ -144,13 +144,13 @@ namespace CCTalk
         public bool Activate()
         {
             byte[] aAnswer = null;
-            SRequest aRequest = new SRequest((byte)Command.SeNonCrit) { data = new byte[] { 1 } };
+            SRequest aRequest = new SRequest((byte)Command.AllEnable) { data = new byte[] { 1 } };
             if (!Send(aRequest, out aAnswer))
             {
                 Logs.Trace("BaseCCTalkDevice.Activate -> activation fail", TraceCategoryEnum.HARDWARE);
                 return false;
             }
-            aRequest = new SRequest((byte)Command.GetActiveValue);
+            aRequest = new SRequest((byte)Command.GetLastStatuses);
             if (!Send(aRequest, out aAnswer))
             {
                 Logs.Trace("BaseCCTalkDevice.Activate -> get_last_status fail", TraceCategoryEnum.HARDWARE);
@@ -167,7 +167,7 @@ namespace CCTalk
                 MustStop = true;
             }
             System.Threading.Thread.Sleep(200);
-            SRequest aRequest = new SRequest((byte)Command.SeNonCrit) { data = new byte[] { 0 } };
+            SRequest aRequest = new SRequest((byte)Command.AllEnable) { data = new byte[] { 0 } };
             byte[] aAnswer = null;
             bool result = Send(aRequest, out aAnswer, attemptions: 2);
             if (!result)
@@ -204,7 +204,7 @@ namespace CCTalk
 
         public void WorkCycle()
         {
-            SRequest aRequest = new SRequest((byte)Command.GetActiveValue);
+            SRequest aRequest = new SRequest((byte)Command.GetLastStatuses);
             byte[] aAnswer = null;
             try
             {

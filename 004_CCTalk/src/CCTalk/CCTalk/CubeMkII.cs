@@ -48,7 +48,7 @@ namespace CCTalk
         #region  IModule
         public CoinHopperModel HopperModel
         {
-            get { return CoinHopperModel.HOPPER_CUBE_II; }
+            get { return CoinHopperModel.CubeMkIICCTalk; }
         }
 
         public string HopperName
@@ -74,7 +74,7 @@ namespace CCTalk
             try
             {
                 byte[] result = null;
-                if (Client.Send2(new SRequest((byte)Command.GetStatus), out result))
+                if (Client.Send2(new SRequest((byte)Command.PayoutStatus), out result))
                 {
                     BitArray status = new BitArray(new byte[] { result[1] });                    
                     bool lowLevel = status[0];
@@ -107,7 +107,7 @@ namespace CCTalk
                                 switch (param)
                                 {
                                     case "SCH2":
-                                        if (Client.Send2(new SRequest((byte)Command.GetBuildCode), out result))
+                                        if (Client.Send2(new SRequest((byte)Command.BuildCode), out result))
                                         {
                                             SecureBytes = new byte[result.Length - 1];
                                             Array.Copy(result, 1, SecureBytes, 0, result.Length - 1);
@@ -178,7 +178,7 @@ namespace CCTalk
                         if (disabled)
                         {
                             byte[] program_coins = new byte[] { 165 };
-                            bool result_Activate = Client.Send2(new SRequest((byte)Command.SetCoinsPerPulse) { data = program_coins }, out result);
+                            bool result_Activate = Client.Send2(new SRequest((byte)Command.EnableHopper) { data = program_coins }, out result);
                             if (!result_Activate || result[0] != 0)
                                 throw new Exception("не удалось активировать хоппер");
                         }
@@ -196,11 +196,11 @@ namespace CCTalk
                             data[data.Length - 1] = (byte)cnt;
                             int try_pool_hopper = 0;
                             byte BeforeEvent = 0;
-                            if (Client.Send2(new SRequest((byte)Command.DispenseHopperCoins) { data = data }, out result))
+                            if (Client.Send2(new SRequest((byte)Command.DispenseCoins) { data = data }, out result))
                                 do
                                 {
                                     System.Threading.Thread.Sleep(500);
-                                    if (!Client.Send2(new SRequest((byte)Command.DispenseHopperStatus), out result))
+                                    if (!Client.Send2(new SRequest((byte)Command.StatusHopper), out result))
                                         break;
                                     if (result[3] == BeforeEvent)
                                         try_pool_hopper++;
@@ -213,7 +213,7 @@ namespace CCTalk
                                     if (try_pool_hopper >= 5)
                                     {
                                         count = 0;
-                                        Client.Send2(new SRequest((byte)Command.ResetDevice), out result);
+                                        Client.Send2(new SRequest((byte)Command.Reset), out result);
                                         System.Threading.Thread.Sleep(333);
                                         break;
                                     }

@@ -46,7 +46,7 @@ namespace CCTalk
         #region  IModule
         public CoinHopperModel HopperModel
         {
-            get { return CoinHopperModel.SA_592_LC; }
+            get { return CoinHopperModel.SA595LC; }
         }
 
         public string HopperName
@@ -72,7 +72,7 @@ namespace CCTalk
             try
             {
                 byte[] result = null;
-                if (Client.Send2(new SRequest((byte)Command.GetStatus), out result))
+                if (Client.Send2(new SRequest((byte)Command.PayoutStatus), out result))
                 {
                     BitArray status = new BitArray(new byte[] { result[1] });                    
                     bool lowLevel = status[0];
@@ -137,7 +137,7 @@ namespace CCTalk
                     Port.Open();
                 byte[] result = null;
                 byte[] program_coins = new byte[] { 165 };
-                Client.Send2(new SRequest((byte)Command.SetCoinsPerPulse) { data = program_coins }, out result);
+                Client.Send2(new SRequest((byte)Command.EnableHopper) { data = program_coins }, out result);
                 byte s_max = 25;
                 // wait pool
                 while (count > 0)
@@ -152,11 +152,11 @@ namespace CCTalk
                     data[data.Length - 1] = (byte)cnt;
                     int try_pool_hopper = 0;
                     byte BeforeEvent = 0;
-                    if (Client.Send2(new SRequest((byte)Command.DispenseHopperCoins) { data = data }, out result))
+                    if (Client.Send2(new SRequest((byte)Command.DispenseCoins) { data = data }, out result))
                         do
                         {
                             System.Threading.Thread.Sleep(100);
-                            if (!Client.Send2(new SRequest((byte)Command.DispenseHopperStatus), out result))
+                            if (!Client.Send2(new SRequest((byte)Command.StatusHopper), out result))
                                 break;
                             if (result[3] == BeforeEvent)
                                 try_pool_hopper++;
@@ -169,7 +169,7 @@ namespace CCTalk
                             if (try_pool_hopper >= 10)
                             {
                                 count = 0;
-                                Client.Send2(new SRequest((byte)Command.ResetDevice), out result);
+                                Client.Send2(new SRequest((byte)Command.Reset), out result);
                                 System.Threading.Thread.Sleep(333);
                                 break;
                             }

@@ -6,5 +6,6 @@ namespace hardware.Common.Enums
         NRI13,
         Microcoin,
         SCA1,
+        ICT,
     }
 }
