@@ -243,12 +243,12 @@ namespace Network
                     else if (num >= 25 && num < 32)
                         return Types.SignalLevelEnum.Great;
                     else
-                        return Types.SignalLevelEnum.Unknown;
+                        return Types.SignalLevelEnum.Undefined;
                 }
                 catch (Exception ex)
                 {
                     Logs.Trace(ex, TraceCategoryEnum.Error);
-                    return Types.SignalLevelEnum.Unknown;
+                    return Types.SignalLevelEnum.Undefined;
                 }
             }
             catch (Exception ex)
@@ -259,13 +259,13 @@ namespace Network
             {
                 CloseSerialPort(port);
             }
-            return Types.SignalLevelEnum.Unknown;
+            return Types.SignalLevelEnum.Undefined;
         }
 
         public Types.CellularProviderEnum GetProvider()
         {
             SerialPort port = GetSerialPort();
-            Types.CellularProviderEnum provider = Types.CellularProviderEnum.Uncknown;
+            Types.CellularProviderEnum provider = Types.CellularProviderEnum.Undefined;
 
             try
             {
