@@ -51,7 +51,7 @@ namespace GUIModel.Logic
         private static string Translit(string filter)
         {
             var translit = string.Empty;
-            TranslitConverter.ConvertWord(filter, ref translit);
+            TranslitConverter.ConvertWord(filter, out translit);
 
             // Если вдруг не прошло преобразование, то просто делаем копию
             if (string.IsNullOrEmpty(translit))

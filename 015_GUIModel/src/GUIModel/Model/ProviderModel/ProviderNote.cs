@@ -10,24 +10,4 @@ namespace GUIModel.Model.ProviderModel
 
         public string NoteText { get; set; }
     }
-
-    public enum NoteType
-    {
-        /// <summary>
-        /// Ограничения и примечания
-        /// </summary>
-        LimitsAndNotes,
-        /// <summary>
-        /// О комиссии
-        /// </summary>
-        CommissionInformation,
-        /// <summary>
-        /// Лицевой счет
-        /// </summary>
-        NumberOfAccount,
-        /// <summary>
-        /// Номер телефона
-        /// </summary>
-        PhoneNumber
-    }
 }

@@ -13,7 +13,7 @@ namespace GUIModel.Logic.Builder
 
             GetGroupByCode("tv").Childs.Add(GetGroupByCode("rt"));
 
-            GetGroupByCode("tv").Childs.Add(new GroupElement
+            new GroupElement
             {
                 Parent = GetGroupByCode("tv"),
                 UIElement = new UIElementInfo
@@ -23,10 +23,10 @@ namespace GUIModel.Logic.Builder
                 },
                 GroupCode = "3color",
                 IsProviderWrapper = true
-            });
+            };
 
 
-            GetGroupByCode("3color").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("3color"),
                 UIElement = new UIElementInfo
@@ -48,9 +48,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("3color").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("3color"),
                 UIElement = new UIElementInfo
@@ -72,9 +72,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("3color").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("3color"),
                 UIElement = new UIElementInfo
@@ -96,9 +96,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("3color").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("3color"),
                 UIElement = new UIElementInfo
@@ -120,9 +120,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("tv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("tv"),
                 UIElement = new UIElementInfo
@@ -143,9 +143,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("tv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("tv"),
                 UIElement = new UIElementInfo
@@ -166,9 +166,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("tv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("tv"),
                 UIElement = new UIElementInfo
@@ -189,9 +189,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("tv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("tv"),
                 UIElement = new UIElementInfo
@@ -212,9 +212,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("tv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("tv"),
                 UIElement = new UIElementInfo
@@ -235,9 +235,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("tv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("tv"),
                 UIElement = new UIElementInfo
@@ -258,9 +258,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("tv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("tv"),
                 UIElement = new UIElementInfo
@@ -281,9 +281,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("tv").Childs.Add(new GroupElement
+            new GroupElement
             {
                 Parent = GetGroupByCode("tv"),
                 UIElement = new UIElementInfo
@@ -293,10 +293,10 @@ namespace GUIModel.Logic.Builder
                 },
                 GroupCode = "sofatv",
                 IsProviderWrapper = true
-            });
+            };
 
 
-            GetGroupByCode("sofatv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("sofatv"),
                 UIElement = new UIElementInfo
@@ -317,9 +317,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("sofatv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("sofatv"),
                 UIElement = new UIElementInfo
@@ -340,9 +340,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("sofatv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("sofatv"),
                 UIElement = new UIElementInfo
@@ -363,9 +363,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("sofatv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("sofatv"),
                 UIElement = new UIElementInfo
@@ -386,9 +386,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("sofatv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("sofatv"),
                 UIElement = new UIElementInfo
@@ -409,9 +409,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("sofatv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("sofatv"),
                 UIElement = new UIElementInfo
@@ -432,9 +432,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("sofatv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("sofatv"),
                 UIElement = new UIElementInfo
@@ -455,11 +455,11 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
 
 
-            GetGroupByCode("tv").Childs.Add(new GroupElement
+            new GroupElement
             {
                 Parent = GetGroupByCode("tv"),
                 UIElement = new UIElementInfo
@@ -469,10 +469,10 @@ namespace GUIModel.Logic.Builder
                 },
                 GroupCode = "ufanettv",
                 IsProviderWrapper = true
-            });
+            };
 
 
-            GetGroupByCode("ufanettv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("ufanettv"),
                 UIElement = new UIElementInfo
@@ -493,9 +493,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("ufanettv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("ufanettv"),
                 UIElement = new UIElementInfo
@@ -516,9 +516,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("tv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("tv"),
                 UIElement = new UIElementInfo
@@ -539,9 +539,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("tv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("tv"),
                 UIElement = new UIElementInfo
@@ -562,9 +562,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("tv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("tv"),
                 UIElement = new UIElementInfo
@@ -585,9 +585,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("tv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("tv"),
                 UIElement = new UIElementInfo
@@ -608,9 +608,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("tv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("tv"),
                 UIElement = new UIElementInfo
@@ -631,9 +631,9 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
-            GetGroupByCode("tv").Childs.Add(new ProviderElement
+            new ProviderElement
             {
                 Parent = GetGroupByCode("tv"),
                 UIElement = new UIElementInfo
@@ -654,7 +654,7 @@ namespace GUIModel.Logic.Builder
                         }
                     }
                 }
-            });
+            };
 
             GetGroupByCode("tv").Childs.Add(GetProviderById("addprv"));
 
@@ -715,7 +715,7 @@ namespace GUIModel.Logic.Builder
         /// </summary>
         private static void BuildGroups()
         {
-            Root.Childs.Add(new GroupElement
+            new GroupElement
                                 {
                                     Parent = Root,
                                     UIElement =
@@ -725,10 +725,10 @@ namespace GUIModel.Logic.Builder
                                                 Image = "Mobile.png"
                                             },
                                     GroupCode = "mobile"
-                                });
+                                };
 
 
-            Root.Childs.Add(new GroupElement
+            new GroupElement
                                 {
                                     Parent = Root,
                                     UIElement =
@@ -738,9 +738,9 @@ namespace GUIModel.Logic.Builder
                                                 Image = "Internet.png"
                                             },
                                     GroupCode = "internet"
-                                });
+                                };
 
-            Root.Childs.Add(new GroupElement
+            new GroupElement
             {
                 Parent = Root,
                 UIElement =
@@ -750,9 +750,9 @@ namespace GUIModel.Logic.Builder
                         Image = "TV.png"
                     },
                 GroupCode = "tv"
-            });
+            };
 
-            Root.Childs.Add(new GroupElement
+            new GroupElement
             {
                 Parent = Root,
                 UIElement =
@@ -762,9 +762,9 @@ namespace GUIModel.Logic.Builder
                         Image = "Other.png"
                     },
                 GroupCode = "other"
-            });
+            };
 
-            Root.Childs.Add(new GroupElement
+            new GroupElement
             {
                 Parent = Root,
                 UIElement =
@@ -774,9 +774,9 @@ namespace GUIModel.Logic.Builder
                         Image = "Ecommerce.png"
                     },
                 GroupCode = "ecommerce"
-            });
+            };
 
-            Root.Childs.Add(new GroupElement
+            new GroupElement
             {
                 Parent = Root,
                 UIElement =
@@ -786,9 +786,9 @@ namespace GUIModel.Logic.Builder
                         Image = "Banks.png"
                     },
                 GroupCode = "banks"
-            });
+            };
 
-            Root.Childs.Add(new GroupElement
+            new GroupElement
             {
                 Parent = Root,
                 UIElement =
@@ -798,9 +798,9 @@ namespace GUIModel.Logic.Builder
                         Image = "Utilities.png"
                     },
                 GroupCode = "utilities"
-            });
+            };
 
-            Root.Childs.Add(new GroupElement
+            new GroupElement
             {
                 Parent = Root,
                 UIElement =
@@ -810,9 +810,9 @@ namespace GUIModel.Logic.Builder
                         Image = "Phone.png"
                     },
                 GroupCode = "phone"
-            });
+            };
 
-            Root.Childs.Add(new GroupElement
+            new GroupElement
                                 {
                                     Parent = Root,
                                     UIElement =
@@ -822,7 +822,7 @@ namespace GUIModel.Logic.Builder
                                                 Image = string.Empty
                                             },
                                     GroupCode = "hidden"
-                                });
+                                };
 
 
 

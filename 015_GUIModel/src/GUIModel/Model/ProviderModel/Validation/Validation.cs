@@ -48,10 +48,4 @@ namespace GUIModel.Model.ProviderModel.Validation
             return new Validation { Type = ValidationType.Offline, IsStrong = strong, ValidateFunction = func};
         }
     }
-
-    public enum ValidationType
-    {
-        Offline,
-        Online
-    }
 }
