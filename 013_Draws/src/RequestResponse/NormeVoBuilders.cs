@@ -83,7 +83,7 @@ namespace BellaTro.RequestResponse
                 drawNumber = 0;
 
             var permitted_time = TimeHelper.UnixTimeNow(out var tz);
-            return $"REQUEST_TIME={permitted_time}&GAME_ID={(int)game}&BET=\"{combination}{auto}\"&BET_FLAGS={bet_flags}&PRICE_REQUESTED={(combinationCost * 100).ToString()}&PLAYER_INFO_ID=1&PLAYER_INFO=\"7{phonenumber}\"&TZ=\"{tz}\"&DRAWS_NUMBER={drawsCount}&BET_MULTIPLIER={multiplier}&PREFERRED_DRAW={drawNumber}";
+            return $"REQUEST_TIME={permitted_time}&GAME_ID={(int)game}&BET=\"{combination}{auto}\"&BET_FLAGS={bet_flags}&PRICE_REQUESTED={(long)(combinationCost * 100)}&PLAYER_INFO_ID=1&PLAYER_INFO=\"7{phonenumber}\"&TZ=\"{tz}\"&DRAWS_NUMBER={drawsCount}&BET_MULTIPLIER={multiplier}&PREFERRED_DRAW={drawNumber}";
         }
 
         public static string GetWinRequest(long phoneNumber, long ticketID, string ticketPin, decimal sum)

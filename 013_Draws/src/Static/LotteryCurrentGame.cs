@@ -1,6 +1,5 @@
 using System;
 using BellaTro.Enums;
-using BellaTro.Models;
 
 namespace BellaTro.Static
 {

@@ -33,7 +33,7 @@ namespace BellaTro.Static
         public static void LogIn(long phonenumber, string pincode)
         {
             LogOut();
-            if (phonenumber.ToString().Length == 10 || pincode.Length == 6)
+            if (phonenumber.ToString().Length == 10 && pincode.Length == 6)
             {
                 PhoneNumber = phonenumber;
                 PinCode = pincode;
