@@ -96,6 +96,8 @@ namespace Tests.CashIn
 					Assert.Equal(100, offered);
 					Assert.Equal(100, accepted);
 
+					// Купюра уложена, валидатор снова ждет; теперь он видит подделку
+					Assert.True(SpinWait.SpinUntil(() => standIn.State == 0x14, 5000));
 					standIn.State = 0x45;
 					Assert.True(SpinWait.SpinUntil(() => { lock (states) return states.Contains(BillAcceptorStateEnum.Fishing); }, 5000));
 				}
