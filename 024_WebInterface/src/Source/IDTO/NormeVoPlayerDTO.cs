@@ -37,19 +37,19 @@ namespace DataTransferObjects
 
         public Request_NormeVoPlayer(int requestType, string requestText)
         {
-            RequestType = requestType;
+            PlayerRequestType = requestType;
             RequestText = requestText;
         }
 
         [SignedMember]
-        public int RequestType { get; set; }
+        public int PlayerRequestType { get; set; }
         public string RequestText { get; set; }
 
         public override bool IsValid
         {
             get
             {
-                if (RequestType < 1 || String.IsNullOrEmpty(RequestText)) return false;
+                if (PlayerRequestType < 1 || String.IsNullOrEmpty(RequestText)) return false;
 
                 return true;
             }
