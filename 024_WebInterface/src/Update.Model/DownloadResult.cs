@@ -1,0 +1,7 @@
+namespace Update.Model
+{
+    public enum DownloadResult
+    {
+        DownloadIsInterrupted
+    }
+}
