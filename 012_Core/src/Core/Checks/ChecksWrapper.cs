@@ -121,7 +121,7 @@ namespace Core.Checks
         /// <param name="provider">Сервис</param>
         /// <param name="shortCheck">Заполнение короткого фискального чека</param>
         /// <returns>Текст ЧЕКА</returns>
-        public static string GetFiscalReceiptText(System.Collections.Generic.Dictionary<ReceiptField, string> fields, Provider provider, bool shortCheck)
+        public static string GetFiscalReceiptText(System.Collections.Generic.Dictionary<ReceiptField, string> fields, Provider provider, bool shortCheck = false)
         {
             if (PaymentReceiptFactory != null)
             {

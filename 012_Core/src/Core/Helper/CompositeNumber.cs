@@ -20,7 +20,7 @@ namespace Core.Helper
                         var textField = field as GUIModel.Model.ProviderModel.Fields.TextField;
 
                         // Здесь маска выбирается на основе типа поля.
-                        var autoMask = field.FieldType == GUIModel.Model.ProviderModel.Fields.FieldTypeEnum.TelephoneNumber
+                        var autoMask = field.FieldType == GUIModel.Model.ProviderModel.Fields.FieldTypeEnum.MobilePhone
                             ? "+7 (XXX) XXX-XX-XX"
                             : textField.Mask;
                         

@@ -72,7 +72,7 @@ namespace Core.CustomProviders
 									case MaskType.String:
 										newField = new TextField
 											           {
-												           FieldType = FieldTypeEnum.Text,
+												           FieldType = FieldTypeEnum.Regular,
 												           RegularExpression = "^.{1,128}$",
 												           Key = field.Key,
 												           Name = field.Name,
@@ -89,7 +89,7 @@ namespace Core.CustomProviders
 										{
 											newField = new TextField
 													{
-														FieldType = FieldTypeEnum.Text,
+														FieldType = FieldTypeEnum.Regular,
 														RegularExpression = "^\\d{1,20}$",
 														Key = field.Key,
 														Name = field.Name,
@@ -121,7 +121,7 @@ namespace Core.CustomProviders
 								case MaskType.Phone:
 										newField = new TextField()
 													{
-														FieldType = FieldTypeEnum.Phone,
+														FieldType = FieldTypeEnum.MobilePhone,
 														Key = field.Key,
 														Name = field.Name,
 														Header = field.Name,

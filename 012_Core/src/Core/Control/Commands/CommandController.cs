@@ -46,7 +46,7 @@ namespace Core.Control.Commands
         /// Добавление команд из контейнера
         /// </summary>
         /// <param name="commands">Набор комманд</param>
-        public static void AddCommands(Command[] commands)
+        public static void AddCommands(params Command[] commands)
         {
             if (commands == null || commands.Length == 0) return;
 

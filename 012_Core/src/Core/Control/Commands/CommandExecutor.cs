@@ -4,7 +4,6 @@ namespace Core.Control.Commands
     using System.Collections.Generic;
     using System.Linq;
     using System.Threading;
-    using Helpers.Config;
     using Helpers.Tracing;
 
     /// <summary>

@@ -3,7 +3,6 @@ namespace Core.Control.Commands
     using System;
     using System.Collections.Generic;
     using Core.Store;
-    using Helpers.Config;
     using Helpers.Tracing;
 
     /// <summary>

@@ -140,6 +140,10 @@ namespace Core.Control.Statuses {
         /// Накопившиеся платежи могут говорить об отсутствии связи с сервером.
         /// </summary>
         [Description("Накопил 3 или более непроведенных платежей")]
-        ThreeNotSendedPayments              = 1010
+        ThreeNotSendedPayments              = 1010,
+        [Description("Тест принтера завершен")]
+        PrinterTestComplete                 = 13,
+        [Description("Купюра уложена в стэкер")]
+        BillAcceptorBillStacked             = 28
     }
 }

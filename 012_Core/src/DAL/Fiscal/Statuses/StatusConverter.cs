@@ -13,7 +13,7 @@ namespace Core.Control.Statuses
 		{
 			switch (status)
 			{
-				case PrinterStateEnum.PrinterDisabled:
+				case PrinterStateEnum.UnitDisabled:
 					return StatusEnum.PrinterDisabled;
 				case PrinterStateEnum.NoPaper:
 					return StatusEnum.NoPaper;
@@ -23,11 +23,11 @@ namespace Core.Control.Statuses
 					return StatusEnum.PaperJammed;
 				case PrinterStateEnum.PrintError:
 					return StatusEnum.PrintError;
-				case PrinterStateEnum.PrinterInitError:
+				case PrinterStateEnum.InitError:
 					return StatusEnum.PrinterInitError;
-				case PrinterStateEnum.PrinterUnknownError:
+				case PrinterStateEnum.UnknownError:
 					return StatusEnum.PrinterUnknownError;
-				case PrinterStateEnum.PrinterCowerOpened:
+				case PrinterStateEnum.CowerOpened:
 					return StatusEnum.PrinterCowerOpened;
 				case PrinterStateEnum.CutterError:
 					return StatusEnum.CutterError;
@@ -40,16 +40,16 @@ namespace Core.Control.Statuses
 		{
 			switch (status)
 			{
-				case BillAcceptorStateEnum.BillAcceptorDisabled:
+				case BillAcceptorStateEnum.UnitDisabled:
 					return StatusEnum.BillAcceptorDisabled;
 				case BillAcceptorStateEnum.CasseteOut:
 					return StatusEnum.CasseteOut;
 				case BillAcceptorStateEnum.CasseteFull:
 					return StatusEnum.CasseteFull;
-				case BillAcceptorStateEnum.BillAcceptorJammed:
-				case BillAcceptorStateEnum.BillsJammed:
+				case BillAcceptorStateEnum.BillValidatorJammed:
+				case BillAcceptorStateEnum.CassetteJammed:
 					return StatusEnum.BillAcceptorJammed;
-				case BillAcceptorStateEnum.BillAcceptorUnknownError:
+				case BillAcceptorStateEnum.UnknownError:
 					return StatusEnum.BillAcceptorUnknownError;
 				default:
 					return StatusEnum.Regular;
@@ -68,11 +68,11 @@ namespace Core.Control.Statuses
 					return StatusEnum.CashregisterOFDWaitingTimeExceeded;
 				case CashregisterStateEnum.PrinterError:
 					return StatusEnum.CashregisterPrinterError;
-				case CashregisterStateEnum.CashregisterInitError:
+				case CashregisterStateEnum.InitError:
 					return StatusEnum.CashregisterInitError;
-				case CashregisterStateEnum.CashregisterUnknownError:
+				case CashregisterStateEnum.UnknownError:
 					return StatusEnum.CashregisterUnknownError;
-				case CashregisterStateEnum.CashregisterNoConnection:
+				case CashregisterStateEnum.NoAnswer:
 					return StatusEnum.CashregisterNoConnection;
 				default:
 					return StatusEnum.Regular;

@@ -80,6 +80,7 @@ namespace Core.Control.Statuses
 			PrinterStatuses.Add(StatusEnum.PrinterUnknownError);
 			PrinterStatuses.Add(StatusEnum.CutterError);
 			PrinterStatuses.Add(StatusEnum.PrinterCowerOpened);
+			PrinterStatuses.Add(StatusEnum.PrinterTestComplete);
 
 			BillAcceptorStatuses = new List<StatusEnum>();
 			BillAcceptorStatuses.Add(StatusEnum.NoBillAcceptor);
@@ -88,6 +89,7 @@ namespace Core.Control.Statuses
 			BillAcceptorStatuses.Add(StatusEnum.BillAcceptorDisabled);
 			BillAcceptorStatuses.Add(StatusEnum.CasseteFull);
 			BillAcceptorStatuses.Add(StatusEnum.BillAcceptorUnknownError);
+			BillAcceptorStatuses.Add(StatusEnum.BillAcceptorBillStacked);
 
 			NetowrkStatuses = new List<StatusEnum>();
 			NetowrkStatuses.Add(StatusEnum.NoConnection);

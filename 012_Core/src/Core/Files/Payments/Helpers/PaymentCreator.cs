@@ -138,14 +138,14 @@ namespace Core.Finances.Payments
             if (ProviderHelper.HasPaymentsSum(data.Provider.Provider) || data.Requisites.Contains("sum="))
             {
                 StringParser semicolon = new StringParser(data.Requisites);
-                var sumfield = data.Provider.Provider.Fields.FirstOrDefault(x => x.FieldType == FieldTypeEnum.SumField) ?? new SumField();
+                var sumfield = data.Provider.Provider.Fields.FirstOrDefault(x => x.FieldType == FieldTypeEnum.Sum) ?? new SumField();
                 string providerSum = semicolon.GetParamValue(sumfield.Key);
                 if (!string.IsNullOrEmpty(providerSum) && DecimalParser.IsDecimalValue(providerSum))
                 {
                     decimal sum = DecimalParser.Parse(providerSum);
                     if (data.Amount > sum)
                     {
-                        if (data.Provider.Provider.Fields.Count(x => x.FieldType == FieldTypeEnum.PhoneField) != 0)
+                        if (data.Provider.Provider.Fields.Count(x => x.FieldType == FieldTypeEnum.MobilePhone) != 0)
                         {
                             return true;
                         }
@@ -161,7 +161,7 @@ namespace Core.Finances.Payments
         private static decimal GetSum(PrepayInfo data)
         {
             StringParser semicolon = new StringParser(data.Requisites);
-            var sumfield = data.Provider.Provider.Fields.FirstOrDefault(x => x.FieldType == FieldTypeEnum.SumField) ?? new SumField();
+            var sumfield = data.Provider.Provider.Fields.FirstOrDefault(x => x.FieldType == FieldTypeEnum.Sum) ?? new SumField();
             return DecimalParser.Parse(semicolon.GetParamValue(sumfield.Key));
         }
 
@@ -171,7 +171,7 @@ namespace Core.Finances.Payments
         private static string GetPhone(PrepayInfo data)
         {
             StringParser semicolon = new StringParser(data.Requisites);
-            var field = data.Provider.Provider.Fields.FirstOrDefault(x => x.FieldType == FieldTypeEnum.PhoneField);
+            var field = data.Provider.Provider.Fields.FirstOrDefault(x => x.FieldType == FieldTypeEnum.MobilePhone);
             return semicolon.GetParamValue(field.Key);
         }
     }

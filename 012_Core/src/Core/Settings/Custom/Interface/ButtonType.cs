@@ -4,6 +4,7 @@ namespace Core.Settings.Custom.Interface {
     [Serializable]
     public enum ThirdButtonType {
         CustomTemplate,
-        Overseas
+        Overseas,
+        URL
     }
 }

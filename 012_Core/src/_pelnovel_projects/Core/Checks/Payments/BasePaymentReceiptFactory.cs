@@ -65,7 +65,7 @@ namespace Core.Checks.Payments
             if (provider.Fields.Count == 1)
             {
                 string val =
-                    provider.Fields[0].FieldType == FieldTypeEnum.Cellular
+                    provider.Fields[0].FieldType == FieldTypeEnum.MobilePhone
                         ? CellularMaskFormatter.FormatPhone(Fields[ReceiptField.Account])
                         : Fields[ReceiptField.Account];
                 AddLine(string.Format("Номер телефона/счета: {0}", Settings.BoldFields.Contains(ReceiptField.Account) ? string.Format("<b>{0}</b>", val) : val));
@@ -96,7 +96,7 @@ namespace Core.Checks.Payments
             if (provider.Fields.Count == 1)
             {
                 string val =
-                    provider.Fields[0].FieldType == FieldTypeEnum.Cellular
+                    provider.Fields[0].FieldType == FieldTypeEnum.MobilePhone
                         ? CellularMaskFormatter.FormatPhone(Fields[ReceiptField.Account])
                         : Fields[ReceiptField.Account];
                 AddLine(string.Format("Номер телефона/счета: {0}", val));
