@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.ServiceModel;
+using System.ServiceModel.Description;
 using System.ServiceModel.Channels;
 using ClientServer;
 using DataTransferObjects;
@@ -54,6 +55,8 @@ namespace RouterStandIn
 		{
 			var host = new ServiceHost(router, new Uri(string.Format("http://127.0.0.1:{0}/Router", port)));
 			host.AddServiceEndpoint(typeof(IRouterService), new BasicHttpBinding(), string.Empty);
+			// Без страницы справки: в Mono ее канал открывается транзакционным и оставляет потоку незакрытый TransactionScope
+			host.Description.Behaviors.Find<ServiceDebugBehavior>().HttpHelpPageEnabled = false;
 			host.Open();
 			return host;
 		}
