@@ -117,19 +117,22 @@ namespace Tests.Coins
 			using (var pty = new PtyPair())
 			{
 				pty.Reply(new byte[] { 0xFF, 0x05, 0x01, 0x01, 0xFA }, new byte[] { 0xFE, 0x06, 0x01, 0x01, 0x01, 0xF9 });
-				pty.Responder = pending => pending.Length == 7 && pending[3] == 0x02 ? new byte[] { 0xFE, 0x08, 0x01, 0x02, 0x00, pending[5], 0x00, 0xF0 } : null;
+				// Хоппер выдает монеты только по кадру, байты которого в сумме дают ноль
+				pty.Responder = pending => pending.Length == 7 && pending[3] == 0x02 && pending.Sum(b => b) % 0x100 == 0
+					? new byte[] { 0xFE, 0x08, 0x01, 0x02, 0x00, pending[5], 0x00, (byte)(0xF7 - pending[5]) } : null;
 				ICoinHopper hopper = new CubeMkIIPulse.CubeMkIIPulse(pty.DevicePort, 10, DefaultSettings.GetCoinHopperPortSettings(CoinHopperModel.CubeMkIIPulse));
 				using (hopper)
 				{
 					Assert.True(hopper.Init());
+					Assert.Equal(12, hopper.ReturnCoins(12));
 					Assert.Equal(70, hopper.ReturnCoins(70));
-					Assert.True(pty.WaitFor(new byte[] { 0xFF, 0x07, 0x01, 0x02, 0x00, 50, 0xF2, 0xFF, 0x07, 0x01, 0x02, 0x00, 20, 0xF2 }));
+					Assert.True(pty.WaitFor(new byte[] { 0xFF, 0x07, 0x01, 0x02, 0x00, 50, 0xC5, 0xFF, 0x07, 0x01, 0x02, 0x00, 20, 0xE3 }));
 				}
 			}
 		}
 
 		[Fact]
-		public void GalratixDispensesFromUpperCassette()
+		public void GalratixDispensesFromEachCassette()
 		{
 			byte[] command = new GalratixCommadBuilder().DispenseUpper(12);
 			Assert.Equal(new byte[] { 0x04, 0x50, 0x02, 0x45, 0x31, 0x32, 0x03, 0x04 ^ 0x50 ^ 0x02 ^ 0x45 ^ 0x31 ^ 0x32 ^ 0x03 }, command);
@@ -138,22 +141,25 @@ namespace Tests.Coins
 			{
 				pty.Responder = pending =>
 				{
-					if (pending.Length < 8 || pending[3] != 0x45)
+					if (pending.Length < 8 || (pending[3] != 0x45 && pending[3] != 0x55))
 						return new byte[0];
 					// Выдано столько, сколько просили, но не больше 10
 					int count = Math.Min((pending[4] - 0x30) * 10 + pending[5] - 0x30, 10);
-					var reply = new byte[] { 0x04, 0x50, 0x02, 0x45, (byte)(0x30 + count / 10), (byte)(0x30 + count % 10), 0x30, 0x30, 0x45, 0x30, 0x03 }.ToList();
+					var reply = new byte[] { 0x04, 0x50, 0x02, pending[3], (byte)(0x30 + count / 10), (byte)(0x30 + count % 10), 0x30, 0x30, 0x45, 0x30, 0x03 }.ToList();
 					reply.Add(reply.Aggregate((byte)0, (x, b) => (byte)(x ^ b)));
 					return new byte[] { 0x06 }.Concat(reply).ToArray();
 				};
-				IBillDispenser dispenser = new GalratixLCDM1000(pty.DevicePort, new[] { 100 }, DefaultSettings.GetDispenserPortSettings(BillDispenserModel.GalratixLDCM1000));
+				IBillDispenser dispenser = new GalratixLCDM1000(pty.DevicePort, new[] { 100, 500 }, DefaultSettings.GetDispenserPortSettings(BillDispenserModel.GalratixLDCM1000));
 				using (dispenser)
 				{
 					Assert.Equal(BillDispenserModel.GalratixLDCM1000, dispenser.DispenserModel);
 					Assert.Equal(10, dispenser.DispenseBills(12, 0));
 					// Верный ответ хост подтверждает байтом ACK
 					Assert.True(pty.WaitFor(command.Concat(new byte[] { 0x06 }).ToArray()));
-					Assert.Throws<ArgumentException>(() => dispenser.DispenseBills(1, 1));
+					// Кассета 1 — нижняя
+					Assert.Equal(1, dispenser.DispenseBills(1, 1));
+					Assert.True(pty.WaitFor(new GalratixCommadBuilder().DispenseLower(1).Concat(new byte[] { 0x06 }).ToArray()));
+					Assert.Throws<ArgumentException>(() => dispenser.DispenseBills(1, 2));
 				}
 			}
 		}

@@ -21,6 +21,7 @@ namespace Tests.Printers
 		{
 			using (var pty = new PtyPair())
 			{
+				pty.Reply(new byte[] { 0x1B, 0x76 }, new byte[] { 0x00 });
 				IPrinter printer = new Av268(pty.DevicePort, DefaultSettings.GetPrinterPortSettings(PrinterModel.AV268));
 				using (printer)
 				{
@@ -31,7 +32,8 @@ namespace Tests.Printers
 					Assert.Equal(PrinterStateEnum.Regular, state);
 					Assert.True(pty.WaitFor(new byte[] { 0x1B, 0x6D }));
 					byte[] bytes = pty.Received;
-					Assert.Equal(new byte[] { 0x1B, 0x21, 0x10, 0x1B, 0x25, 0x00 }, bytes.Take(6));
+					// Сначала запрос состояния (ESC v), затем шрифт и кодовая страница
+					Assert.Equal(new byte[] { 0x1B, 0x76, 0x1B, 0x21, 0x10, 0x1B, 0x25, 0x00 }, bytes.Take(8));
 					Assert.True(PtyPair.IndexOf(bytes, Cp866.GetBytes("Оплата")) > 0);
 					Assert.True(PtyPair.IndexOf(bytes, Cp866.GetBytes("Сумма: 100,00")) > 0);
 				}
@@ -39,19 +41,27 @@ namespace Tests.Printers
 		}
 
 		[Fact]
-		public void LostPortGivesPrintError()
+		public void PaperStateStopsPrinting()
 		{
 			IPrinter printer;
 			using (var pty = new PtyPair())
 			{
 				printer = new Av268(pty.DevicePort, DefaultSettings.GetPrinterPortSettings(PrinterModel.AV268));
 				printer.Initialize(new Av268PrinterSettings());
+
+				pty.Reply(new byte[] { 0x1B, 0x76 }, new byte[] { 0x03 });
+				Assert.Equal(PrinterStateEnum.PaperNearEnd, printer.GetStatus());
+
+				// Бумага кончилась: чек не печатается
+				pty.Reply(new byte[] { 0x1B, 0x76 }, new byte[] { 0x0C });
+				Assert.Equal(PrinterStateEnum.NoPaper, printer.GetStatus());
+				Assert.Equal(PrinterStateEnum.PrintError, printer.PrintReceipt("Чек"));
+				Assert.Equal(-1, PtyPair.IndexOf(pty.Received, Cp866.GetBytes("Чек")));
 			}
 			using (printer)
 			{
-				// AV268 не сообщает состояние: без ответа оно всегда Regular, ошибка видна при записи
-				Assert.Equal(PrinterStateEnum.Regular, printer.GetStatus());
-				Assert.Equal(PrinterStateEnum.PrintError, printer.PrintReceipt("Чек"));
+				// Принтер не отвечает
+				Assert.Equal(PrinterStateEnum.UnitDisabled, printer.GetStatus());
 			}
 		}
 	}

@@ -67,7 +67,7 @@ namespace AV268
             {
                 try
                 {
-                    PrinterStateEnum printerStatus = PrinterStateEnum.Regular;
+                    PrinterStateEnum printerStatus = GetStatus(true);
 
                     if (printerStatus == PrinterStateEnum.Regular || printerStatus == PrinterStateEnum.PaperNearEnd)
                     {
@@ -121,7 +121,7 @@ namespace AV268
             {
                 try
                 {
-                    PrinterStateEnum printerStatus = PrinterStateEnum.Regular;
+                    PrinterStateEnum printerStatus = GetStatus(true);
 
                     if (printerStatus == PrinterStateEnum.Regular || printerStatus == PrinterStateEnum.PaperNearEnd)
                     {
@@ -181,7 +181,7 @@ namespace AV268
             {
                 try
                 {
-                    PrinterStateEnum printerStatus = PrinterStateEnum.Regular;
+                    PrinterStateEnum printerStatus = GetStatus(true);
 
                     if (printerStatus == PrinterStateEnum.Regular || printerStatus == PrinterStateEnum.PaperNearEnd)
                     {
@@ -248,6 +248,23 @@ namespace AV268
         /// </summary>
         private PrinterStateEnum GetStatus(bool print)
         {
+            DiscardPortBuffer();
+            WritePort(Commands.GetStatus);
+            byte[] answer = ReadPort();
+            if (answer.Length != 1)
+            {
+                return PrinterStateEnum.UnitDisabled;
+            }
+            // Нет бумаги
+            if ((answer[0] & 0x0C) != 0)
+            {
+                return print ? PrinterStateEnum.PrintError : PrinterStateEnum.NoPaper;
+            }
+            // Бумага заканчивается
+            if ((answer[0] & 0x03) != 0)
+            {
+                return PrinterStateEnum.PaperNearEnd;
+            }
             return PrinterStateEnum.Regular;
         }
         #endregion

@@ -23,7 +23,7 @@ namespace Galratix
 			if (billsCount <= 0) throw new ArgumentException("Некорректное количество купюр");
 			if (casseteNumber >= this.CassetesCount) throw new ArgumentException("Незвестная кассета");
             int dispensedCount = 0;
-			byte[] cmd = new GalratixCommadBuilder().DispenseUpper(billsCount);
+			byte[] cmd = casseteNumber == 0 ? new GalratixCommadBuilder().DispenseUpper(billsCount) : new GalratixCommadBuilder().DispenseLower(billsCount);
 			byte[] response = null;
 			if (ExecuteCommand(this.Port, cmd, out response))
 			{

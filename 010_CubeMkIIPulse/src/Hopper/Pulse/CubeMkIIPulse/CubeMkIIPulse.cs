@@ -93,7 +93,8 @@ namespace CubeMkIIPulse
 
                         count -= currCount;
                                               
-                        var dispenseCmd = new List<byte> { 0xFF, 0x07, 0x01, 0x02, 0x00, Convert.ToByte(currCount), 0xF2 };                    
+                        var dispenseCmd = new List<byte> { 0xFF, 0x07, 0x01, 0x02, 0x00, Convert.ToByte(currCount) };
+                        dispenseCmd.Add((byte)(0x100 - dispenseCmd.Sum(b => b) % 0x100));                    
                         this.Port.Write(dispenseCmd.ToArray(), 0, dispenseCmd.Count);
 
 
