@@ -134,7 +134,7 @@ namespace ui.Shared.Admin
 				foreach (StatusEnum status in StatusWrapper.CommonStatuses)
 				{
 					AdminMenuStatusType statusType = StatusHelper.GetAdminMenuStatusType(status);
-					if (statusType != AdminMenuStatusType.Hide)
+					if (statusType != AdminMenuStatusType.Invisible)
 					{
 						TerminalStatusControl control = new TerminalStatusControl(statusType, EnumHelper.GetTypeDescription(status));
 						StatusPanel.Children.Add(control);
@@ -168,17 +168,17 @@ namespace ui.Shared.Admin
 			TestButton6.Initialize(Structs.AdminMenu.ActionButton.TestDispenser, ActionButton_OnClick);
 			TestButton7.Initialize(Structs.AdminMenu.ActionButton.TestCashless, ActionButton_OnClick);
 
-			if (!StatusWrapper.InCommonStatus(StatusEnum.CoinHopperFailure))
+			if (!StatusWrapper.InCommonStatus(StatusEnum.HasCoinHopper))
 			{
 				HopperTab.Visibility = Visibility.Collapsed;
 			}
 
-			if (!StatusWrapper.InCommonStatus(StatusEnum.DispenserProblem))
+			if (!StatusWrapper.InCommonStatus(StatusEnum.HasDispenser))
 			{
 				DispenserTab.Visibility = Visibility.Collapsed;
 			}
 
-			if (!StatusWrapper.InCommonStatus(StatusEnum.CashlessDeviceProblem))
+			if (!StatusWrapper.InCommonStatus(StatusEnum.HasCashless))
 			{
 				CashlessTab.Visibility = Visibility.Collapsed;
 			}
@@ -225,21 +225,21 @@ namespace ui.Shared.Admin
 						switch (button)
 						{
 							case EncashmentButtonType.Banknotes:
-								OnEncashmentButtonClick(EncashmentTypeEnum.Banknote);
+								OnEncashmentButtonClick(EncashmentTypeEnum.OnlyBillAcceptor);
 								break;
 
 							case EncashmentButtonType.Coins:
-								OnEncashmentButtonClick(EncashmentTypeEnum.Coin);
+								OnEncashmentButtonClick(EncashmentTypeEnum.OnlyCoinAcceptor);
 								break;
 
 							case EncashmentButtonType.BanknotesAndCoins:
-								OnEncashmentButtonClick(EncashmentTypeEnum.BanknoteAndCoin);
+								OnEncashmentButtonClick(EncashmentTypeEnum.Full);
 								break;
 						}
 					}
 					else
 					{
-						EncashmentTypeEnum type = encashment.BanknoteCount != 0 ? EncashmentTypeEnum.Banknote : EncashmentTypeEnum.Coin;
+						EncashmentTypeEnum type = encashment.BanknoteCount != 0 ? EncashmentTypeEnum.OnlyBillAcceptor : EncashmentTypeEnum.OnlyCoinAcceptor;
 						OnEncashmentButtonClick(type);
 					}
 

@@ -15,13 +15,13 @@ namespace ui.Shared.Admin.Controls
             StatusText.Text = text;
             switch (type)
             {
-                case AdminMenuStatusType.Warning:
+                case AdminMenuStatusType.Error:
                     StatusImage.Source = BitmapLoader.GetImage("Warning.png");
                     break;
-                case AdminMenuStatusType.Information:
+                case AdminMenuStatusType.Info:
                     StatusImage.Source = BitmapLoader.GetImage("Information.png");
                     break;
-                case AdminMenuStatusType.Error:
+                case AdminMenuStatusType.FatalError:
                     StatusImage.Source = BitmapLoader.GetImage("Cancel.png");
                     break;
             }
