@@ -65,7 +65,7 @@ namespace Configurator
         {
             switch (obj)
             {
-                case WizardBottomButtonType.Next:
+                case WizardBottomButtonType.Apply:
                     if (terminalTb.Text.Length != 7 || !InputChecker.IsOnlyDigits(terminalTb.Text))
                     {
                         MessageBox.Show("Заведомо неверный номер терминала", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Hand);

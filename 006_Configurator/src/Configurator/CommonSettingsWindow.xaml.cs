@@ -50,7 +50,7 @@ namespace Configurator
         {
             InitializeComponent();
 
-            this.PrinterModel = PrinterModel.No;
+            this.PrinterModel = PrinterModel.None;
             zennetroImage.Source = BitmapLoader.GetImage("ZenneTro.png");
             exitImage.Source = BitmapLoader.GetImage("Exit.png");
             printSettingsImage.Source = BitmapLoader.GetImage("PrintSettings.png");
@@ -132,7 +132,7 @@ namespace Configurator
                 HardwareSettings hardwareSettings = Serializer<HardwareSettings>.Instance;
                 if (hardwareSettings .IsValid &&
                     hardwareSettings.Printer != null &&
-                    hardwareSettings.Printer.Model != PrinterModel.No)
+                    hardwareSettings.Printer.Model != PrinterModel.None)
                 {
                     this.PrinterSettingsButton.IsEnabled = true;
                     this.ReceiptSettingsButton.IsEnabled = true;
@@ -155,7 +155,7 @@ namespace Configurator
 
         private void LoadPrinterSettings()
         {
-            if (this.PrinterModel != PrinterModel.No)
+            if (this.PrinterModel != PrinterModel.None)
             {
                 try
                 {
@@ -209,7 +209,7 @@ namespace Configurator
         {
             FiscalServerSettings fiscalServerSettings = new FiscalServerSettings()
             {
-                Mode = FiscalServerMode.No
+                Mode = FiscalServerMode.None
             };
             try
             {
@@ -255,7 +255,7 @@ namespace Configurator
         {
             MonitorWorkSettings monitorSettings = new MonitorWorkSettings()
             {
-                WorkMode = MonitorWorkMode.No,
+                WorkMode = MonitorWorkMode.AlwaysOn,
                 UpHours = 9,
                 UpMinutes = 0,
                 ToHours = 21,

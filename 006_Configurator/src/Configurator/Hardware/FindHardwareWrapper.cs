@@ -182,7 +182,7 @@ namespace Configurator.Hardware
 
                     PortSettings settings = null;
 
-                    settings = DefaultSettings.GetCoinHopperPortSettings(CoinHopperModel.CCnet);
+                    settings = DefaultSettings.GetCoinHopperPortSettings(CoinHopperModel.CubeMkIIPulse);
                     var cubemkii2 = new CubeMkIIPulse.CubeMkIIPulse(portName, address, settings);
 
                     if(cubemkii2.Init())
@@ -199,7 +199,7 @@ namespace Configurator.Hardware
                         return true;
                     }
 
-                    settings = DefaultSettings.GetCoinHopperPortSettings(CoinHopperModel.CCTalk);
+                    settings = DefaultSettings.GetCoinHopperPortSettings(CoinHopperModel.CubeMkIICCTalk);
                     var cubemkii = new CubeMkII(portName, address, settings);
 
                     if (cubemkii.Init())
@@ -250,7 +250,7 @@ namespace Configurator.Hardware
             {
                 using (SerialPort sp = new SerialPort(portName))
                 {
-                    var settings = DefaultSettings.GetBillAcceptorPortSettings(BillAcceptorModel.Galratix);
+                    var settings = DefaultSettings.GetBillAcceptorPortSettings(BillAcceptorModel.CCNet);
 
                     PortSettingsSetter.SetPortSettings(sp, settings);
 
@@ -271,11 +271,11 @@ namespace Configurator.Hardware
                     {
                         billAcceptorLine = new ValidatorLine()
                         {
-                            Model = BillAcceptorModel.Galratix
+                            Model = BillAcceptorModel.CCNet
                         };
 
                         billAcceptorLine.PortName = portName;
-                        billAcceptorLine.Settings = DefaultSettings.GetBillAcceptorPortSettings(BillAcceptorModel.Galratix);
+                        billAcceptorLine.Settings = DefaultSettings.GetBillAcceptorPortSettings(BillAcceptorModel.CCNet);
 
                         return true;
                     }
@@ -318,7 +318,7 @@ namespace Configurator.Hardware
                             sp.DiscardInBuffer();
                             sp.DiscardOutBuffer();
 
-                            if (PrinterSearcher.TryToSearch(sp, ref model))
+                            if (PrinterSearcher.TryToSearch(sp, out model))
                             {
                                 printerLine = GetPrinterLine(portName, model, settings);
 
@@ -345,7 +345,7 @@ namespace Configurator.Hardware
 
                 for (int i = 1; i >= 0; i--)
                 {
-                    settings = DefaultSettings.GetPrinterPortSettings(PrinterModel.Star242_ver2);
+                    settings = DefaultSettings.GetPrinterPortSettings(PrinterModel.Star);
 
                     settings.BaudRate = BaudRates[i];
 
@@ -364,7 +364,7 @@ namespace Configurator.Hardware
 
                             if (PrinterSearcher.IsItStarPrinter(sp))
                             {
-                                printerLine = GetPrinterLine(portName, PrinterModel.Star242_ver2, settings);
+                                printerLine = GetPrinterLine(portName, PrinterModel.Star, settings);
 
                                 return true;
                             }
@@ -387,7 +387,7 @@ namespace Configurator.Hardware
                     }
                 }
 
-                settings = DefaultSettings.GetPrinterPortSettings(PrinterModel.Epson);
+                settings = DefaultSettings.GetPrinterPortSettings(PrinterModel.TerminalFA);
 
                 using (SerialPort sp = new SerialPort(portName))
                 {
@@ -402,7 +402,7 @@ namespace Configurator.Hardware
 
                         if (TerminalFADevice.ItsYou(sp))
                         {
-                            printerLine = GetPrinterLine(portName, PrinterModel.Epson, settings);
+                            printerLine = GetPrinterLine(portName, PrinterModel.TerminalFA, settings);
 
                             return true;
                         }
@@ -440,7 +440,7 @@ namespace Configurator.Hardware
             {
                 using (SerialPort sp = new SerialPort(portName))
                 {
-                    var settings = DefaultSettings.GetWatchDogPortSettings(WatchDogModel.WDT01);
+                    var settings = DefaultSettings.GetWatchDogPortSettings(WatchDogModel.OSMP);
 
                     PortSettingsSetter.SetPortSettings(sp, settings);
 
@@ -461,11 +461,11 @@ namespace Configurator.Hardware
                         {
                             watchDogLine = new WatchDogLine()
                             {
-                                Model = WatchDogModel.WDT01
+                                Model = WatchDogModel.OSMP
                             };
 
                             watchDogLine.PortName = portName;
-                            watchDogLine.Settings = DefaultSettings.GetWatchDogPortSettings(WatchDogModel.WDT01);
+                            watchDogLine.Settings = DefaultSettings.GetWatchDogPortSettings(WatchDogModel.OSMP);
 
                             return true;
                         }
@@ -488,7 +488,7 @@ namespace Configurator.Hardware
             {
                 using (SerialPort sp = new SerialPort(portName))
                 {
-                    var settings = DefaultSettings.GetCoinSolvePortSettings(CoinAcceptorModel.NRI);
+                    var settings = DefaultSettings.GetCoinSolvePortSettings(CoinAcceptorModel.NRI13);
 
                     PortSettingsSetter.SetPortSettings(sp, settings);
 
@@ -503,15 +503,15 @@ namespace Configurator.Hardware
                     var client = new CCTalkClient();
                     client.Port = sp;
 
-                    if (client.Send2(new SRequest(Command.SimplePoll), ref data, 1) && data != null && data.Length == 1 && data[0] == 0)
+                    if (client.Send2(new SRequest(Command.SimplePoll), out data, 1) && data != null && data.Length == 1 && data[0] == 0)
                     {
-                        if (client.Send2(new SRequest(Command.EqupmentCategory), ref data, 1))
+                        if (client.Send2(new SRequest(Command.DeviceTypeID), out data, 1))
                         {
                             answer = Encoding.ASCII.GetString(data, 1, data.Length - 1);
 
                             if (Regex.IsMatch(answer, @"[cC]oin ?[aA]cceptor"))
                             {
-                                if (client.Send2(new SRequest(Command.ManufacturerId), ref data, 1))
+                                if (client.Send2(new SRequest(Command.VendorID), out data, 1))
                                 {
                                     answer = Encoding.ASCII.GetString(data, 1, data.Length - 1);
 
@@ -521,11 +521,11 @@ namespace Configurator.Hardware
                                         {
                                             coinAcceptorLine = new CoinSolveLine()
                                             {
-                                                Model = CoinAcceptorModel.NRI
+                                                Model = CoinAcceptorModel.NRI13
                                             };
 
                                             coinAcceptorLine.PortName = portName;
-                                            coinAcceptorLine.Settings = DefaultSettings.GetCoinSolvePortSettings(CoinAcceptorModel.NRI);
+                                            coinAcceptorLine.Settings = DefaultSettings.GetCoinSolvePortSettings(CoinAcceptorModel.NRI13);
                                             return true;
                                         }
                                         case "MSC":
@@ -583,7 +583,7 @@ namespace Configurator.Hardware
                 {
                     dispenserLine = new DispenserLine()
                     {
-                        Model = BillDispenserModel.Galratix,
+                        Model = BillDispenserModel.GalratixLDCM1000,
                         CassetesNominals = nominals
                     };
 

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Core.Settings.Common.Monitor;
 using Core.Store;
 using ui.Shared.Controls;
-using ui.Shared.Windows;
 using Configurator.Structs;
 using ui.Shared.Helpers;
 using Helpers.Checkers;
@@ -65,7 +64,7 @@ namespace Configurator.Settings
         {
             switch (obj)
             {
-                case WizardBottomButtonType.Left:
+                case WizardBottomButtonType.Apply:
                     {
                         if (Validate())
                         {

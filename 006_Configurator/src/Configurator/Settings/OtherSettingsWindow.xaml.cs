@@ -6,7 +6,6 @@ using ui.Shared.Helpers;
 using Configurator.Structs;
 using System.Net.Sockets;
 using ui.Shared.Controls;
-using ui.Shared.Windows;
 using Helpers.Checkers;
 using hardware.Common;
 
@@ -51,7 +50,7 @@ namespace Configurator.Settings
         {
             switch (obj)
             {
-                case WizardBottomButtonType.Left:
+                case WizardBottomButtonType.Apply:
                     {
                         Settings.ShowCommission = ShowCommission.IsChecked.Value;
                         Settings.SoundsOn = OnSound.IsChecked.Value;

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Core.Settings.Common;
 using Core.Store;
-using ui.Shared.Windows;
 using Configurator.Structs;
 using ui.Shared.Controls;
 using ui.Shared.Helpers;
@@ -84,7 +83,7 @@ namespace Configurator.Settings
         {
             switch (obj)
             {
-                case WizardBottomButtonType.Left:
+                case WizardBottomButtonType.Apply:
                     {
                         Settings.PhoneNumbers = ParsePhoneNumbers();
 

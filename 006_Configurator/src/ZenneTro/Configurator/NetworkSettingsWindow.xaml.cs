@@ -125,17 +125,17 @@ namespace Configurator
 
         private void wizzardBottom_onButtonClick(Configurator.Structs.WizardBottomButtonType obj)
         {
-            if (obj == Configurator.Structs.WizardBottomButtonType.Left)
+            if (obj == Configurator.Structs.WizardBottomButtonType.Apply)
             {
                 CheckBox selectCheckBox = GetSelectCheckBox;
                 NetworkSettings settings = Serializer<NetworkSettings>.Instance;
                 if (checkBoxes[0].Equals(selectCheckBox))
                 {
-                    settings.ConnectionType = ConnectionTypeEnum.ЛокальнаяСеть;
+                    settings.ConnectionType = ConnectionTypeEnum.LocalNetwork;
                 }
                 else
                 {
-                    settings.ConnectionType = ConnectionTypeEnum.Модем;
+                    settings.ConnectionType = ConnectionTypeEnum.Modem;
                     settings.ConnectionName = selectCheckBox.Content.ToString();
                     settings.ModemPort = portName.Text;
                     if (!SerialPort.GetPortNames().Contains(settings.ModemPort))

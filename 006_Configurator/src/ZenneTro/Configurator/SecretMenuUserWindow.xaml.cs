@@ -50,7 +50,7 @@ namespace Configurator
 
         private void wizzardBottom_onButtonClick(WizardBottomButtonType obj)
         {
-            if (obj == WizardBottomButtonType.Left)
+            if (obj == WizardBottomButtonType.Apply)
             {
                 if (phoneTb.Text.Length != 10 || !Helpers.Checkers.InputChecker.IsOnlyDigits(phoneTb.Text))
                 {
@@ -70,7 +70,7 @@ namespace Configurator
                     return;
                 }
                 AuthorizationData authorizationData = AuthSerializer.Deserialize();
-                authorizationData.AddSecretMenuUser(phoneTb.Text, passwordTb.Password, SecretMenuUserRoleEnum.Последнее);
+                authorizationData.AddSecretMenuUser(phoneTb.Text, passwordTb.Password, SecretMenuUserRoleEnum.Admin);
                 AuthSerializer.Serialize(authorizationData);
                 DialogResult = true;
                 Close();

@@ -69,8 +69,8 @@ namespace Configurator.Settings.Printer
 		private EpsonPrinterSettings GetSettings()
 		{
 			var settings = new EpsonPrinterSettings();
-			settings.PaperSize = (this.PaperSize.SelectedIndex == 0) ? PaperSizeEnum.ROLL80 : PaperSizeEnum.ROLL58;
-			settings.FontSize = this.FontSize.SelectedIndex == 0 ? Types.EpsonFontSize.FONTA : Types.EpsonFontSize.FONTB;
+			settings.PaperSize = (this.PaperSize.SelectedIndex == 0) ? PaperSizeEnum.Width80 : PaperSizeEnum.Width58;
+			settings.FontSize = this.FontSize.SelectedIndex == 0 ? Types.EpsonFontSize.FontA : Types.EpsonFontSize.FontB;
 			settings.LeftMargin = this.LeftMargin.Value;
 			settings.PrintableAreaWidth = this.PrintArea.Value;
 			settings.BottomEmptyLineCount = this.EmptyLines.Value;
@@ -79,7 +79,7 @@ namespace Configurator.Settings.Printer
 
 		private void wizzardBottom_OnButtonClick(WizardBottomButtonType obj)
 		{
-			if (obj == WizardBottomButtonType.Save)
+			if (obj == WizardBottomButtonType.Apply)
 			{
 				Serializer<PrinterSettings>.Instance = this.GetSettings();
 				Serializer<PrinterSettings>.Serialize();

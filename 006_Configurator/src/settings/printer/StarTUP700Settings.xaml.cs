@@ -71,8 +71,8 @@ namespace Configurator.Settings.Printer
 		private StarSettings GetSettings()
 		{
 			var settings = new StarSettings();
-			settings.PaperSize = (this.PaperSize.SelectedIndex == 0) ? PaperSizeEnum.ROLL80 : PaperSizeEnum.ROLL58;
-			settings.FontSize = this.FontSize.SelectedIndex == 0 ? Types.StarFontSize.FONTB : Types.StarFontSize.FONTA;
+			settings.PaperSize = (this.PaperSize.SelectedIndex == 0) ? PaperSizeEnum.Width80 : PaperSizeEnum.Width58;
+			settings.FontSize = this.FontSize.SelectedIndex == 0 ? Types.StarFontSize.FontB : Types.StarFontSize.FontA;
 			settings.LeftMargin = this.LeftMargin.Value;
 			settings.PrintableAreaWidth = this.PrintArea.Value;
 			settings.BottomEmptyLineCount = this.EmptyLines.Value;
@@ -82,7 +82,7 @@ namespace Configurator.Settings.Printer
 
 		private void wizzardBottom_OnButtonClick(WizardBottomButtonType obj)
 		{
-			if (obj == WizardBottomButtonType.Save)
+			if (obj == WizardBottomButtonType.Apply)
 			{
 				Serializer<PrinterSettings>.Instance = this.GetSettings();
 				Serializer<PrinterSettings>.Serialize();

@@ -85,7 +85,7 @@ namespace Configurator.Settings.Printer
 		private WindowsPrinterSettings GetSettings()
 		{
 			var settings = new WindowsPrinterSettings();
-			settings.PaperSize = (this.PaperSize.SelectedIndex == 0) ? PaperSizeEnum.ROLL80 : PaperSizeEnum.ROLL58;
+			settings.PaperSize = (this.PaperSize.SelectedIndex == 0) ? PaperSizeEnum.Width80 : PaperSizeEnum.Width58;
 			settings.FamilyName = this.FamilyName.SelectedItem.ToString();
 			settings.FontSize = (float)this.fntSize.Value;
 			settings.LeftMargin = this.LeftMargin.Value;
@@ -96,7 +96,7 @@ namespace Configurator.Settings.Printer
 
 		private void wizzardBottom_OnButtonClick(WizardBottomButtonType obj)
 		{
-			if (obj == WizardBottomButtonType.Save)
+			if (obj == WizardBottomButtonType.Apply)
 			{
 				Serializer<PrinterSettings>.Instance = this.GetSettings();
 				Serializer<PrinterSettings>.Serialize();

@@ -77,9 +77,9 @@ namespace Configurator.Settings.Printer
         {
             var settings = new CustomVkp80Settings
             {
-                PaperSize = (PaperSize.SelectedIndex == 0 ? PaperSizeEnum.Mm80 : PaperSizeEnum.Mm58),
-                FontSize = (FontSize.SelectedIndex == 0 ? CustomVkp80FontSize.Font1 :
-                            (FontSize.SelectedIndex == 1 ? CustomVkp80FontSize.Font2 : CustomVkp80FontSize.Font3)),
+                PaperSize = (PaperSize.SelectedIndex == 0 ? PaperSizeEnum.Width80 : PaperSizeEnum.Width58),
+                FontSize = (FontSize.SelectedIndex == 0 ? CustomVkp80FontSize.FontA :
+                            (FontSize.SelectedIndex == 1 ? CustomVkp80FontSize.FontB : CustomVkp80FontSize.FontC)),
                 LeftMargin = LeftMargin.Value,
                 PrintableAreaWidth = PrintArea.Value,
                 BottomEmptyLineCount = EmptyLines.Value,
@@ -93,7 +93,7 @@ namespace Configurator.Settings.Printer
         /// <summary> Обработка кнопок </summary>
         private void wizzardBottom_OnButtonClick(WizardBottomButtonType obj)
         {
-            if (obj == WizardBottomButtonType.Left)
+            if (obj == WizardBottomButtonType.Apply)
             {
                 Serializer<PrinterSettings>.Instance = GetSettings();
                 Serializer<PrinterSettings>.Serialize();

@@ -101,7 +101,7 @@ namespace Configurator.Settings.User
         /// <summary> Обработка кнопок </summary>
         private void wizzardBottom_OnButtonClick(WizardBottomButtonType obj)
         {
-            if (obj == WizardBottomButtonType.Left)
+            if (obj == WizardBottomButtonType.Apply)
             {
                 if (PhoneTextBox.Text.Length != 10)
                 {
@@ -118,7 +118,7 @@ namespace Configurator.Settings.User
                     MessageBox.Show("Пароль не может быть пустым", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
                 }
-                if ((Role == SecretMenuUserRoleEnum.User) && (GetSelectedRole() == SecretMenuUserRoleEnum.Admin))
+                if ((Role == SecretMenuUserRoleEnum.Collector) && (GetSelectedRole() == SecretMenuUserRoleEnum.Admin))
                 {
                     MessageBox.Show("Вы не можете создать пользователя с такими правами", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
@@ -141,7 +141,7 @@ namespace Configurator.Settings.User
         {
             if (RoleComboBox.SelectedIndex == 0)
                 return SecretMenuUserRoleEnum.Admin;
-            return SecretMenuUserRoleEnum.User;
+            return SecretMenuUserRoleEnum.Collector;
         }
     }
 }

@@ -23,7 +23,7 @@ namespace Configurator.Settings.User
         {
             InitializeComponent();
             Phone = phone;
-            HeaderLabel.Content = String.Format("Смена пароля для пользователя {0}", PhoneFormatter.FormatPhone(phone, NumberFormatEnum.Full));
+            HeaderLabel.Content = String.Format("Смена пароля для пользователя {0}", PhoneFormatter.FormatPhone(phone, NumberFormatEnum.Readable));
             DeleteLabel.Content = String.Format("<- Стереть");
             keyboard.IsVisibleEnterButton = false;
             keyboard.KeyboardClick += new Action<string>(keyboard_KeyboardClick);
@@ -84,7 +84,7 @@ namespace Configurator.Settings.User
         /// <summary> Обработка кнопок </summary>
         private void wizzardBottom_OnButtonClick(WizardBottomButtonType obj)
         {
-            if (obj == WizardBottomButtonType.Left)
+            if (obj == WizardBottomButtonType.Apply)
             {
                 if (PasswordTextBox.Password != PasswordTextBox2.Password)
                 {

@@ -84,7 +84,7 @@ namespace Configurator.Settings.User
 
         private void wizzardBottom_OnButtonClick(WizardBottomButtonType obj)
         {
-            if (obj == WizardBottomButtonType.Confirm)
+            if (obj == WizardBottomButtonType.Apply)
             {
                 if (this.AuthData.IsValidPassword(this.PhoneTextBox.Text, this.PasswordTextBox.Password))
                 {

@@ -56,7 +56,7 @@ namespace Configurator.Settings.User
             {
                 users.Add(new MenuUser
                         {
-                            Phone = PhoneFormatter.FormatPhone(user.SecretPhone, NumberFormatEnum.Full),
+                            Phone = PhoneFormatter.FormatPhone(user.SecretPhone, NumberFormatEnum.Readable),
                             Password = "****",
                             Role = user.Role.GetTypeDescription(),
                         }
@@ -95,7 +95,7 @@ namespace Configurator.Settings.User
                     MessageBox.Show("Нельзя удалить себя", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
                 }
-                if ((user.Role == SecretMenuUserRoleEnum.Admin) && (Role == SecretMenuUserRoleEnum.User))
+                if ((user.Role == SecretMenuUserRoleEnum.Admin) && (Role == SecretMenuUserRoleEnum.Collector))
                 {
                     MessageBox.Show("Недостаточно прав для операции", "Ошибка", MessageBoxButton.OK, MessageBoxImage.Error);
                     return;

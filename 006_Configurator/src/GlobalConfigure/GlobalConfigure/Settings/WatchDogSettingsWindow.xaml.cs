@@ -47,7 +47,7 @@ namespace Configurator.Settings
 
 		private void wizzardBottom_OnButtonClick(WizardBottomButtonType obj)
 		{
-			if (obj == WizardBottomButtonType.ApplyChanges)
+			if (obj == WizardBottomButtonType.Apply)
 			{
 				if (MomdemRebootTimeout.Value <= 0)
 				{

@@ -42,7 +42,7 @@ namespace Configurator.Settings
 
         private void wizzardBottom_OnButtonClick(WizardBottomButtonType obj)
         {
-            if (obj == WizardBottomButtonType.Left)
+            if (obj == WizardBottomButtonType.Apply)
             {
                 foreach (RadioButton checkBox in InterfaceThemePanel.Children.OfType<RadioButton>())
                 {

@@ -41,7 +41,7 @@ namespace Configurator
         {
             switch (obj)
             {
-                case WizardBottomButtonType.Next:
+                case WizardBottomButtonType.Apply:
                     var validatorModel = new ValidatorLine
                                              {
                                                  Model = ConverterType.GetValidatorModel(this.validatorModel.SelectedValue.ToString()),
@@ -49,12 +49,12 @@ namespace Configurator
                                                  Settings = this.validatorPortSettings.Model
                                              };
                     var pModel = printerModel.SelectionBoxItem.ToString();
-                    var printerModel = new PrinterLine
+                    var printerLine = new PrinterLine
                                            {
                                                Model = ConverterType.GetPrinterModel(pModel),
                                                PortName =
                                                    ConverterType.GetPrinterModel(pModel) ==
-                                                   PrinterModel.GALRATIX_Com
+                                                   PrinterModel.WindowsPrinter
                                                        ? "xxx"
                                                        : this.printerPort.Text,
                                                Settings = this.printerPortSettings.Model
@@ -105,48 +105,48 @@ namespace Configurator
                                             };
 
 
-                    if (validatorModel.Model != BillAcceptorModel.NONE &&
+                    if (validatorModel.Model != BillAcceptorModel.None &&
                         string.IsNullOrEmpty(validatorPort.Text))
                     {
                         MessageBox.Show("Не задан порт купюропремника", "Ошибка", MessageBoxButton.OK,
                                                MessageBoxImage.Hand);
                         return;
                     }
-                    if (printerModel.Model != PrinterModel.NONE && printerModel.Model != PrinterModel.GALRATIX_Com &&
+                    if (printerLine.Model != PrinterModel.None && printerLine.Model != PrinterModel.WindowsPrinter &&
                         string.IsNullOrEmpty(printerPort.Text))
                     {
                         MessageBox.Show("Не задан порт принтера", "Ошибка", MessageBoxButton.OK,
                                         MessageBoxImage.Hand);
                         return;
                     }
-                    if (coinSolveModel.Model != CoinAcceptorModel.NONE &&
+                    if (coinSolveModel.Model != CoinAcceptorModel.None &&
                         string.IsNullOrEmpty(coinSolvePort.Text))
                     {
                         MessageBox.Show("Не задан порт монетоприемника", "Ошибка", MessageBoxButton.OK,
                                         MessageBoxImage.Hand);
                         return;
                     }
-                    if (watchDogModel.Model != WatchDogModel.NONE &&
+                    if (watchDogModel.Model != WatchDogModel.None &&
                         string.IsNullOrEmpty(watchDogPort.Text))
                     {
                         MessageBox.Show("Не задан порт сторожевого таймера", "Ошибка", MessageBoxButton.OK,
                                         MessageBoxImage.Hand);
                         return;
                     }
-                    if (coinHopperModel.Model != CoinHopperModel.NONE &&
+                    if (coinHopperModel.Model != CoinHopperModel.None &&
                         string.IsNullOrEmpty(coinHopperPort.Text))
                     {
                         MessageBox.Show("Не задан порт хоппера", "Ошибка", MessageBoxButton.OK,
                                         MessageBoxImage.Hand);
                         return;
                     }
-                    if (coinHopperModel.Model != CoinHopperModel.NONE && coinHopperModel.CoinNominal < 1)
+                    if (coinHopperModel.Model != CoinHopperModel.None && coinHopperModel.CoinNominal < 1)
                     {
                         MessageBox.Show("Не указан номинал монет хоппера", "Ошибка", MessageBoxButton.OK,
                                         MessageBoxImage.Hand);
                         return;
                     }
-                    if (dispenserModel.Model != BillDispenserModel.NONE)
+                    if (dispenserModel.Model != BillDispenserModel.None)
                     {
                         if (string.IsNullOrEmpty(dispenserPort.Text))
                         {
@@ -164,7 +164,7 @@ namespace Configurator
                             }
                         }
                     }
-                    if (cashlessModel.Model != CashlessDeviceModel.NONE)
+                    if (cashlessModel.Model != CashlessDeviceModel.None)
                     {
                         if (string.IsNullOrEmpty(cashlessPort.Text))
                         {
@@ -194,9 +194,9 @@ namespace Configurator
                         if (selectedNodes.Validator != null && !validatorPortSettings.ModelIsValid)
                             throw new DeviceBindExeption("Настройки порта купюроприемника не корректны");
 
-                        selectedNodes.AddDeviceLine(printerModel);
+                        selectedNodes.AddDeviceLine(printerLine);
 
-                        if (selectedNodes.Printer != null && !this.printerPortSettings.ModelIsValid && selectedNodes.Printer.Model != PrinterModel.GALRATIX_Com)
+                        if (selectedNodes.Printer != null && !this.printerPortSettings.ModelIsValid && selectedNodes.Printer.Model != PrinterModel.WindowsPrinter)
                             throw new DeviceBindExeption("Настройки порта принтера не корректны");
 
                         selectedNodes.AddDeviceLine(coinSolveModel);
@@ -499,7 +499,7 @@ namespace Configurator
             if (!_constructorIsLoaded)
                 return;
             var selectedModel = ConverterType.GetValidatorModel(((ComboBoxItem)e.AddedItems[0]).Content.ToString());
-            if (selectedModel == BillAcceptorModel.NONE)
+            if (selectedModel == BillAcceptorModel.None)
             {
                 validatorPort.IsEnabled = false;
                 validatorPortSettings.IsEnabled = false;
@@ -518,7 +518,7 @@ namespace Configurator
             if (!_constructorIsLoaded)
                 return;
             var selectedModel = ConverterType.GetPrinterModel(((ComboBoxItem)e.AddedItems[0]).Content.ToString());
-            if (selectedModel == PrinterModel.NONE || selectedModel == PrinterModel.GALRATIX_Com)
+            if (selectedModel == PrinterModel.None || selectedModel == PrinterModel.WindowsPrinter)
             {
                 printerPort.IsEnabled = false;
                 printerPortSettings.IsEnabled = false;
@@ -537,7 +537,7 @@ namespace Configurator
             if (!_constructorIsLoaded)
                 return;
             var selectedModel = ConverterType.GetCoinSolveModel(((ComboBoxItem)e.AddedItems[0]).Content.ToString());
-            if (selectedModel == CoinAcceptorModel.NONE)
+            if (selectedModel == CoinAcceptorModel.None)
             {
                 coinSolvePort.IsEnabled = false;
                 coinSolvePortSettings.IsEnabled = false;
@@ -556,7 +556,7 @@ namespace Configurator
             if (!_constructorIsLoaded)
                 return;
             var selectedModel = ConverterType.GetWatchDogModel(((ComboBoxItem)e.AddedItems[0]).Content.ToString());
-            if (selectedModel == WatchDogModel.NONE)
+            if (selectedModel == WatchDogModel.None)
             {
                 watchDogPort.IsEnabled = false;
                 watchDogPortSettings.IsEnabled = false;
@@ -575,7 +575,7 @@ namespace Configurator
             if (!_constructorIsLoaded)
                 return;
             var selectedModel = ConverterType.GetCoinHopperModel(((ComboBoxItem)e.AddedItems[0]).Content.ToString());
-            if (selectedModel == CoinHopperModel.NONE)
+            if (selectedModel == CoinHopperModel.None)
             {
                 coinHopperPort.IsEnabled = false;
                 coinHopperPortSettings.IsEnabled = false;
@@ -597,7 +597,7 @@ namespace Configurator
             if (!_constructorIsLoaded)
                 return;
             var selectedModel = ConverterType.GetDispenserModel(((ComboBoxItem)e.AddedItems[0]).Content.ToString());
-            if (selectedModel == BillDispenserModel.NONE)
+            if (selectedModel == BillDispenserModel.None)
             {
                 dispenserPort.IsEnabled = false;
                 dispenserPortSettings.IsEnabled = false;
@@ -619,7 +619,7 @@ namespace Configurator
             if (!_constructorIsLoaded)
                 return;
             var selectedModel = ConverterType.GetCashlessModel(((ComboBoxItem)e.AddedItems[0]).Content.ToString());
-            if (selectedModel == CashlessDeviceModel.NONE)
+            if (selectedModel == CashlessDeviceModel.None)
             {
                 cashlessPort.IsEnabled = false;
                 cashlessPortSettings.IsEnabled = false;
@@ -658,35 +658,35 @@ namespace Configurator
 
             Dispatcher.BeginInvoke((ThreadStart) delegate
             {
-                if (hardware.Validator != null && hardware.Validator.Model != BillAcceptorModel.NONE)
+                if (hardware.Validator != null && hardware.Validator.Model != BillAcceptorModel.None)
                 {
                     SetValidatorModel(hardware.Validator.Model);
                     validatorPort.SelectedValue = hardware.Validator.PortName;
                     validatorPortSettings.Model = hardware.Validator.Settings;
                 }
 
-                if (hardware.Printer != null && hardware.Printer.Model != PrinterModel.NONE)
+                if (hardware.Printer != null && hardware.Printer.Model != PrinterModel.None)
                 {
                     SetPrinterModel(hardware.Printer.Model);
                     printerPort.SelectedValue = hardware.Printer.PortName;
                     printerPortSettings.Model = hardware.Printer.Settings;
                 }
 
-                if (hardware.CoinSolve != null && hardware.CoinSolve.Model != CoinAcceptorModel.NONE)
+                if (hardware.CoinSolve != null && hardware.CoinSolve.Model != CoinAcceptorModel.None)
                 {
                     SetCoinSolveModel(hardware.CoinSolve.Model);
                     coinSolvePort.SelectedValue = hardware.CoinSolve.PortName;
                     coinSolvePortSettings.Model = hardware.CoinSolve.Settings;
                 }
 
-                if (hardware.WatchDog != null && hardware.WatchDog.Model != WatchDogModel.NONE)
+                if (hardware.WatchDog != null && hardware.WatchDog.Model != WatchDogModel.None)
                 {
                     SetWatchDogModel(hardware.WatchDog.Model);
                     watchDogPort.SelectedValue = hardware.WatchDog.PortName;
                     watchDogPortSettings.Model = hardware.WatchDog.Settings;
                 }
 
-                if (hardware.CoinHopper != null && hardware.CoinHopper.Model != CoinHopperModel.NONE)
+                if (hardware.CoinHopper != null && hardware.CoinHopper.Model != CoinHopperModel.None)
                 {
                     SetCoinHopperModel(hardware.CoinHopper.Model);
                     coinHopperPort.SelectedValue = hardware.CoinHopper.PortName;
@@ -694,7 +694,7 @@ namespace Configurator
                     coinHopperPortSettings.Model = hardware.CoinHopper.Settings;
                 }
 
-                if (hardware.Dispenser != null && hardware.Dispenser.Model != BillDispenserModel.NONE)
+                if (hardware.Dispenser != null && hardware.Dispenser.Model != BillDispenserModel.None)
                 {
                     SetDispenserModel(hardware.Dispenser.Model);
                     dispenserPort.SelectedValue = hardware.Dispenser.PortName;
@@ -702,7 +702,7 @@ namespace Configurator
                     dispenserPortSettings.Model = hardware.Dispenser.Settings;
                 }
 
-                if (hardware.Cashless != null && hardware.Cashless.Model != CashlessDeviceModel.NONE)
+                if (hardware.Cashless != null && hardware.Cashless.Model != CashlessDeviceModel.None)
                 {
                     SetCashlessModel(hardware.Cashless.Model);
                     cashlessPort.SelectedValue = hardware.Cashless.PortName;

@@ -63,8 +63,8 @@ namespace Configurator.Settings.Printer
 		private Av268PrinterSettings GetSettings()
 		{
 			var settings = new Av268PrinterSettings();
-			settings.PaperSize = PaperSize.SelectedIndex == 0 ? PaperSizeEnum.Paper80Mm : PaperSizeEnum.Paper58Mm;
-			settings.FontSize = FontSize.SelectedIndex == 0 ? Av268FontSize.Normal : Av268FontSize.DoubleHeight;
+			settings.PaperSize = PaperSize.SelectedIndex == 0 ? PaperSizeEnum.Width80 : PaperSizeEnum.Width58;
+			settings.FontSize = FontSize.SelectedIndex == 0 ? Av268FontSize.FontB : Av268FontSize.FontA;
 			settings.LeftMargin = LeftMargin.Value;
 			settings.PrintableAreaWidth = PrintArea.Value;
 			settings.BottomEmptyLineCount = EmptyLines.Value;
@@ -74,7 +74,7 @@ namespace Configurator.Settings.Printer
 
 		private void wizzardBottom_OnButtonClick(WizardBottomButtonType obj)
 		{
-			if (obj == WizardBottomButtonType.ApplyChanges)
+			if (obj == WizardBottomButtonType.Apply)
 			{
 				Serializer<PrinterSettings>.Instance = GetSettings();
 				Serializer<PrinterSettings>.Serialize();

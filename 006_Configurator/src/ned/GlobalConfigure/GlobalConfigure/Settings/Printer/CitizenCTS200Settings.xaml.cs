@@ -64,8 +64,8 @@ namespace Configurator.Settings.Printer
 		private CitizenCTSSettings GetSettings()
 		{
 			var settings = new CitizenCTSSettings();
-			settings.PaperSize = PaperSize.SelectedIndex == 0 ? PaperSizeEnum.Paper80Mm : PaperSizeEnum.Paper58Mm;
-			settings.FontSize = FontSize.SelectedIndex == 0 ? CitizenCTSFontSize.Normal : CitizenCTSFontSize.DoubleHeight;
+			settings.PaperSize = PaperSize.SelectedIndex == 0 ? PaperSizeEnum.Width80 : PaperSizeEnum.Width58;
+			settings.FontSize = FontSize.SelectedIndex == 0 ? CitizenCTSFontSize.FontA : CitizenCTSFontSize.FontB;
 			settings.LeftMargin = LeftMargin.Value;
 			settings.PrintableAreaWidth = PrintArea.Value;
 			settings.BottomEmptyLineCount = EmptyLines.Value;
@@ -75,7 +75,7 @@ namespace Configurator.Settings.Printer
 
 		private void wizzardBottom_OnButtonClick(WizardBottomButtonType obj)
 		{
-			if (obj == WizardBottomButtonType.ApplyChanges)
+			if (obj == WizardBottomButtonType.Apply)
 			{
 				Serializer<PrinterSettings>.Instance = GetSettings();
 				Serializer<PrinterSettings>.Serialize();

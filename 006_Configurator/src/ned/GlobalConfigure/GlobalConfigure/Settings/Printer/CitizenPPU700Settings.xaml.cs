@@ -63,8 +63,8 @@ namespace Configurator.Settings.Printer
 		private CitizenPPUSettings GetSettings()
 		{
 			var settings = new CitizenPPUSettings();
-			settings.PaperSize = PaperSize.SelectedIndex == 0 ? PaperSizeEnum.Paper80Mm : PaperSizeEnum.Paper58Mm;
-			settings.FontSize = FontSize.SelectedIndex == 0 ? CitizenPPUFontSize.Normal : CitizenPPUFontSize.DoubleHeight;
+			settings.PaperSize = PaperSize.SelectedIndex == 0 ? PaperSizeEnum.Width80 : PaperSizeEnum.Width58;
+			settings.FontSize = FontSize.SelectedIndex == 0 ? CitizenPPUFontSize.FontA : CitizenPPUFontSize.FontB;
 			settings.LeftMargin = LeftMargin.Value;
 			settings.PrintableAreaWidth = PrintArea.Value;
 			settings.BottomEmptyLineCount = EmptyLines.Value;
@@ -73,7 +73,7 @@ namespace Configurator.Settings.Printer
 
 		private void wizzardBottom_OnButtonClick(WizardBottomButtonType obj)
 		{
-			if (obj == WizardBottomButtonType.ApplyChanges)
+			if (obj == WizardBottomButtonType.Apply)
 			{
 				Serializer<PrinterSettings>.Instance = GetSettings();
 				Serializer<PrinterSettings>.Serialize();
