@@ -76,6 +76,21 @@ namespace ui.Shared.Controls
 		}
 
 		/// <summary>
+		/// Панель кнопок: пары из текста и NavigationBarButton или ControlButton
+		/// </summary>
+		protected StackPanel Buttons(object[] buttons)
+		{
+			var panel = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Center };
+			for (int i = 0; i + 1 < buttons.Length; i += 2)
+			{
+				var button = new Button { Content = buttons[i], Tag = buttons[i + 1], Margin = new Thickness(5), Padding = new Thickness(20, 10, 20, 10) };
+				button.Click += Button_Click;
+				panel.Children.Add(button);
+			}
+			return panel;
+		}
+
+		/// <summary>
 		/// Фон страницы из картинки; без файла фон не меняется
 		/// </summary>
 		protected void SetBackgroundImage(string file)

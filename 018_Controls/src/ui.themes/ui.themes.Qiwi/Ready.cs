@@ -1,0 +1,16 @@
+using ui.Shared.Controls;
+using ui.Shared.Structs;
+
+namespace ui.themes.Qiwi
+{
+	/// <summary>
+	/// Платеж принят: квитанция и популярные провайдеры
+	/// </summary>
+	public class Ready : PaymentPage
+	{
+		public Ready()
+			: base("Платеж принят", "В начало", NavigationBarButton.Menu)
+		{
+		}
+	}
+}
