@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Media;
 using GUIModel.Model;
 using ui.Shared.Helpers;
@@ -24,7 +25,22 @@ namespace ui.Shared.Controls
 
 		protected void Button_Click(object sender, RoutedEventArgs e)
 		{
-			object tag = ((FrameworkElement)sender).Tag;
+			Raise(((FrameworkElement)sender).Tag);
+		}
+
+		/// <summary>
+		/// Нажатие на элемент каталога в сетке (UIElementHelper темы)
+		/// </summary>
+		protected void Element_MouseDown(object sender, MouseButtonEventArgs e)
+		{
+			Raise(((FrameworkElement)sender).Tag);
+		}
+
+		/// <summary>
+		/// Поднимает событие IPage по кнопке: NavigationBarButton, ControlButton или GUIElement
+		/// </summary>
+		protected virtual void Raise(object tag)
+		{
 			if (tag is NavigationBarButton && OnNavigationBarButtonClick != null)
 			{
 				OnNavigationBarButtonClick((NavigationBarButton)tag);

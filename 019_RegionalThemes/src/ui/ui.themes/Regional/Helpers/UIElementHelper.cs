@@ -282,7 +282,7 @@ namespace ui.themes.Regional.Helpers
 
             if (template.Provider.Provider.Fields.Count == 1)
             {
-                String requisites = (template.Provider.Provider.Fields[0].FieldType == FieldTypeEnum.Phone) ?
+                String requisites = (template.Provider.Provider.Fields[0].FieldType == FieldTypeEnum.MobilePhone) ?
                     CellularMaskFormatter.FormatPhone(template.Requisites) :
                     template.Requisites;
 
@@ -521,7 +521,7 @@ namespace ui.themes.Regional.Helpers
 
             if (provider.Provider.Fields.Count == 1)
             {
-                String requisites = (provider.Provider.Fields[0].FieldType == FieldTypeEnum.Phone)
+                String requisites = (provider.Provider.Fields[0].FieldType == FieldTypeEnum.MobilePhone)
                     ? CellularMaskFormatter.FormatPhone(payment.Account)
                     : payment.Account;
 

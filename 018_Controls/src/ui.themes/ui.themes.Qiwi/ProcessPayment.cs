@@ -5,11 +5,11 @@ namespace ui.themes.Qiwi
 	/// <summary>
 	/// Платеж проводится
 	/// </summary>
-	public partial class ProcessPayment : KioskPage
+	public class ProcessPayment : MessagePage
 	{
 		public ProcessPayment()
+			: base("Платеж обрабатывается. Пожалуйста, подождите...")
 		{
-			InitializeComponent();
 		}
 	}
 }

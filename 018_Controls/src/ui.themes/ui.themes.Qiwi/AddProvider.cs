@@ -1,0 +1,16 @@
+using ui.Shared.Controls;
+using ui.Shared.Structs;
+
+namespace ui.themes.Qiwi
+{
+	/// <summary>
+	/// Заявка на добавление провайдера
+	/// </summary>
+	public class AddProvider : TextEntryPage
+	{
+		public AddProvider()
+			: base("Введите название провайдера, которого нет в нашей системе", false, "В начало", NavigationBarButton.Menu, "Отправить заявку", NavigationBarButton.AddProvider)
+		{
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using ui.Shared.Controls;
+using ui.Shared.Structs;
+
+namespace ui.themes.Qiwi
+{
+	/// <summary>
+	/// Информация о терминале
+	/// </summary>
+	public class Information : InformationPage
+	{
+		public Information()
+			: base("В начало", NavigationBarButton.Menu)
+		{
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using ui.Shared.Controls;
+using ui.Shared.Structs;
+
+namespace ui.themes.Qiwi
+{
+	/// <summary>
+	/// Сообщение покупателю
+	/// </summary>
+	public class Message : MessagePage
+	{
+		public Message()
+			: base(string.Empty, "В начало", NavigationBarButton.Menu)
+		{
+		}
+	}
+}

@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using GUIModel.Model;
+using ui.Shared.Controls;
+using ui.Shared.PageInterfaces;
+using ui.themes.Regional.Helpers;
+
+namespace ui.themes.Regional
+{
+	/// <summary>
+	/// Стартовая страница: группы, оплата, информация и лотереи
+	/// </summary>
+	public partial class Index : KioskPage, IIndexPage
+	{
+		public Index()
+		{
+			InitializeComponent();
+		}
+
+		public void SetSupportContacts(string text)
+		{
+			SupportText.Text = text;
+		}
+
+		public void SetTopLevelGroups(IList<GUIElement> groups)
+		{
+			Draw(GroupsGrid, groups);
+		}
+
+		public void SetTopProviders(IList<GUIElement> providers)
+		{
+			Draw(ProvidersGrid, providers);
+		}
+
+		public void SetHolidayBackground()
+		{
+			SetBackgroundImage("Holiday.png");
+		}
+
+		/// <summary>
+		/// Показывает кнопку лотерей
+		/// </summary>
+		public void ShowNormeVoButton()
+		{
+			LotteryButton.Visibility = Visibility.Visible;
+		}
+
+		private void Draw(Grid grid, IList<GUIElement> elements)
+		{
+			UIElementHelper.Clear(grid);
+			if (elements != null)
+			{
+				UIElementHelper.DrawProviderGrid(grid, elements, Element_MouseDown);
+			}
+		}
+	}
+}
