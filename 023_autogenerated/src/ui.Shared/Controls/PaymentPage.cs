@@ -36,7 +36,8 @@ namespace ui.Shared.Controls
 			header.Children.Add(providerImage);
 			header.Children.Add(providerText);
 
-			var page = new StackPanel { Margin = new Thickness(20) };
+			Body = new StackPanel { Margin = new Thickness(20) };
+			StackPanel page = Body;
 			TextBlock captionText = Text(28);
 			captionText.Text = caption;
 			foreach (UIElement element in new UIElement[] { captionText, header, requisitesPanel, limitsText, allSumText, sumText, commissionText, commissionPanel, cashlessText, receiptViewer, popularsPanel, Buttons(buttons) })
@@ -46,7 +47,12 @@ namespace ui.Shared.Controls
 			Content = new ScrollViewer { Content = page, VerticalScrollBarVisibility = ScrollBarVisibility.Auto };
 		}
 
-		public void SetProvider(ProviderElement provider)
+		/// <summary>
+		/// Содержимое страницы сверху вниз; кнопки — последние
+		/// </summary>
+		protected StackPanel Body { get; private set; }
+
+		public virtual void SetProvider(ProviderElement provider)
 		{
 			providerText.Text = provider.UIElement.Label;
 			providerImage.Source = BitmapLoader.GetProviderImage(provider.UIElement.Image);
@@ -107,7 +113,7 @@ namespace ui.Shared.Controls
 			cashlessText.Text = text;
 		}
 
-		public void SetReceiptText(IEnumerable<Paragraph> paragraphs)
+		public virtual void SetReceiptText(IEnumerable<Paragraph> paragraphs)
 		{
 			if (paragraphs != null)
 			{
