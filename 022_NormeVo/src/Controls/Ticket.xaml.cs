@@ -27,8 +27,7 @@ namespace ui.advert.NormeVo.Controls
             LoteryImageLoader.SetImage( GameImg, "ticket//" + ticket.TicketImage, Visibility.Visible );
 
             /// Количество игр в тираже
-            var TirageGameTypes = new List<NormeVoGame>( ) { NormeVoGame.Million, NormeVoGame.BigMoney, NormeVoGame.Normevo, NormeVoGame.NormevoMillion, NormeVoGame.Cashe, NormeVoGame.Rapido, NormeVoGame.Gilo, NormeVoGame.Bingo, NormeVoGame.Goldenkey, NormeVoGame.ClubLotoRussianLoto, NormeVoGame.ClubLotoRussianLoto24, NormeVoGame.ClubLotoClassic, NormeVoGame.El17 };
-            if ( TirageGameTypes.Contains( ticket.GameType ) )
+            if ( !GameHelper.ItsBingoGame( ticket.GameType ) )
                 DrawNumberTxt.Text = "Первый тираж № " + ticket.DrawNumber.ToString( );
             else
                 DrawNumberTxt.Text = "Тираж № " + ticket.DrawNumber.ToString( );
@@ -50,7 +49,7 @@ namespace ui.advert.NormeVo.Controls
                     DrawTimeTxt.Text = string.Format( "через {0}ч. {1}мин.", sumTime.Hours, sumTime.Minutes );
             }
 
-            if ( sumTime.TotalHours >= 24 || ticket.GameType == NormeVoGame.Simvol )
+            if ( sumTime.TotalHours >= 24 )
             {
                 DrawTimeTxt.Text = string.Format( "{0:dd MMMM}", ticket.DrawTime );
             }

@@ -1,8 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using GUIModel.Extensions;
-using GUIModel.Providers;
 using System.Windows.Input;
 using BellaTro;
 using BellaTro.Static;
@@ -178,14 +176,14 @@ namespace ui.advert.NormeVo
         
         private void Offer_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            ControlButtonClick(NormeVoControlButton.Right);
+            ControlButtonClick(NormeVoControlButton.Offer);
         }
 
         private void Next_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
             if (this.PhoneNumber.ToString().Length == 10)
             {
-                ControlButtonClick(NormeVoControlButton.Left);
+                ControlButtonClick(NormeVoControlButton.Next);
             }
         }
 

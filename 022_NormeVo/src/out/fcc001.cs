@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Controls;
-using Gma.QrCodeNet.Encoding;
-using Gma.QrCodeNet.Encoding.Windows.Render;
 using ui.advert.NormeVo.Helpers;
 using GUIModel.Model;
 

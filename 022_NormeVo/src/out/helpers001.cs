@@ -1,6 +1,6 @@
+using System.Numerics;
 using System.Windows;
 using System.Drawing.Imaging;
-using Gma.QrCodeNet.Encoding;
 
 namespace ui.advert.NormeVo.Helpers
 {

@@ -6,14 +6,12 @@ namespace ui.advert.NormeVo
 	using System.Windows;
 	using Core.Control.Statuses;
 	using Core.Finances.Commissions.Model;
-	using FontAwesome.WPF;
 	using GUIModel.Model;
 	using GUIModel.Model.ProviderModel;
 	using BellaTro.Static;
 	using ui.advert.NormeVo.Helpers;
 	using ui.Shared.PageInterfaces;
 	using ui.Shared.Structs;
-	using ui.Shared.Utils;
 	using ControlButton=ui.Shared.Structs.ControlButton;
 
 	/// <summary>
@@ -34,7 +32,7 @@ namespace ui.advert.NormeVo
 
 		#region Other
 
-		private ProviderModel.Provider Provider { get; set; }
+		private Provider Provider { get; set; }
 		private decimal AllSum { get; set; }
 		private decimal Sum { get; set; }
 		private decimal FixedSum { get; set; }
@@ -87,7 +85,7 @@ namespace ui.advert.NormeVo
 		{
 			Dispatcher.BeginInvoke(new ThreadStart(() => { 
 				if (OnNavigationBarButtonClick != null)
-					OnNavigationBarButtonClick(NavigationBarButton.MAIN); }));
+					OnNavigationBarButtonClick(NavigationBarButton.Menu); }));
 		}
 
 		public void ShowCashlessButton()
@@ -113,7 +111,7 @@ namespace ui.advert.NormeVo
 		public void SetSum(decimal value)
 		{
 			WaitCircle.Visibility = CardButton.Visibility = Visibility.Hidden;
-			if (StatusWrapper.InCommonStatus(StatusEnum.CASHLESS_IN_USE))
+			if (StatusWrapper.InCommonStatus(StatusEnum.HasCashless))
 				CardButton.Visibility = Visibility.Visible;
 			CardButton.Opacity = 0.6;
 			CardTxt.Text = "Оплатить картой";
@@ -126,7 +124,7 @@ namespace ui.advert.NormeVo
 			{
 				RemainTxt.Text = Convert(RemainSum).ToString();
 				// Если работает картоприёмник
-				if (StatusWrapper.InCommonStatus(StatusEnum.CASHLESS_IN_USE))
+				if (StatusWrapper.InCommonStatus(StatusEnum.HasCashless))
 				{
 					CardTxt.Text = string.Format("Оплатить {0}Р картой", RemainSum);
 					// если не происходит оплата на картоприёмнике
@@ -149,14 +147,14 @@ namespace ui.advert.NormeVo
 			}
 
 			if ((value + NormeVoLimit.MaxCoinNominal) > MaximumSum && OnNavigationBarButtonClick != null)
-				OnNavigationBarButtonClick(NavigationBarButton.TICKET);
+				OnNavigationBarButtonClick(NavigationBarButton.DeactivateAccept);
 
 		}
 
 		// Дисплей для отображения информации о состоянии картоприёмников
 		public void SetCashlessText(string text)
 		{
-			if (StatusWrapper.InCommonStatus(StatusEnum.CASHLESS_IN_USE))
+			if (StatusWrapper.InCommonStatus(StatusEnum.HasCashless))
 			{
 				CashlessTxt.Text = text;
 				((System.Windows.Media.Animation.Storyboard)FindResource("LongWarning")).Begin(CashlessTxt);
@@ -249,7 +247,7 @@ namespace ui.advert.NormeVo
 				return;
 			}
 			if (OnNavigationBarButtonClick != null)
-				OnNavigationBarButtonClick(NavigationBarButton.NEXT);
+				OnNavigationBarButtonClick(NavigationBarButton.Next);
 		}
 
 		public void ShowWaitGrid()
@@ -266,15 +264,15 @@ namespace ui.advert.NormeVo
 			}
 			if (Sum == 0 || (LotteryPlayer.LoggedIn && Sum <= Math.Abs(LotteryPlayer.BalanceDelta)))
 				if (OnNavigationBarButtonClick != null)
-					OnNavigationBarButtonClick(NavigationBarButton.BACK);
+					OnNavigationBarButtonClick(NavigationBarButton.Back);
 		}
 
 		private void Card_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
 		{
-			if (RemainSum > 0 && !CardPaymentInProgress && StatusWrapper.InCommonStatus(StatusEnum.CASHLESS_IN_USE))
+			if (RemainSum > 0 && !CardPaymentInProgress && StatusWrapper.InCommonStatus(StatusEnum.HasCashless))
 			{
 				CardButton.Opacity = 0.6;
-				OnNavigationBarButtonClick(NavigationBarButton.CONFIRMATION);
+				OnNavigationBarButtonClick(NavigationBarButton.CardPay);
 			}
 		}
 		#endregion
@@ -283,7 +281,7 @@ namespace ui.advert.NormeVo
 		{
 			Sound = sound;
 			if (OnNavigationBarButtonClick != null)
-				OnNavigationBarButtonClick(NavigationBarButton.SOUND);
+				OnNavigationBarButtonClick(NavigationBarButton.Sound);
 		}
 
 	}

@@ -172,7 +172,7 @@ namespace ui.advert.NormeVo
                 bool? dialogResult = this.ConfirmDlg.ShowDialog();
                 if ((dialogResult == false) || (dialogResult == null))
                 {
-                    this.ControlButtonClick(NormeVoControlButton.CancelPayment);
+                    this.ControlButtonClick(NormeVoControlButton.Exit);
                 }
                 else
                 {
@@ -224,64 +224,59 @@ namespace ui.advert.NormeVo
         {
             switch (game)
             {
-                case NormeVoGame.Lotto7x49:
-                    this.ControlButtonClick(NormeVoControlButton.Lottery7x49);
+                case NormeVoGame.Loto7x49:
+                    this.ControlButtonClick(NormeVoControlButton.GameLoto7x49);
                     break;
                 case NormeVoGame.Top3:
-                    this.ControlButtonClick(NormeVoControlButton.TopThree);
+                    this.ControlButtonClick(NormeVoControlButton.GameTop3);
                     break;
-                case NormeVoGame.Lotto4x20:
-                    this.ControlButtonClick(NormeVoControlButton.Lottery4x20);
+                case NormeVoGame.Loto4x20:
+                    this.ControlButtonClick(NormeVoControlButton.GameLoto4x20);
                     break;
-                case NormeVoGame.Viking6x36:
-                    this.ControlButtonClick(NormeVoControlButton.Lottery6x36);
+                case NormeVoGame.Loto6x36:
+                    this.ControlButtonClick(NormeVoControlButton.GameLoto6x36);
                     break;
                 case NormeVoGame.RusLoto:
-                    this.ControlButtonClick(NormeVoControlButton.RusLoto);
+                    this.ControlButtonClick(NormeVoControlButton.GameRusLoto);
                     break;
                 case NormeVoGame.GoldenShoe:
-                    this.ControlButtonClick(NormeVoControlButton.GoldenShoe);
+                    this.ControlButtonClick(NormeVoControlButton.GameGoldenShoe);
                     break;
                 case NormeVoGame.Loto6x45:
-                    this.ControlButtonClick(NormeVoControlButton.Lottery6x45);
+                    this.ControlButtonClick(NormeVoControlButton.GameLoto6x45);
                     break;
                 case NormeVoGame.House:
-                    this.ControlButtonClick(NormeVoControlButton.Hause);
+                    this.ControlButtonClick(NormeVoControlButton.GameHouse);
                     break;
                 case NormeVoGame.Loto12x24:
-                    this.ControlButtonClick(NormeVoControlButton.Lottery12x24);
+                    this.ControlButtonClick(NormeVoControlButton.GameLoto12x24);
                     break;
-                case NormeVoGame.Viking7x49:
-                    this.ControlButtonClick(NormeVoControlButton.Viking7x49);
-                    break;
-                case NormeVoGame.Viking5x36:
-                    this.ControlButtonClick(NormeVoControlButton.Lottery5x36);
-                    break;
-                case NormeVoGame.Viking6x45:
-                    this.ControlButtonClick(NormeVoControlButton.Viking6x45);
+                case NormeVoGame.Loto5x36:
+                    this.ControlButtonClick(NormeVoControlButton.GameLoto5x36);
                     break;
                 case NormeVoGame.Duel:
-                    this.ControlButtonClick(NormeVoControlButton.Duel);
+                    this.ControlButtonClick(NormeVoControlButton.GameDuel);
                     break;
                 case NormeVoGame.Bingo75:
-                    this.ControlButtonClick(NormeVoControlButton.Bingo75);
+                    this.ControlButtonClick(NormeVoControlButton.GameBingo75);
                     break;
                 case NormeVoGame.MatchBall:
-                    this.ControlButtonClick(NormeVoControlButton.MatchBall);
+                    this.ControlButtonClick(NormeVoControlButton.GameMatchBall);
                     break;
-                case NormeVoGame.RapidoHorse:
-                case NormeVoGame.RapidoDog:
-                case NormeVoGame.RapidoCar:
-                case NormeVoGame.RapidoSnow:
+                case NormeVoGame.Rapido:
+                    this.ControlButtonClick(NormeVoControlButton.GameRapido);
+                    break;
+                case NormeVoGame.Rapido2:
+                    this.ControlButtonClick(NormeVoControlButton.GameRapido2);
                     break;
                 case NormeVoGame.Zodiac:
-                    this.ControlButtonClick(NormeVoControlButton.Zodiac);
+                    this.ControlButtonClick(NormeVoControlButton.GameZodiac);
                     break;
-                case NormeVoGame.OfflineKeno9:
-                    this.ControlButtonClick(NormeVoControlButton.Keno9);
+                case NormeVoGame.Keno:
+                    this.ControlButtonClick(NormeVoControlButton.GameKeno);
                     break;
                 case NormeVoGame.Joker:
-                    this.ControlButtonClick(NormeVoControlButton.Joker);
+                    this.ControlButtonClick(NormeVoControlButton.GameJoker);
                     break;
                 default:
                     break;
@@ -289,7 +284,7 @@ namespace ui.advert.NormeVo
         }
         private void OnSpecilaLotteryClick()
         {
-            this.ControlButtonClick(NormeVoControlButton.RusLotoSpecial);
+            this.ControlButtonClick(NormeVoControlButton.SpecialGame);
         }
 
         public event Action<NavigationBarButton> OnNavigationBarButtonClick;
@@ -310,18 +305,18 @@ namespace ui.advert.NormeVo
 
         private void Next_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            this.ControlButtonClick(NormeVoControlButton.Winnings);
+            this.ControlButtonClick(NormeVoControlButton.Next);
         }
         private void Random_MouseDown(object sender, MouseButtonEventArgs e) 
         {
-            this.ControlButtonClick(NormeVoControlButton.RandomTicket);
+            this.ControlButtonClick(NormeVoControlButton.RandomGame);
         }
 
         private void Login_MouseDown(object sender, MouseButtonEventArgs e)
         {
             if (LotteryPlayer.LoggedIn)
             {
-                this.ControlButtonClick(NormeVoControlButton.Winnings);
+                this.ControlButtonClick(NormeVoControlButton.Next);
             }
             else
             {
@@ -334,7 +329,7 @@ namespace ui.advert.NormeVo
                         this.LoginInProgress = true;
                         this.PrepareLogin("Выполняется вход...");
                         LotteryPlayer.LogIn(this.LoginDlg.PhoneNumber, this.LoginDlg.PinCode);
-                        this.ControlButtonClick(NormeVoControlButton.LogIn);
+                        this.ControlButtonClick(NormeVoControlButton.Login);
                     }
                     else
                     {
@@ -344,10 +339,6 @@ namespace ui.advert.NormeVo
             }
         }
 
-        private void Confirm_MouseDown(object sender, MouseButtonEventArgs e)
-        {
-            this.ControlButtonClick(NormeVoControlButton.ConfirmPayment);
-        }
         public void DrawBalance()
         {
             this.Dispatcher.BeginInvoke(new System.Threading.ThreadStart(() =>

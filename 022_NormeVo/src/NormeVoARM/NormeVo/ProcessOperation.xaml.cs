@@ -3,7 +3,6 @@ using System;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
-using FontAwesome.WPF;
 using ui.advert.NormeVo.Helpers;
 using ui.Shared.PageInterfaces;
 using GUIModel.Model;

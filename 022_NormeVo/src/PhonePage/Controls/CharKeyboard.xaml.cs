@@ -1,8 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using GUIModel.Extensions;
-using GUIModel.Providers;
 using System.Windows.Input;
 using BellaTro;
 using GUIModel.Model;

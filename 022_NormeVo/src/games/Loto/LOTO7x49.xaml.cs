@@ -12,10 +12,8 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using Action = System.Action;
 using GUIModel.Model;
-using ui.Shared.Enums;
 using ui.Shared;
 using ui.advert.NormeVo.Helpers;
-using BellaTro.Model;
 
 namespace ui.advert.NormeVo
 {
@@ -30,7 +28,7 @@ namespace ui.advert.NormeVo
 		private void PlaySound(LotterySound sound)
 		{
 			Sound = sound;
-			ControlButtonClick(NormeVoControlButton.Sound);
+			ControlButtonClick(NormeVoControlButton.PlaySound);
 		}
 
 		#region Construct
@@ -96,7 +94,7 @@ namespace ui.advert.NormeVo
 			}
 			DrawsCombo.SelectionChanged += ComboBoxChanged;
 
-			if (LotteryCurrentGame.Game == NormeVoGameType.Loto7x49 && !string.IsNullOrEmpty(LotteryCurrentGame.Combination))
+			if (LotteryCurrentGame.Game == NormeVoGame.Loto7x49 && !string.IsNullOrEmpty(LotteryCurrentGame.Combination))
 			{
 				string[] comb = LotteryCurrentGame.Combination.Split('#');
 				int index;
@@ -198,13 +196,13 @@ namespace ui.advert.NormeVo
 			if (CombinationCost > 0 && CombinationCost <= NormeVoLimit.MaxTicketSum
 				 && !string.IsNullOrEmpty(Combination) && DrawsCount > 0 && Multiplier > 0)
 			{
-				ControlButtonClick(NormeVoControlButton.BuyTicket);
+				ControlButtonClick(NormeVoControlButton.Next);
 			}
 		}
 
 		private void Back_MouseDown(object sender, MouseButtonEventArgs e)
 		{
-			ControlButtonClick(NormeVoControlButton.Exit);
+			ControlButtonClick(NormeVoControlButton.Back);
 		}
 
 		private void ComboBoxChanged(object sender, SelectionChangedEventArgs e)

@@ -27,7 +27,7 @@ namespace ui.advert.NormeVo
         private void PlaySound(LotterySound sound)
         {
             Sound = sound;
-            ControlButtonClick(NormeVoControlButton.Sound);
+            ControlButtonClick(NormeVoControlButton.PlaySound);
         }
 
         public InfoDialog InfoDlg { get; set; }

@@ -220,7 +220,7 @@ namespace ui.advert.NormeVo
             catch
             {
                 Message = "Не удалось получить билеты";
-                ControlButtonClick(BellaTro.Enums.NormeVoControlButton.Error);
+                ControlButtonClick(BellaTro.Enums.NormeVoControlButton.Message);
             }
         }
 
@@ -237,13 +237,13 @@ namespace ui.advert.NormeVo
                 (DrawsCount > 0) &&
                 (Multiplier > 0))
             {
-                ControlButtonClick(BellaTro.Enums.NormeVoControlButton.BetGame);
+                ControlButtonClick(BellaTro.Enums.NormeVoControlButton.Next);
             }
         }
 
         private void Back_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            ControlButtonClick(BellaTro.Enums.NormeVoControlButton.Exit);
+            ControlButtonClick(BellaTro.Enums.NormeVoControlButton.Back);
         }
 
         private void Refresh_MouseDown(object sender, MouseButtonEventArgs e)
@@ -272,7 +272,7 @@ namespace ui.advert.NormeVo
         private void PlaySound(LotterySound sound)
         {
             Sound = sound;
-            ControlButtonClick(BellaTro.Enums.NormeVoControlButton.Sound);
+            ControlButtonClick(BellaTro.Enums.NormeVoControlButton.PlaySound);
         }
     }
 }

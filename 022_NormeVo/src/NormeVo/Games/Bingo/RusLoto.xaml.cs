@@ -1,3 +1,4 @@
+using GUIModel.Model;
 using BellaTro.Enums;
 using BellaTro.Static;
 using System;
@@ -8,15 +9,19 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ui.advert.NormeVo.Helpers;
 using ui.Shared.PageInterfaces;
+using ui.Shared.Structs;
 
 namespace ui.advert.NormeVo
 {
     /// <summary>
     /// Логика взаимодействия для RusLoto.xaml
     /// </summary>
-    public partial class RusLoto:ILotteryPage
+    public partial class RusLoto : Page, ILotteryPage
     {
         public event Action<NormeVoControlButton> onControlButtonClick;
+        public event Action<NavigationBarButton> OnNavigationBarButtonClick;
+        public event Action<ControlButton> OnControlButtonClick;
+        public event Action<GUIElement> OnUIElementClick;
         public string Message { get; private set; }
         public LotterySound Sound { get; private set; }
         private RadioButton[] Tickets { get; set; }
@@ -243,7 +248,7 @@ namespace ui.advert.NormeVo
             catch
             {
                 Message = "Не удалось получить билеты";
-                ControlButtonClick(NormeVoControlButton.Exit);
+                ControlButtonClick(NormeVoControlButton.Message);
             }
         }
 
@@ -263,13 +268,13 @@ namespace ui.advert.NormeVo
                 && (DrawsCount > 0)
                 && (Multiplier > 0))
             {
-                ControlButtonClick(NormeVoControlButton.BuyTicket);
+                ControlButtonClick(NormeVoControlButton.Next);
             }
         }
 
         private void Back_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            ControlButtonClick(NormeVoControlButton.Cancel);
+            ControlButtonClick(NormeVoControlButton.Back);
         }
 
         private void Refresh_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
@@ -279,7 +284,7 @@ namespace ui.advert.NormeVo
                 TicketNumber = string.Empty;
                 NextBtn.Opacity = RefreshBtn.Opacity = 0.6;
                 WaitPnl.Visibility = System.Windows.Visibility.Visible;
-                ControlButtonClick(NormeVoControlButton.Reset);
+                ControlButtonClick(NormeVoControlButton.Refresh);
             }
         }
 

@@ -33,7 +33,7 @@ namespace ui.advert.NormeVo
         private void PlaySound(LotterySound sound)
         {
             this.Sound = sound;
-            this.ControlButtonClick(NormeVoControlButton.Sound);
+            this.ControlButtonClick(NormeVoControlButton.PlaySound);
         }
 
         public Loto6x45()
@@ -125,7 +125,7 @@ namespace ui.advert.NormeVo
 
             this.DrawsCombo.SelectionChanged += this.ComboBoxChanged;
 
-            if ((int)LotteryCurrentGame.Game == (int)LotteryGame.Loto6x45 && !string.IsNullOrEmpty(LotteryCurrentGame.Combination))
+            if ((int)LotteryCurrentGame.Game == (int)NormeVoGame.Loto6x45 && !string.IsNullOrEmpty(LotteryCurrentGame.Combination))
             {
                 foreach (string n in LotteryCurrentGame.Combination.Split('#'))
                 {

@@ -151,7 +151,7 @@ namespace ui.advert.NormeVo
 
             if (needUpdate)
             {
-                ControlButtonClick(NormeVoControlButton.UpdateTickets);
+                ControlButtonClick(NormeVoControlButton.Refresh);
             }
             else
             {
@@ -194,16 +194,16 @@ namespace ui.advert.NormeVo
                 {
                     PinDlg = new PinCodeDialog(4, $"Номер билета: {ticket.TicketNumber}\n\nВведите код выигрыша из СМС:");
 
-                    ControlButtonClick(NormeVoControlButton.GetWin_Click_1);
+                    ControlButtonClick(NormeVoControlButton.DeactivateAccept);
 
                     if (PinDlg.ShowDialog() == true)
                     {
                         WinHlpr = new WinHelper(LotteryPlayer.PhoneNumber, ticket.TicketID, PinDlg.PinCode, ticket.WinSum);
-                        ControlButtonClick(NormeVoControlButton.GetWin_Click_2);
+                        ControlButtonClick(NormeVoControlButton.GetWin);
                     }
                     else
                     {
-                        ControlButtonClick(NormeVoControlButton.GetWin_Click_3);
+                        ControlButtonClick(NormeVoControlButton.ActivateAccept);
                     }
                 }
                 else
@@ -217,7 +217,7 @@ namespace ui.advert.NormeVo
         private void OnTicketOpenClick(Int64 ticketID)
         {
             OpenID = ticketID;
-            ControlButtonClick(NormeVoControlButton.Book_Click_2);
+            ControlButtonClick(NormeVoControlButton.OpenTicket);
         }
 
         #endregion
@@ -261,7 +261,7 @@ namespace ui.advert.NormeVo
 
         private void Back_MouseDown(Object sender, MouseButtonEventArgs e)
         {
-            ControlButtonClick(NormeVoControlButton.MainPage);
+            ControlButtonClick(NormeVoControlButton.Back);
         }
 
         private void Refresh_MouseDown(Object sender, MouseButtonEventArgs e)
@@ -275,8 +275,8 @@ namespace ui.advert.NormeVo
 
         private void Confirm_MouseDown(Object sender, MouseButtonEventArgs e)
         {
-            ControlButtonClick(NormeVoControlButton.GetWin_Click_1);
-            onControlButtonClick(NormeVoControlButton.Book_Click_3);
+            ControlButtonClick(NormeVoControlButton.DeactivateAccept);
+            onControlButtonClick(NormeVoControlButton.ChangeBalance);
         }
 
         #endregion

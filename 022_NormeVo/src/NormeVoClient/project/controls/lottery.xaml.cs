@@ -23,66 +23,66 @@ namespace ui.advert.NormeVo.Controls
 
             switch (draw.Game)
             {
-                case NormeVoGame.DuelLoto:
+                case NormeVoGame.Duel:
                     gridbg = (Color)ColorConverter.ConvertFromString("#FF7CDFFB");
                     insc = Colors.Black;
                     break;
-                case NormeVoGame.DuelLotoQIWI:
+                case NormeVoGame.Rapido2:
                     gridbg = (Color)ColorConverter.ConvertFromString("#FFFD913A");
                     insc = Colors.Black;
                     break;
-                case NormeVoGame.SuperLotto6x36:
+                case NormeVoGame.GoldenShoe:
                     gridbg = (Color)ColorConverter.ConvertFromString("#FFFFDA25");
                     insc = Colors.Black;
                     break;
-                case NormeVoGame.SuperLotto6x49:
+                case NormeVoGame.Bingo75:
                     gridbg = (Color)ColorConverter.ConvertFromString("#FFA263FC");
                     insc = Colors.Black;
                     break;
-                case NormeVoGame.LaikaLoto:
+                case NormeVoGame.Zodiac:
                     gridbg = (Color)ColorConverter.ConvertFromString("#FFD483E1");
                     break;
-                case NormeVoGame.Extraloto:
+                case NormeVoGame.Keno:
                     gridbg = (Color)ColorConverter.ConvertFromString("#FF036977");
                     break;
-                case NormeVoGame.Sportloto4x20:
+                case NormeVoGame.Loto4x20:
                     gridbg = (Color)ColorConverter.ConvertFromString("#FF6F2ED0");
                     break;
-                case NormeVoGame.Sportloto6x45:
+                case NormeVoGame.Loto6x45:
                     gridbg = (Color)ColorConverter.ConvertFromString("#FF01BCA8");
                     break;
-                case NormeVoGame.Sportloto6x49:
+                case NormeVoGame.Loto7x49:
                     gridbg = (Color)ColorConverter.ConvertFromString("#FF00694A");
                     break;
-                case NormeVoGame.EuroJackpot:
+                case NormeVoGame.Joker:
                     gridbg = (Color)ColorConverter.ConvertFromString("#FF1D7DFF");
                     break;
 
-                case NormeVoGame.SuperLotteryEuro:
+                case NormeVoGame.House:
                     gridbg = (Color)ColorConverter.ConvertFromString("#FF6BB557");
                     insc = Colors.Black;
                     break;
-                case NormeVoGame.FastLotto:
+                case NormeVoGame.Rapido:
                     gridbg = (Color)ColorConverter.ConvertFromString("#FF034EA2");
                     break;
-                case NormeVoGame.VictoryMoney:
+                case NormeVoGame.RusLoto:
                     gridbg = (Color)ColorConverter.ConvertFromString("#FFF3B94F");
                     insc = Colors.Black;
                     break;
-                case NormeVoGame.Normevo10x25LD:
+                case NormeVoGame.Loto12x24:
                     gridbg = (Color)ColorConverter.ConvertFromString("#FF4329B1");
                     break;
-                case NormeVoGame.VictoryMegaMoney:
+                case NormeVoGame.Loto6x36:
                     gridbg = (Color)ColorConverter.ConvertFromString("#FF92CE40");
                     insc = Colors.Black;
                     break;
-                case NormeVoGame.SportlotoBlitz:
+                case NormeVoGame.Top3:
                     gridbg = (Color)ColorConverter.ConvertFromString("#FF915E38");
                     break;
-                case NormeVoGame.Loto5x42:
+                case NormeVoGame.Loto5x36:
                     gridbg = (Color)ColorConverter.ConvertFromString("#FF459FDE");
                     break;
-                case NormeVoGame.Lotto6x49:
+                case NormeVoGame.MatchBall:
                     gridbg = (Color)ColorConverter.ConvertFromString("#FF3D8731");
                     break;
 
@@ -123,7 +123,7 @@ namespace ui.advert.NormeVo.Controls
                         else
                             TimeTxt.Text = string.Format("через {0}ч. {1}мин.", left.Hours, left.Minutes);
                     }
-                    if (left.TotalHours >= 24 || draw.Game == NormeVoGame.VictoryMoney)
+                    if (left.TotalHours >= 24 || draw.Game == NormeVoGame.RusLoto)
                         TimeTxt.Text = string.Format("{0:dd MMMM}", draw.DrawTime).TrimStart('0');
 
                     if (draw.Jackpot.Length == 1 &&

@@ -1,8 +1,5 @@
-using FontAwesome.WPF;
-using Gma.QrCodeNet.Encoding;
 using BellaTro.Draws;
 using BellaTro.Enums;
-using BellaTro.Games;
 using BellaTro.Helpers;
 using BellaTro.Static;
 using System;
@@ -15,7 +12,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Animation;
 using ui.advert.NormeVo.Helpers;
-using ui.Shared.Helpers;
 using ui.Shared.PageInterfaces;
 using ui.Shared.Structs;
 
@@ -167,7 +163,7 @@ namespace ui.advert.NormeVo
             catch
             {
                 Message = "Не удалось получить билеты";
-                ControlButtonClick(NormeVoControlButton.ErrorOk);
+                ControlButtonClick(NormeVoControlButton.Message);
             }
         }
 
@@ -186,7 +182,7 @@ namespace ui.advert.NormeVo
 
         private void Back_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            ControlButtonClick(NormeVoControlButton.AdvertBack);
+            ControlButtonClick(NormeVoControlButton.Back);
         }
 
         private void Refresh_MouseDown(object sender, MouseButtonEventArgs e)
@@ -197,7 +193,7 @@ namespace ui.advert.NormeVo
             TicketNumber = string.Empty;
             NextBtn.Opacity = RefreshBtn.Opacity = 0.6;
             WaitPnl.Visibility = Visibility.Visible;
-            ControlButtonClick(NormeVoControlButton.Bet);
+            ControlButtonClick(NormeVoControlButton.Refresh);
         }
 
         private void TicketMouseDown(object sender, RoutedEventArgs e)
@@ -216,7 +212,7 @@ namespace ui.advert.NormeVo
         private void PlaySound(LotterySound sound)
         {
             Sound = sound;
-            ControlButtonClick(NormeVoControlButton.Sound);
+            ControlButtonClick(NormeVoControlButton.PlaySound);
         }
     }
 }

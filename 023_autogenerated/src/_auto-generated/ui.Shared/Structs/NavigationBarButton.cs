@@ -68,6 +68,11 @@ namespace ui.Shared.Structs
         /// <summary>
         /// Пропустить.
         /// </summary>
-        Skip = 12
+        Skip = 12,
+
+        /// <summary>
+        /// Озвучить страницу.
+        /// </summary>
+        Sound = 13
     }
 }

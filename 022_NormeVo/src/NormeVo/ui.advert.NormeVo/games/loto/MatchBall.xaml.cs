@@ -26,7 +26,7 @@ namespace ui.advert.NormeVo
         private void PlaySound(LotterySound sound)
         {
             Sound = sound;
-            ControlButtonClick(NormeVoControlButton.OnPlayLotterySound);
+            ControlButtonClick(NormeVoControlButton.PlaySound);
         }
 
         #endregion
@@ -204,7 +204,7 @@ namespace ui.advert.NormeVo
 
             DrawsCombo.SelectionChanged += ComboBoxChanged;
 
-            if ((int)BellaTro.Static.LotteryCurrentGame.Game == (int)BellaTro.Enums.LotteryGames.MatchBall && !string.IsNullOrEmpty(BellaTro.Static.LotteryCurrentGame.Combination))
+            if ((int)BellaTro.Static.LotteryCurrentGame.Game == (int)BellaTro.Enums.NormeVoGame.MatchBall && !string.IsNullOrEmpty(BellaTro.Static.LotteryCurrentGame.Combination))
             {
                 int n;
 
@@ -313,13 +313,13 @@ namespace ui.advert.NormeVo
         {
             if (CombinationCost > 0 && CombinationCost <= BellaTro.Static.NormeVoLimit.MaxTicketSum && !string.IsNullOrEmpty(Combination) && DrawsCount > 0 && Multiplier > 0)
             {
-                ControlButtonClick(NormeVoControlButton.OnProceedBetting);
+                ControlButtonClick(NormeVoControlButton.Next);
             }
         }
 
         private void Back_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            ControlButtonClick(NormeVoControlButton.OnGameSelectButtonClick);
+            ControlButtonClick(NormeVoControlButton.Back);
         }
 
         private void ComboBoxChanged(object sender, SelectionChangedEventArgs e)

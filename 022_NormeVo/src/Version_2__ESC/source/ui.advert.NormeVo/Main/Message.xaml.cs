@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ui.Shared.PageInterfaces;
 using ui.Shared.Structs;
-using BellaTro.Logs;
 using BellaTro.Enums;
 using GUIModel.Model;
 using ui.advert.NormeVo.Helpers;
@@ -49,7 +48,7 @@ namespace ui.advert.NormeVo
 
         private void Next_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            ControlButtonClick(NormeVoControlButton.Start);
+            ControlButtonClick(NormeVoControlButton.Next);
         }
 
     }

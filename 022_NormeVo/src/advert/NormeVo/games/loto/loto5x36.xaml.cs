@@ -21,7 +21,6 @@ using System.Linq;
 namespace ui.advert.NormeVo
 {
     using Helpers;
-    using Shared.Core;
     using Shared.PageInterfaces;
     using GUIModel.Model;
     using ui.Shared.Structs;
@@ -158,7 +157,7 @@ namespace ui.advert.NormeVo
             #endregion
 
             #region Подтягиваем прошлую комбинацию и ставку
-            if (LotteryCurrentGame.Game == LotteryGameType.Loto5x36 && !string.IsNullOrEmpty(LotteryCurrentGame.Combination))
+            if (LotteryCurrentGame.Game == NormeVoGame.Loto5x36 && !string.IsNullOrEmpty(LotteryCurrentGame.Combination))
             {
                 string gameCombination = LotteryCurrentGame.Combination;
                 string[] splited = gameCombination.Split('$');
@@ -304,7 +303,7 @@ namespace ui.advert.NormeVo
                 DrawsCount > 0 && Multiplier > 0
                 )
             {
-                ControlButtonClick(NormeVoControlButton.BuyLoto);
+                ControlButtonClick(NormeVoControlButton.Next);
             }
         }
         private void Back_MouseDown(object sender, MouseButtonEventArgs e)

@@ -85,7 +85,7 @@ namespace ui.advert.NormeVo
                 ,cb2_18,cb2_19,cb2_20,cb2_21,cb2_22,cb2_23,cb2_24,cb2_25,cb2_26};
 
 
-            if (BellaTro.Static.LotteryCurrentGame.Game == BellaTro.Enums.Game.Duel && !string.IsNullOrEmpty(LotteryCurrentGame.Combination))
+            if (BellaTro.Static.LotteryCurrentGame.Game == BellaTro.Enums.NormeVoGame.Duel && !string.IsNullOrEmpty(LotteryCurrentGame.Combination))
             {
                 string[] comb = LotteryCurrentGame.Combination.Split('$');
                 string tagCombination1 = comb[0];
@@ -193,7 +193,7 @@ namespace ui.advert.NormeVo
         {
             if (CombinationCost > 0 && CombinationCost <= NormeVoLimit.MaxTicketSum && !string.IsNullOrEmpty(Combination) && DrawsCount > 0 && Multiplier > 0)
             {
-                ControlButtonClick(NormeVoControlButton.LotteryBuy);
+                ControlButtonClick(NormeVoControlButton.Next);
             }
         }
         /// <summary>
@@ -203,7 +203,7 @@ namespace ui.advert.NormeVo
         /// <param name="e"></param>
         private void Back_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            ControlButtonClick(NormeVoControlButton.LotteryReturn);
+            ControlButtonClick(NormeVoControlButton.Back);
         }
         /// <summary>
         /// Метод очиски формы

@@ -32,7 +32,7 @@ namespace ui.advert.NormeVo
         private void PlaySound(ui.advert.NormeVo.Helpers.LotterySound sound)
         {
             this.Sound = sound;
-            this.ControlButtonClick(BellaTro.Enums.NormeVoControlButton.Sound);
+            this.ControlButtonClick(BellaTro.Enums.NormeVoControlButton.PlaySound);
         }
 
         public Joker()
@@ -145,7 +145,7 @@ namespace ui.advert.NormeVo
         {
             if (this.CombinationCost > 0m && this.CombinationCost <= BellaTro.Static.NormeVoLimit.MaxTicketSum && !string.IsNullOrEmpty(this.Combination) && this.DrawsCount > 0 && this.Multiplier > 0)
             {
-                this.ControlButtonClick(BellaTro.Enums.NormeVoControlButton.Buy);
+                this.ControlButtonClick(BellaTro.Enums.NormeVoControlButton.Next);
             }
         }
         private void Back_MouseDown(object sender, MouseButtonEventArgs e)

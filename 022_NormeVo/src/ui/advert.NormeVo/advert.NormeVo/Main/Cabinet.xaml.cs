@@ -43,12 +43,12 @@ namespace ui.advert.NormeVo
 		public WinHelper WinHlpr { get; private set; } = null;
 		public string Message { get; private set; }
 
-		public LotterySound Sound { get; private set; } = null;
+		public LotterySound Sound { get; private set; }
 		bool CaptionWasPlayed { get; set; } = false;
 		void PlaySound(LotterySound sound)
 		{
 			this.Sound = sound;
-			ControlButtonClick(NormeVoControlButton.SoundButton);
+			ControlButtonClick(NormeVoControlButton.PlaySound);
 		}
 		#endregion
 
@@ -103,7 +103,7 @@ namespace ui.advert.NormeVo
 		{
 			if (firstRun)
 			{
-				MoneyButton.Tag = NormeVoCashoutType.Cash;
+				MoneyButton.Tag = NormeVoCashoutType.Money;
 				CardButton.Tag = NormeVoCashoutType.Card;
 				PhoneButton.Tag = NormeVoCashoutType.Mobile;
 			}
@@ -124,17 +124,17 @@ namespace ui.advert.NormeVo
 		
 		private void Back_MouseDown(object sender, MouseButtonEventArgs e)
 		{
-			ControlButtonClick(NormeVoControlButton.BackButton);
+			ControlButtonClick(NormeVoControlButton.Back);
 		}
 		private void Exit_MouseDown(object sender, MouseButtonEventArgs e)
 		{
 			if (DateTime.Now.AddSeconds(-2) <= EnterTime) return;
-			ControlButtonClick(NormeVoControlButton.ExitButton);
+			ControlButtonClick(NormeVoControlButton.Exit);
 		}
 		private void CashOut_MouseDown(object sender, MouseButtonEventArgs e)
 		{
 			#region Выбор действия
-			NormeVoCashoutType type = NormeVoCashoutType.None;
+			NormeVoCashoutType type = NormeVoCashoutType.Unknown;
 			string account = string.Empty;
 			decimal sum = new decimal(0);
 			decimal sumto = new decimal(0);
@@ -153,20 +153,20 @@ namespace ui.advert.NormeVo
 				case NormeVoCashoutType.Mobile:
 					if (LotteryPlayer.Balance < NormeVoLimit.MinCashoutMobileSum) return;
 					PhoneDlg = new PhoneNumberDialog(LotteryPlayer.PhoneNumber);
-					ControlButtonClick(NormeVoControlButton.Dialog);
+					ControlButtonClick(NormeVoControlButton.DeactivateAccept);
 					if (PhoneDlg.ShowDialog() == true)
 					{
 						if (PhoneDlg.PhoneNumber.ToString().Length != 10)
 						{
 							Message = "Веден неверный номер телефона";
-							ControlButtonClick(NormeVoControlButton.Warning);
+							ControlButtonClick(NormeVoControlButton.Message);
 							return;
 						}
 						account = PhoneDlg.PhoneNumber.ToString();
 					}
 					else
 					{
-						ControlButtonClick(NormeVoControlButton.DialogNo);
+						ControlButtonClick(NormeVoControlButton.ActivateAccept);
 						return;
 					}
 					SumDlg = new EnterSumDialog(
@@ -176,27 +176,27 @@ namespace ui.advert.NormeVo
 				case NormeVoCashoutType.Card:
 					if (LotteryPlayer.Balance < NormeVoLimit.MinCashoutCardSum) return;
 					CardDlg = new CardNumberDialog();
-					ControlButtonClick(NormeVoControlButton.Dialog);
+					ControlButtonClick(NormeVoControlButton.DeactivateAccept);
 					if (CardDlg.ShowDialog() == true)
 					{
 						if (string.IsNullOrEmpty(CardDlg.CardNumber))
 						{
 							Message = "Веден неверный номер карты";
-							ControlButtonClick(NormeVoControlButton.Warning);
+							ControlButtonClick(NormeVoControlButton.Message);
 							return;
 						}
 						account = CardDlg.CardNumber;
 					}
 					else
 					{
-						ControlButtonClick(NormeVoControlButton.DialogNo);
+						ControlButtonClick(NormeVoControlButton.ActivateAccept);
 						return;
 					}
 					SumDlg = new EnterSumDialog(
                         NormeVoLimit.MinCashoutCardSum,
                         NormeVoLimit.MaxCashoutSum > LotteryPlayer.Balance ? LotteryPlayer.Balance : NormeVoLimit.MaxCashoutSum);
 					break;
-				case NormeVoCashoutType.Cash:
+				case NormeVoCashoutType.Money:
 					if (HopperNominal <= 0 && DispenserNominal <= 0) return;
 					account = LotteryPlayer.PhoneNumber.ToString();
 					int maxsum = (int)Math.Floor(LotteryPlayer.Balance) > NormeVoLimit.MaxCashoutMoneySum ? NormeVoLimit.MaxCashoutMoneySum : (int)Math.Floor(LotteryPlayer.Balance - NormeVoLimit.MinCashoutBalance);
@@ -218,11 +218,11 @@ namespace ui.advert.NormeVo
 					if (maxsum < minSum)
 					{
 						Message = "Сумма средств недостаточна для вывода";
-						ControlButtonClick(NormeVoControlButton.Warning);
+						ControlButtonClick(NormeVoControlButton.Message);
 						return;
 					}
 					SumDlg = new EnterSumDialog(minSum, maxsum, step);
-					ControlButtonClick(NormeVoControlButton.Dialog);
+					ControlButtonClick(NormeVoControlButton.DeactivateAccept);
 					break;
 				default:
 					return;
@@ -232,7 +232,7 @@ namespace ui.advert.NormeVo
 				if (SumDlg.Sum <= new decimal(0))
 				{
 					Message = "Ведена некорректная сумма";
-					ControlButtonClick(NormeVoControlButton.Warning);
+					ControlButtonClick(NormeVoControlButton.Message);
 					return;
 				}
 				sum = SumDlg.Sum;
@@ -251,7 +251,7 @@ namespace ui.advert.NormeVo
 			}
 			else
 			{
-				ControlButtonClick(NormeVoControlButton.DialogNo);
+				ControlButtonClick(NormeVoControlButton.ActivateAccept);
 				return;
 			}
 			#endregion
@@ -263,19 +263,19 @@ namespace ui.advert.NormeVo
 				if (PinDlg.PinCode != LotteryPlayer.PinCode)
 				{
 					Message = "Указан неверный пароль";
-					ControlButtonClick(NormeVoControlButton.Warning);
+					ControlButtonClick(NormeVoControlButton.Message);
 					return;
 				}
 			}
 			else
 			{
-				ControlButtonClick(NormeVoControlButton.DialogNo);
+				ControlButtonClick(NormeVoControlButton.ActivateAccept);
 				return;
 			}
 			#endregion
 
 			CashOutHlpr = new CashOutHelper(account, sum, sumto, type);
-			ControlButtonClick(NormeVoControlButton.Cashout);
+			ControlButtonClick(NormeVoControlButton.CashOut);
 
 		}
 		private void PinCode_MouseDown(object sender, MouseButtonEventArgs e)
@@ -283,19 +283,19 @@ namespace ui.advert.NormeVo
 			#region Проверка пароля
 			string dlgText = "Введите Ваш пароль:";
 			PinDlg = new PinCodeDialog(6, dlgText);
-			ControlButtonClick(NormeVoControlButton.Dialog);
+			ControlButtonClick(NormeVoControlButton.DeactivateAccept);
 			if (PinDlg.ShowDialog() == true)
 			{
 				if (PinDlg.PinCode != LotteryPlayer.PinCode)
 				{
 					Message = "Указан неверный пароль";
-					ControlButtonClick(NormeVoControlButton.Warning);
+					ControlButtonClick(NormeVoControlButton.Message);
 					return;
 				}
 			}
 			else
 			{
-				ControlButtonClick(NormeVoControlButton.DialogNo);
+				ControlButtonClick(NormeVoControlButton.ActivateAccept);
 				return;
 			}
 			#endregion
@@ -306,25 +306,25 @@ namespace ui.advert.NormeVo
 				if (string.IsNullOrEmpty(ChangePinDlg.NewPinCode))
 				{
 					Message = "Введенный пароль и его повторение не совпадают";
-					ControlButtonClick(NormeVoControlButton.Warning);
+					ControlButtonClick(NormeVoControlButton.Message);
 					return;
 				}
 				if (ChangePinDlg.NewPinCode == LotteryPlayer.PinCode)
 				{
 					Message = "Старый и новый пароли совпадают";
-					ControlButtonClick(NormeVoControlButton.Warning);
+					ControlButtonClick(NormeVoControlButton.Message);
 					return;
 				}
 				PinHlpr = new PinCodeHelper(
 					LotteryPlayer.PhoneNumber,
 					LotteryPlayer.PinCode,
 					ChangePinDlg.NewPinCode);
-				ControlButtonClick(NormeVoControlButton.ChangePin);
+				ControlButtonClick(NormeVoControlButton.ChangePinCode);
 				return;
 			}
 			else
 			{
-				ControlButtonClick(NormeVoControlButton.DialogNo);
+				ControlButtonClick(NormeVoControlButton.ActivateAccept);
 			}
 		}
 		private void GetWin_MouseDown(object sender, MouseButtonEventArgs e)
@@ -346,7 +346,7 @@ namespace ui.advert.NormeVo
 				}
 				if ((value + NormeVoLimit.MaxCoinNominal) > NormeVoLimit.MaxEnterSum)
 				{
-					ControlButtonClick(NormeVoControlButton.Dialog);
+					ControlButtonClick(NormeVoControlButton.DeactivateAccept);
 				}
 			}
 		}
@@ -405,8 +405,8 @@ namespace ui.advert.NormeVo
 		#region Button
 		private void Confirm_MouseDown(object sender, MouseButtonEventArgs e)
 		{
-			ControlButtonClick(NormeVoControlButton.Dialog);
-			onControlButtonClick(NormeVoControlButton.Pay);
+			ControlButtonClick(NormeVoControlButton.DeactivateAccept);
+			onControlButtonClick(NormeVoControlButton.ChangeBalance);
 		}
 		#endregion
 		#region Logic
@@ -427,7 +427,7 @@ namespace ui.advert.NormeVo
 				if (!BalanceAlreadyUpdate)
 				{
 					BalanceAlreadyUpdate = true;
-					ControlButtonClick(NormeVoControlButton.RefreshBalance);
+					ControlButtonClick(NormeVoControlButton.UpdateBalance);
 				}
 		}
 		#endregion
@@ -445,7 +445,7 @@ namespace ui.advert.NormeVo
 		}
 		private void Tickets_MouseDown(object sender, MouseButtonEventArgs e)
 		{
-			ControlButtonClick(NormeVoControlButton.MyTickets);
+			ControlButtonClick(NormeVoControlButton.Next);
 		}
 		#endregion
 	}

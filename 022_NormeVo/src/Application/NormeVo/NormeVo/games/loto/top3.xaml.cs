@@ -85,7 +85,7 @@ namespace ui.advert.NormeVo
         private void PlaySound(LotterySound sound)
         {
             this.Sound = sound;
-            ControlButtonClick(NormeVoControlButton.Sound);
+            ControlButtonClick(NormeVoControlButton.PlaySound);
         }
 
         public Top3()
@@ -164,7 +164,7 @@ namespace ui.advert.NormeVo
             this.chb3 = this.cb3_1;
             this.rb_1.IsChecked = true;
 
-            if ((int)LotteryCurrentGame.Game == (int)GameIndexNumeric.Top3
+            if ((int)LotteryCurrentGame.Game == (int)NormeVoGame.Top3
                 && !string.IsNullOrEmpty(LotteryCurrentGame.Combination))
             {
                 // Парсим комбинацию

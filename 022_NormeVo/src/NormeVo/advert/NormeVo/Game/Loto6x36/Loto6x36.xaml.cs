@@ -268,7 +268,7 @@ namespace ui.advert.NormeVo
             catch
             {
                 this.Message = "Не удалось получить билеты";
-                this.ControlButtonClick(NormeVoControlButton.Error);
+                this.ControlButtonClick(NormeVoControlButton.Message);
             }
         }
 

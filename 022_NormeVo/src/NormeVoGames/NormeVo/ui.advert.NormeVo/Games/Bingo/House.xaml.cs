@@ -210,7 +210,7 @@ namespace ui.advert.NormeVo
 			catch
 			{
 				Message = "Не удалось получить билеты";
-				ControlButtonClick(NormeVoControlButton.Exit);
+				ControlButtonClick(NormeVoControlButton.Message);
 			}
 		}
 
@@ -222,12 +222,12 @@ namespace ui.advert.NormeVo
 	    private void Next_MouseDown(object sender, MouseButtonEventArgs e)
 	    {
             if (CombinationCost > 0 && CombinationCost <= NormeVoLimit.MaxTicketSum && !String.IsNullOrEmpty(Combination) && DrawsCount > 0 && Multiplier > 0)
-                ControlButtonClick(NormeVoControlButton.PayButtonClick);
+                ControlButtonClick(NormeVoControlButton.Next);
 	    }
 
 		private void Back_MouseDown(object sender, MouseButtonEventArgs e)
 		{
-			ControlButtonClick(NormeVoControlButton.Exit);
+			ControlButtonClick(NormeVoControlButton.Back);
 		}
 
 		private void Refresh_MouseDown(object sender, MouseButtonEventArgs e)

@@ -35,7 +35,7 @@ namespace ui.advert.NormeVo
     private void PlaySound(LotterySound sound)
     {
       this.Sound = sound;
-      this.ControlButtonClick(NormeVoControlButton.PLAY_SOUND);
+      this.ControlButtonClick(NormeVoControlButton.PlaySound);
     }
 
     public InfoDialog InfoDlg { get; set; }
@@ -122,10 +122,10 @@ namespace ui.advert.NormeVo
     {
       if (this.CombinationCost <= 0M || this.CombinationCost > NormeVoLimit.MaxTicketSum || string.IsNullOrEmpty(this.Combination) || this.DrawsCount <= 0 || this.Multiplier <= 0)
         return;
-      this.ControlButtonClick(NormeVoControlButton.NEXT);
+      this.ControlButtonClick(NormeVoControlButton.Next);
     }
 
-    private void Back_MouseDown(object sender, MouseButtonEventArgs e) => this.ControlButtonClick(NormeVoControlButton.BACK);
+    private void Back_MouseDown(object sender, MouseButtonEventArgs e) => this.ControlButtonClick(NormeVoControlButton.Back);
 
     private void Clean(bool onlyFields = false)
     {

@@ -12,7 +12,6 @@ using System.Windows.Media.Animation;
 using ui.Shared.PageInterfaces;
 using ui.Shared.Structs;
 using ui.advert.NormeVo.Helpers;
-using BellaTro.CustomDocs;
 using BellaTro.Enums;
 
 namespace ui.advert.NormeVo
@@ -33,7 +32,7 @@ namespace ui.advert.NormeVo
         private void PlaySound(LotterySound sound)
         {
             this.Sound = sound;
-            this.ControlButtonClick(NormeVoControlButton.Sound);
+            this.ControlButtonClick(NormeVoControlButton.PlaySound);
         }
 
 
@@ -124,7 +123,7 @@ namespace ui.advert.NormeVo
             
             
             
-            if(LotteryCurrentGame.Game == BellaTro.Draws.NormeVoDraw.Loto4x20 && !string.IsNullOrEmpty(LotteryCurrentGame.Combination))
+            if(LotteryCurrentGame.Game == BellaTro.Enums.NormeVoGame.Loto4x20 && !string.IsNullOrEmpty(LotteryCurrentGame.Combination))
             {
                 int n;
                 string[] comb =LotteryCurrentGame.Combination.Split('$');
@@ -238,12 +237,12 @@ namespace ui.advert.NormeVo
         {
             if (this.CombinationCost > 0 && this.CombinationCost <= NormeVoLimit.MaxTicketSum && !string.IsNullOrEmpty(this.Combination) &&  
                 this.DrawsCount > 0 && this.Multiplier > 0)
-                this.ControlButtonClick(NormeVoControlButton.Continue);
+                this.ControlButtonClick(NormeVoControlButton.Next);
         }
 
         private void Back_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            this.ControlButtonClick(NormeVoControlButton.Close);
+            this.ControlButtonClick(NormeVoControlButton.Back);
         }
 
         private void ComboBoxChanged(object sender, SelectionChangedEventArgs e)

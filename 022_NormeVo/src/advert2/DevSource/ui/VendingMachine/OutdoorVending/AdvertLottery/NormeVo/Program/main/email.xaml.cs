@@ -8,7 +8,6 @@ using GUIModel.Model;
 using BellaTro.Enums;
 using ui.advert.NormeVo.Controls;
 using ui.advert.NormeVo.Helpers;
-using ui.Shared.Helpers;
 using ui.Shared.PageInterfaces;
 using ui.Shared.Structs;
 
@@ -104,7 +103,7 @@ namespace ui.advert.NormeVo
 
         private void Offer_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            ControlButtonClick(NormeVoControlButton.ShowOfferDocument);
+            ControlButtonClick(NormeVoControlButton.Offer);
         }
 
         private void Next_MouseDown(object sender, MouseButtonEventArgs e)
