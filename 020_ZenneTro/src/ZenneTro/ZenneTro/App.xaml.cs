@@ -24,7 +24,6 @@ namespace ZenneTro
     using Core.Finances.Dispenser;
     using Core.Finances.Encashments;    
     using Core.Finances.FiscalHistory;
-    using Core.Finances.FiscalHistory.Model;
     using Core.Settings.Custom;
     using Core.Settings.Custom.Authorization;
     using Core.Settings.Custom.Basic;
@@ -34,9 +33,7 @@ namespace ZenneTro
     using Core.Settings.Custom.Network;
     using Core.Finances.Hopper;
     using Core.Checks;
-    using Core.Checks.Helpers;
     using Core.Common;
-    using Core.Common.Interfaces;    
     using Core.Control.Commands;
     using Core.Control.Statuses;
     using Core.Control.ParametrizedTasks;
@@ -76,7 +73,6 @@ namespace ZenneTro
     using Helpers.Helpers;
     using Helpers.Parsers;
     using Helpers.Tracing;
-    using Helpers.Types;
 
     using ui.Shared;
     using ui.Shared.Helpers;
@@ -566,7 +562,7 @@ namespace ZenneTro
             // третья кнопка
             try
             {
-                this.ThirdButton = new ThirdButtonModel { TerminalId = this.AuthData.TerminalId, Type = ThirdButtonType.Standard };
+                this.ThirdButton = new ThirdButtonModel { TerminalId = this.AuthData.TerminalId, Type = ThirdButtonType.Overseas };
                 Core.Store.Serializer<ThirdButtonModel>.Deserialize();
                 this.ThirdButton = Core.Store.Serializer<ThirdButtonModel>.Instance;
                 if (!this.ThirdButton.IsValid)
@@ -576,11 +572,11 @@ namespace ZenneTro
 
                 if (this.ThirdButton.TerminalId != this.AuthData.TerminalId)
                 {
-                    this.ThirdButton = new ThirdButtonModel { TerminalId = this.AuthData.TerminalId, Type = ThirdButtonType.Standard };
+                    this.ThirdButton = new ThirdButtonModel { TerminalId = this.AuthData.TerminalId, Type = ThirdButtonType.Overseas };
                     CommandController.AddCommand(Command.GetThirdButton);
                 }
 
-                if (this.ThirdButton.Type == ThirdButtonType.CustomGroup)
+                if (this.ThirdButton.Type == ThirdButtonType.CustomTemplate)
                 {
                     GUIModelWrapper.CreateCustomGroup(this.ThirdButton.Name, this.ThirdButton.Parameters);
                     ZenneTro.UI.Helpers.GUIElementFacade.SetThirdButton(this.ThirdButton);
@@ -693,17 +689,17 @@ namespace ZenneTro
                     throw new Exception("Неверные настройки фискального сервера");
                 }
 
-                if (this.FiscalServer.Mode == FiscalServerMode.BaseFiscalServerOnKiosk || this.FiscalServer.Mode == FiscalServerMode.ViPNetOnKiosk)
+                if (this.FiscalServer.Mode == FiscalServerMode.Hard || this.FiscalServer.Mode == FiscalServerMode.Agile)
                 {
                     StatusWrapper.SetCommonStatus(StatusEnum.FiscalServerOnKiosk);
                 }
 
-                if (this.FiscalServer.Mode == FiscalServerMode.OnlineFarm)
+                if (this.FiscalServer.Mode == FiscalServerMode.FiscalFarm)
                 {
                     StatusWrapper.SetCommonStatus(StatusEnum.OnlineFarm);
                 }
 
-                if (this.FiscalServer.Mode == FiscalServerMode.CloudFiscalServer)
+                if (this.FiscalServer.Mode == FiscalServerMode.FiscalSupport)
                 {
                     StatusWrapper.SetCommonStatus(StatusEnum.CloudFiscalServer);
                 }
@@ -3199,7 +3195,7 @@ namespace ZenneTro
                     
                     string fishingText;                    
                     Dictionary<Core.Checks.Settings.ReceiptField, string> fields;
-                    bool isShortCheck = (FiscalServer.Mode == FiscalServerMode.BaseFiscalServerOnKiosk || FiscalServer.Mode == FiscalServerMode.ViPNetOnKiosk) ? OtherSettings.ShortFiscalServerCheck : false;
+                    bool isShortCheck = (FiscalServer.Mode == FiscalServerMode.Hard || FiscalServer.Mode == FiscalServerMode.Agile) ? OtherSettings.ShortFiscalServerCheck : false;
                     int calculationType = 1;
                     if (payments.Count == 1)
                     {

@@ -96,7 +96,7 @@ namespace ZenneTro.UI.Base.Implementations
             {
                 if (IsCellularPage)
                 {
-                    string ph = PhoneFormatter.FormatPhone(obj, NumberFormatEnum.Without8);
+                    string ph = PhoneFormatter.FormatPhone(obj, NumberFormatEnum.Digit10);
                     Cellular(ph);
                 }
             }
@@ -356,7 +356,7 @@ namespace ZenneTro.UI.Base.Implementations
             try
             {
                 GUIModel.Model.ProviderModel.Validation.FuncResult fr = null;
-                if (validation.Type == GUIModel.Model.ProviderModel.Validation.ValidationType.Service)
+                if (validation.Type == GUIModel.Model.ProviderModel.Validation.ValidationType.Online)
                 {
                     Func<string, string, GUIModel.Model.ProviderModel.Validation.FuncResult> func =
                         Application.WebService.OnlineCheckNumber;
@@ -371,15 +371,15 @@ namespace ZenneTro.UI.Base.Implementations
                         throw new ApplicationException("Timeout");
                     }
                 }
-                if (validation.Type == GUIModel.Model.ProviderModel.Validation.ValidationType.Function)
+                if (validation.Type == GUIModel.Model.ProviderModel.Validation.ValidationType.Offline)
                 {
                     fr = validation.ValidateFunction.Invoke(Application.Prepayment.Requisites);
                 }
 
-                result = fr.Result ? GUIModel.Model.ProviderModel.Validation.ValidationResultType.Abort
+                result = fr.Result ? GUIModel.Model.ProviderModel.Validation.ValidationResultType.Success
                                    : GUIModel.Model.ProviderModel.Validation.ValidationResultType.Error;
                 message = fr.Description;
-                if (result == GUIModel.Model.ProviderModel.Validation.ValidationResultType.Abort &&
+                if (result == GUIModel.Model.ProviderModel.Validation.ValidationResultType.Success &&
                     Helpers.GUIElementFacade.IsFixedSummProvider(Application.Prepayment.Provider.Provider.ProviderId))
                 {
                     string first = "К оплате без учета комиссии: ";
@@ -424,7 +424,7 @@ namespace ZenneTro.UI.Base.Implementations
                     {
                         switch (result)
                         {
-                            case GUIModel.Model.ProviderModel.Validation.ValidationResultType.Abort:
+                            case GUIModel.Model.ProviderModel.Validation.ValidationResultType.Success:
                                 Page.SetSuccessResultValidation(message);
                                 Page.ShowNextButton();
                                 break;
@@ -595,8 +595,8 @@ namespace ZenneTro.UI.Base.Implementations
             {
                 this.Page.Dispatcher.BeginInvoke(new ThreadStart(() =>
                 {
-                    if ((Application.FiscalServer.Mode == Core.Settings.Common.Fiscal.FiscalServerMode.oneCashRegisterSendNetworkPreffered) ||
-                        (Application.FiscalServer.Mode == Core.Settings.Common.Fiscal.FiscalServerMode.cashRegisterReceiptAndNetworkPreffered))
+                    if ((Application.FiscalServer.Mode == Core.Settings.Common.Fiscal.FiscalServerMode.FiscalFarm) ||
+                        (Application.FiscalServer.Mode == Core.Settings.Common.Fiscal.FiscalServerMode.FiscalSupport))
                     {
                         if (string.IsNullOrEmpty(Application.FiscalServerLastResponse))
                         {
@@ -611,8 +611,8 @@ namespace ZenneTro.UI.Base.Implementations
 
         void Page_onTicketFinished()
         {
-            if ((Application.FiscalServer.Mode == Core.Settings.Common.Fiscal.FiscalServerMode.oneCashRegisterSendNetworkPreffered) ||
-                (Application.FiscalServer.Mode == Core.Settings.Common.Fiscal.FiscalServerMode.cashRegisterReceiptAndNetworkPreffered))
+            if ((Application.FiscalServer.Mode == Core.Settings.Common.Fiscal.FiscalServerMode.FiscalFarm) ||
+                (Application.FiscalServer.Mode == Core.Settings.Common.Fiscal.FiscalServerMode.FiscalSupport))
             {
                 if (string.IsNullOrEmpty(Application.FiscalServerLastResponse))
                 {

@@ -2,11 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Core.Finances.Payments;
 using Core.Settings.Custom.Interface;
-using Core.Settings.Payments;
 using GUIModel.Logic;
 using GUIModel.Model;
-using Qiwi.ConfigurationHelpers;
-using ui.TypeFactory;
 using ui.Shared.Structs;
 
 namespace ZenneTro.UI.Helpers
@@ -96,7 +93,7 @@ namespace ZenneTro.UI.Helpers
             groups.Add(GUIModelWrapper.GetGroupByCode("banks"));
             groups.Add(GUIModelWrapper.GetGroupByCode("utilities"));
             groups.Add(GUIModelWrapper.GetGroupByCode("phone"));
-            if (theme == InterfaceTheme.OUR)
+            if (theme == InterfaceTheme.Regional)
             {
                 groups.Add(GUIModelWrapper.GetGroupByCode("overseas"));
                 groups.Add(GUIModelWrapper.GetGroupByCode("onlinegames"));
@@ -126,8 +123,8 @@ namespace ZenneTro.UI.Helpers
                 {
                     foreach (string str in FixedTopProviders)
                     {
-                        if ((TopProviders != null && TopProviders.Count == 8 && theme == InterfaceTheme.OUR)
-                            || (TopProviders != null && TopProviders.Count == 6 && theme == InterfaceTheme.QIWI))
+                        if ((TopProviders != null && TopProviders.Count == 8 && theme == InterfaceTheme.Regional)
+                            || (TopProviders != null && TopProviders.Count == 6 && theme == InterfaceTheme.Qiwi))
                         {
                             return TopProviders;
                         }
@@ -155,8 +152,8 @@ namespace ZenneTro.UI.Helpers
                 {
                     foreach (string str in MainProviders)
                     {
-                        if ((TopProviders != null && TopProviders.Count == 8 && theme == InterfaceTheme.OUR)
-                            || (TopProviders != null && TopProviders.Count == 6 && theme == InterfaceTheme.QIWI))
+                        if ((TopProviders != null && TopProviders.Count == 8 && theme == InterfaceTheme.Regional)
+                            || (TopProviders != null && TopProviders.Count == 6 && theme == InterfaceTheme.Qiwi))
                         {
                             return TopProviders;
                         }
@@ -185,8 +182,8 @@ namespace ZenneTro.UI.Helpers
                 {
                     foreach (string paidProviderId in providersId)
                     {
-                        if ((TopProviders != null && TopProviders.Count == 8 && theme == InterfaceTheme.OUR)
-                            || (TopProviders != null && TopProviders.Count == 6 && theme == InterfaceTheme.QIWI))
+                        if ((TopProviders != null && TopProviders.Count == 8 && theme == InterfaceTheme.Regional)
+                            || (TopProviders != null && TopProviders.Count == 6 && theme == InterfaceTheme.Qiwi))
                         {
                             return TopProviders;
                         }
@@ -226,8 +223,8 @@ namespace ZenneTro.UI.Helpers
 
                 foreach (string defaultProviderId in defaultProviders)
                 {
-                    if ((TopProviders != null && TopProviders.Count == 8 && theme == InterfaceTheme.OUR)
-                            || (TopProviders != null && TopProviders.Count == 6 && theme == InterfaceTheme.QIWI))
+                    if ((TopProviders != null && TopProviders.Count == 8 && theme == InterfaceTheme.Regional)
+                            || (TopProviders != null && TopProviders.Count == 6 && theme == InterfaceTheme.Qiwi))
                     {
                         return TopProviders;
                     }
@@ -259,10 +256,10 @@ namespace ZenneTro.UI.Helpers
         {
 	        switch (model.Type)
 	        {
-		        case ThirdButtonType.CustomCatalog:
+		        case ThirdButtonType.CustomTemplate:
 			        ThirdButton = GUIModelWrapper.GetGroupByCode("custom");
 			        break;
-		        case ThirdButtonType.DefaultCatalog:
+		        case ThirdButtonType.Overseas:
 			        ThirdButton = GUIModelWrapper.GetGroupByCode("overseas");
 			        break;
 	        }

@@ -4,19 +4,13 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
-using Core.ConverterText;
 using Core.Helper;
-using Core.Settings.Payments;
 using GUIModel.Helpers;
 using Helpers;
 using Helpers.Text;
 using Network;
-using Qiwi.ConfigurationHelpers;
 using ui.Shared;
-using ui.Shared.Animations;
 using ui.Shared.PageInterfaces;
-using Additional;
-using Helpers.Net;
 
 namespace ZenneTro.UI.Helpers
 {
@@ -26,7 +20,7 @@ namespace ZenneTro.UI.Helpers
 		{
 			if (GUIModel.Helpers.ProviderHelper.IsSimpleNumber(provider))
 			{
-				page.SetFormattedNumber(provider.Fields[0].FieldType == GUIModel.Model.ProviderModel.Fields.FieldTypeEnum.Mobile
+				page.SetFormattedNumber(provider.Fields[0].FieldType == GUIModel.Model.ProviderModel.Fields.FieldTypeEnum.MobilePhone
 					? CellularMaskFormatter.FormatPhone(requisites)
 					: (provider.Fields[0] as GUIModel.Model.ProviderModel.Fields.TextField).Prefix + requisites);
 			}

@@ -65,7 +65,7 @@ namespace ZenneTro.UI.Advert.NormeVo
                             Application.NormeVoBackgroundPlayer.Stop();
                         }
 
-                        if (Application.CurrentInterfaceTheme == ui.Shared.Structs.InterfaceTheme.YandexMoney)
+                        if (Application.CurrentInterfaceTheme == ui.Shared.Structs.InterfaceTheme.Qiwi)
                         {
                             Application.CurrentPageType = new Themes.RU.Qiwi.QiwiIndex(Application);
                             break;

@@ -146,7 +146,7 @@ namespace ZenneTro.UI.Base.Implementations
 						Application.AdditionalTextOnCheck);
 					EncashmentBaseWrapper.Collect(obj);
 					Application.Print(text);
-					CommandController.AddCommands(Command.Encashment, Command.RefreshTransactions);
+					CommandController.AddCommands(Command.SendEncashments, Command.SendPayments);
 				}
 			}
 			catch (Exception exc)
@@ -169,7 +169,7 @@ namespace ZenneTro.UI.Base.Implementations
 						Logs.Message("Оставляем задание на запуск обновления");
 						CommandController.AddCommand(Command.Update);
 						break;
-					case ControlButton.ReStart:
+					case ControlButton.Restart:
 						if (MessageBox.Show("Вы действительно хотите перезапустить приложение?", "Внимание!",
 							    MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
 						{
@@ -178,7 +178,7 @@ namespace ZenneTro.UI.Base.Implementations
 						}
 
 						break;
-					case ControlButton.Settings:
+					case ControlButton.DeleteSettings:
 						SettingsType settingsType = new SettingsDlg().ShowDlg();
 						if (settingsType != SettingsType.None)
 							if (MessageBox.Show($"Вы действительно хотите удалить {settingsType.GetTypeDescription()}?",
@@ -193,7 +193,7 @@ namespace ZenneTro.UI.Base.Implementations
 							}
 
 						break;
-					case ControlButton.Configurator:
+					case ControlButton.LaunchConfigurator:
 						if (MessageBox.Show(
 							"Вы действительно хотите прекратить работу ZenneTro и запустить Configurator?", "Внимание!",
 							MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
@@ -203,11 +203,11 @@ namespace ZenneTro.UI.Base.Implementations
 						}
 
 						break;
-					case ControlButton.Back:
+					case ControlButton.Close:
 						Logs.Message("Выход из меню администратора");
 						Application.CurrentPageType = IndexPage;
 						break;
-					case ControlButton.ShutDown:
+					case ControlButton.Exit:
 						if (MessageBox.Show("Вы действительно хотите прекратить работу приложения?", "Внимание!",
 							    MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
 						{
@@ -230,39 +230,39 @@ namespace ZenneTro.UI.Base.Implementations
 		{
 			try
 			{
-				if (obj == ActionButton.BillAcceptor && StatusWrapper.BillAcceptor == Core.Control.Statuses.StatusEnum.BillAcceptorBillStacked)
+				if (obj == ActionButton.TestBillAcceptor && StatusWrapper.BillAcceptor == Core.Control.Statuses.StatusEnum.BillAcceptorBillStacked)
 				{
 					return;
 				}
-				if (obj == ActionButton.Printer && StatusWrapper.Printer == Core.Control.Statuses.StatusEnum.PrinterTestComplete)
+				if (obj == ActionButton.TestPrinter && StatusWrapper.Printer == Core.Control.Statuses.StatusEnum.PrinterTestComplete)
 				{
 					return;
 				}
-				if (obj == ActionButton.CoinAcceptor && !StatusWrapper.InCommonStatus(Core.Control.Statuses.StatusEnum.CommonCoinAcceptorCoinSolve))
+				if (obj == ActionButton.TestCoinSolve && !StatusWrapper.InCommonStatus(Core.Control.Statuses.StatusEnum.HasCoinSolve))
 				{
 					return;
 				}
-				if (obj == ActionButton.DispenseCoins && !StatusWrapper.InCommonStatus(Core.Control.Statuses.StatusEnum.CommonHopperCoinPay))
+				if (obj == ActionButton.TestCoinHopper && !StatusWrapper.InCommonStatus(Core.Control.Statuses.StatusEnum.HasCoinHopper))
 				{
 					return;
 				}
-				if (obj == ActionButton.FillCoins && !StatusWrapper.InCommonStatus(Core.Control.Statuses.StatusEnum.CommonHopperCoinPay))
+				if (obj == ActionButton.EmptyCoinHopper && !StatusWrapper.InCommonStatus(Core.Control.Statuses.StatusEnum.HasCoinHopper))
 				{
 					return;
 				}
-				if (obj == ActionButton.ClearCoins && !StatusWrapper.InCommonStatus(Core.Control.Statuses.StatusEnum.CommonHopperCoinPay))
+				if (obj == ActionButton.UploadCoinHopper && !StatusWrapper.InCommonStatus(Core.Control.Statuses.StatusEnum.HasCoinHopper))
 				{
 					return;
 				}
-				if (obj == ActionButton.DispenseBills && !StatusWrapper.InCommonStatus(Core.Control.Statuses.StatusEnum.CommonDispenserBillsPay))
+				if (obj == ActionButton.TestDispenser && !StatusWrapper.InCommonStatus(Core.Control.Statuses.StatusEnum.HasDispenser))
 				{
 					return;
 				}
-				if (obj == ActionButton.AddBills && !StatusWrapper.InCommonStatus(Core.Control.Statuses.StatusEnum.CommonDispenserBillsPay))
+				if (obj == ActionButton.UploadDispenser && !StatusWrapper.InCommonStatus(Core.Control.Statuses.StatusEnum.HasDispenser))
 				{
 					return;
 				}
-				if (obj == ActionButton.Cashless && !StatusWrapper.InCommonStatus(Core.Control.Statuses.StatusEnum.CommonNetTest))
+				if (obj == ActionButton.TestCashless && !StatusWrapper.InCommonStatus(Core.Control.Statuses.StatusEnum.HasCashless))
 				{
 					return;
 				}
@@ -271,7 +271,7 @@ namespace ZenneTro.UI.Base.Implementations
 				{
 					#region Тиза кассы
 
-					case ActionButton.CoinAcceptor:
+					case ActionButton.TestCoinSolve:
 						if (!Application.AppFlags.TestCoinSolveIsExecuting)
 						{
 							Application.AppFlags.TestCoinSolveIsExecuting = true;
@@ -280,7 +280,7 @@ namespace ZenneTro.UI.Base.Implementations
 						}
 
 						break;
-					case ActionButton.BillAcceptor:
+					case ActionButton.TestBillAcceptor:
 						if (!Application.AppFlags.TestBillAcceptorIsExecuting)
 						{
 							Application.AppFlags.TestBillAcceptorIsExecuting = true;
@@ -289,15 +289,15 @@ namespace ZenneTro.UI.Base.Implementations
 						}
 
 						break;
-					case ActionButton.Printer:
+					case ActionButton.TestPrinter:
 						Application.TestPrinter();
 						Logs.Message("Тестовая печать выполнена. Убедитесь, что тестовый чек распечатан");
 						break;
-					case ActionButton.DispenseCoins:
+					case ActionButton.TestCoinHopper:
 						Logs.Message("Хопперу дана команда выдать 1 монету. Убедитесь в его работоспособности");
 						Application.DispenseCoins(1);
 						break;
-					case ActionButton.DispenseBills:
+					case ActionButton.TestDispenser:
 						Logs.Message(
 							"Диспенсеру дана команда выдать по 1 купюре из каждой кассеты. Убедитесь в его работоспособности");
 						for (int index = 0; index < Application.Dispenser.CassetesCount; index++)
@@ -306,10 +306,10 @@ namespace ZenneTro.UI.Base.Implementations
 						}
 
 						break;
-					case ActionButton.Network:
+					case ActionButton.TestNetwork:
 						new Action(Application.TestNetwork).BeginInvoke(null, null);
 						break;
-					case ActionButton.Cashless:
+					case ActionButton.TestCashless:
 						Random rnd = new Random();
 						int r = rnd.Next(1, 6);
 						Application.ActivateCashless(r);
@@ -319,7 +319,7 @@ namespace ZenneTro.UI.Base.Implementations
 
 					#region Действия для Сведения
 
-					case ActionButton.ClearCoins:
+					case ActionButton.UploadCoinHopper:
 						DigitDlg clearCoinsDlg = new DigitDlg("Укажите количество вносимых монет", 1000);
 						bool? boo = clearCoinsDlg.ShowDialog();
 						if (boo == true)
@@ -331,7 +331,7 @@ namespace ZenneTro.UI.Base.Implementations
 						}
 
 						break;
-					case ActionButton.FillCoins:
+					case ActionButton.EmptyCoinHopper:
 						if (MessageBox.Show("Вы действительно хотите опустошить хоппер?", "Внимание",
 							    MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
 						{
@@ -352,7 +352,7 @@ namespace ZenneTro.UI.Base.Implementations
 						}
 
 						break;
-					case ActionButton.AddBills:
+					case ActionButton.UploadDispenser:
 						DigitDlg addBillsDlg = new DigitDlg("Укажите количество купюр в кассете №1", 500);
 						bool? boob = addBillsDlg.ShowDialog();
 						if (boob == true)

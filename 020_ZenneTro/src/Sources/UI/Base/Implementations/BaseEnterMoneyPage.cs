@@ -44,7 +44,7 @@ namespace ZenneTro.UI.Base.Implementations
 
             CommissionsWrapper.SetCurrentProvider(provider);
 
-            if (Core.Settings.Common.Lists.ListsWrapper.InList(Application.Prepayment.Requisites, ListType.Accept) ||
+            if (Core.Settings.Common.Lists.ListsWrapper.InList(Application.Prepayment.Requisites, ListType.WhiteList) ||
                 Application.WhiteList != null && Application.WhiteList.Numbers.Contains(Application.Prepayment.Requisites))
             {
                 CommissionsWrapper.ClearCommission();

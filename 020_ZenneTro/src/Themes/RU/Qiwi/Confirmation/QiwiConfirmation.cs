@@ -34,7 +34,7 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
 
         protected override void Page_onNavigationBarButtonClick( NavigationBarButton obj )
         {
-            if ( obj == NavigationBarButton.Archive ) // В начальное меню
+            if ( obj == NavigationBarButton.Menu ) // В начальное меню
             {
                 Application.CurrentPageType = new QiwiIndex( Application );
                 return;
@@ -48,7 +48,7 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
             }
 
             // по нажатию кнопки Подтвердить
-            if ( obj == NavigationBarButton.AddCheck )
+            if ( obj == NavigationBarButton.Next )
             {
                 if ( StatusWrapper.HasFatalStatus )
                 {
@@ -63,11 +63,11 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
                         Application.CurrentPageType = new QiwiValidation( Application ); // страница добавления клиента в справочники для идентификации
                     }
                     else 
-                    if ( Application.FiscalServer.Mode == FiscalServerMode.OuterKKT )
+                    if ( Application.FiscalServer.Mode == FiscalServerMode.FiscalFarm )
                     {
                         Application.CurrentPageType = new QiwiValidationServer( Application );
                     }
-                    else if ( Application.FiscalServer.Mode == FiscalServerMode.InnerStorage || Application.FiscalServer.Mode == FiscalServerMode.Virtual )
+                    else if ( Application.FiscalServer.Mode == FiscalServerMode.Hard || Application.FiscalServer.Mode == FiscalServerMode.Agile )
                     {
                         if ( Application.PrintingIsAvailable)
                         {

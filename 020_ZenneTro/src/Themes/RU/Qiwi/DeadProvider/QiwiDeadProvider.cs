@@ -32,7 +32,7 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.Archive) // В начальное меню
+            if (obj == NavigationBarButton.Menu) // В начальное меню
             {
                 Application.CurrentPageType = new QiwiIndex(Application);
                 return;

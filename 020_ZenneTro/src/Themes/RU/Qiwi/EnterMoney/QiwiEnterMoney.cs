@@ -1,5 +1,4 @@
 using Core.Settings.Common.Fiscal;
-using Helpers.Pattern.Command;
 using Helpers.Tracing;
 using ZenneTro.UI.Base.Implementations;
 using ui.Shared;
@@ -43,11 +42,11 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
                 Application.AttemptCounter.AddSuccessAttempt();
 
 
-                if ( Application.FiscalServer.Mode == FiscalServerMode.OuterKKT || Application.FiscalServer.Mode == FiscalServerMode.OuterKKTOffline )
+                if ( Application.FiscalServer.Mode == FiscalServerMode.FiscalFarm || Application.FiscalServer.Mode == FiscalServerMode.FiscalSupport )
                 {
                     Application.CurrentPageType = new QiwiProcessPayment( Application );
                 }
-                else if ( Application.FiscalServer.Mode == FiscalServerMode.InnerStorage || Application.FiscalServer.Mode == FiscalServerMode.Virtual )
+                else if ( Application.FiscalServer.Mode == FiscalServerMode.Hard || Application.FiscalServer.Mode == FiscalServerMode.Agile )
                 {
                     // если печатаем чек, то принтер не должен быть пустой
                     if ( Application.PrintingIsAvailable )
@@ -86,7 +85,7 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
         protected override void Page_onNavigationBarButtonClick( NavigationBarButton obj )
         {
             // Кнопка отмены
-            if ( obj == NavigationBarButton.Archive ||  obj == NavigationBarButton.Cancel)
+            if ( obj == NavigationBarButton.Menu ||  obj == NavigationBarButton.Back)
             {
                 // пока купюроприемник занят, никакое действие не происходит
                 if ( Application.BillAcceptor != null )

@@ -1,14 +1,12 @@
 using Core.Control.Commands;
 using Core.Control.Statuses;
-using Core.Settings.Common.AbstractOnlyOutKeys.PageButton;
-using Core.Settings.Common.Common;
 using GUIModel.Helpers;
 using GUIModel.Logic;
 using GUIModel.Model;
-using Helpers.Localization;
 using Helpers.Tracing;
 using ZenneTro.UI.Advert.NormeVo;
 using ZenneTro.UI.Base;
+using ZenneTro.UI.Base.Abstractions;
 using ZenneTro.UI.Base.Implementations;
 using ZenneTro.UI.Helpers;
 using ZenneTro.UI.Themes.RU.Qiwi.Helpers;
@@ -79,21 +77,21 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
         protected override void Page_onControlButtonClick( ControlButton obj )
         {
             // информация о состоянии устройств
-            if ( obj == ControlButton.Button1 )
+            if ( obj == ControlButton.KioskInformation )
             {
                 Application.CurrentPageType = new QiwiInformation( Application );
                 return;
             }
 
             // главное меню
-            if ( obj == ControlButton.Button0 )
+            if ( obj == ControlButton.Payment )
             {
                 Application.CurrentPageType = new QiwiMain( Application );
                 return;
             }
 
             // лотереи Столото
-            if ( obj == ControlButton.Button7 )
+            if ( obj == ControlButton.Advertise )
             {
                 if (LotteryDraws.DrawsWasLoaded )
                 {
@@ -103,7 +101,7 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
                 else
                 {
                     // по нажатию кнопки запрашиваются тиражи
-                    CommandController.AddCommands( new Command[] { Command.AvailableDraws } );
+                    CommandController.AddCommands( new Command[] { Command.NormeVoSmartPing } );
 
                     const string s = "В данный момент мы загружаем доступные тиражи. Повторите попытку немного позже.";
                     Application.CurrentPageType = new NormeVoMessage( Application, "Пожалуйста подождите", s, NormeVoPage.Main );

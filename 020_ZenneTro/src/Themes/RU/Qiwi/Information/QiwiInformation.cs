@@ -35,7 +35,7 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
         protected override void Page_onNavigationBarButtonClick( NavigationBarButton obj )
         {
             // в начальное меню
-            if ( obj == NavigationBarButton.Archive )
+            if ( obj == NavigationBarButton.Menu )
             {
                 Application.CurrentPageType = new QiwiIndex( Application );
                 return;

@@ -1,5 +1,6 @@
 using GUIModel.Model;
 using ZenneTro.UI.Base.Abstractions;
+using ZenneTro.UI.Themes.RU.Qiwi.Helpers;
 using ui.Shared.Structs;
 using ui.themes.Qiwi;
 
@@ -24,7 +25,7 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
         protected override void Page_onNavigationBarButtonClick( NavigationBarButton obj )
         {
             // в главное меню
-            if ( obj == NavigationBarButton.Archive )
+            if ( obj == NavigationBarButton.Menu )
             {
                 Application.CurrentPageType = new QiwiIndex( Application );
                 return;

@@ -1,5 +1,4 @@
 using System.Linq;
-using Core.Settings.Common.Common;
 using GUIModel.Helpers;
 using GUIModel.Logic;
 using GUIModel.Model;
@@ -109,13 +108,13 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.Archive) // В начальное меню
+            if (obj == NavigationBarButton.Menu) // В начальное меню
             {
                 Application.CurrentPageType = new QiwiMain(Application);
                 return;
             }
 
-            if (obj == NavigationBarButton.Search) // В поиск провайдеров
+            if (obj == NavigationBarButton.FindProvider) // В поиск провайдеров
             {
                 Application.CurrentPageType = new QiwiFindProvider(Application);
                 return;
@@ -153,7 +152,7 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
         protected override void Page_onControlButtonClick( ControlButton obj )
         {
             // переход в главное меню
-            if ( obj == ControlButton.Button3 )
+            if ( obj == ControlButton.ChangeSubject )
             {
                 GroupElement activeGroup = GUIModelWrapper.GetGroupByCode( "utilities" );
                 if ( activeGroup != null )
@@ -164,13 +163,13 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
             }
 
             // добавить провайдера
-            if ( obj == ControlButton.Button5 )
+            if ( obj == ControlButton.AddProvider )
             {
                 Application.CurrentPageType = new QiwiAddProvider( Application );
             }
 
             // на страницу ввода телефона абонента
-            if ( obj == ControlButton.Button6 )
+            if ( obj == ControlButton.AlreadyPay )
             {
                 Application.CurrentPageType = new QiwiEnterContactPhone( Application );
             }

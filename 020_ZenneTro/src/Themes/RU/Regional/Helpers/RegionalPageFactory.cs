@@ -66,10 +66,10 @@ namespace ZenneTro.UI.Themes.RU.Regional.Helpers
 
             switch ( field.FieldType )
             {
-                case FieldTypeEnum.Mobile:
+                case FieldTypeEnum.MobilePhone:
                     return new RegionalEnterNumber<ui.themes.Regional.EnterNumber.Mobile>( app );
 
-                case FieldTypeEnum.TextField:
+                case FieldTypeEnum.Regular:
                     var textField = fields[ 0 ] as TextField;
                     if ( global::Helpers.Text.RegexHelper.IsOnlyDigits( textField.RegularExpression ) )
                     {

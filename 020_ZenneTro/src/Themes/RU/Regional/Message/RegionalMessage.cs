@@ -36,7 +36,7 @@ namespace ZenneTro.UI.Themes.RU.Regional
         protected override void Page_onNavigationBarButtonClick( ui.Shared.Structs.NavigationBarButton obj )
         {
             // в главное меню
-            if ( obj == ui.Shared.Structs.NavigationBarButton.Archive )
+            if ( obj == ui.Shared.Structs.NavigationBarButton.Menu )
             {
                 Application.CurrentPageType = new RegionalIndex( Application );
                 return;

@@ -21,7 +21,7 @@ namespace ZenneTro.UI.Themes.RU.Regional
 
         protected override void Page_onNavigationBarButtonClick( NavigationBarButton obj )
         {
-            if ( obj == NavigationBarButton.Archive )
+            if ( obj == NavigationBarButton.Menu )
             {
                 Application.CurrentPageType = new RegionalIndex( Application );
                 return;

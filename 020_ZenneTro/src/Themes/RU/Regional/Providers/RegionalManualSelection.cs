@@ -61,13 +61,13 @@ namespace ZenneTro.UI.Themes.RU.Regional
 
         protected override void Page_onNavigationBarButtonClick( NavigationBarButton obj )
         {
-            if ( obj == NavigationBarButton.Archive ) // В начальное меню
+            if ( obj == NavigationBarButton.Menu ) // В начальное меню
             {
                 Application.CurrentPageType = new RegionalMain( Application );
                 return;
             }
 
-            if ( obj == NavigationBarButton.Search )
+            if ( obj == NavigationBarButton.FindProvider )
             {
                 Page.Warning( "Данный функционал на этой странице недоступен." );
                 return;

@@ -95,13 +95,13 @@ namespace ZenneTro.UI.Themes.RU.Regional
 
         protected override void Page_onNavigationBarButtonClick( NavigationBarButton obj )
         {
-            if ( obj == NavigationBarButton.Archive )
+            if ( obj == NavigationBarButton.Menu )
             {
                 Application.CurrentPageType = new RegionalMain( Application );
                 return;
             }
 
-            if ( obj == NavigationBarButton.Search )
+            if ( obj == NavigationBarButton.FindProvider )
             {
                 Application.CurrentPageType = new RegionalFindProvider( Application );
                 return;
@@ -139,7 +139,7 @@ namespace ZenneTro.UI.Themes.RU.Regional
         protected override void Page_onControlButtonClick( ControlButton obj )
         {
             // переход в главное меню
-            if ( obj == ControlButton.Button3 )
+            if ( obj == ControlButton.ChangeSubject )
             {
                 var activeGroup = GUIModelWrapper.GetGroupByCode( "utilities" );
                 if ( activeGroup != null )
@@ -150,13 +150,13 @@ namespace ZenneTro.UI.Themes.RU.Regional
             }
 
             // добавить провайдера
-            if ( obj == ControlButton.Button5 )
+            if ( obj == ControlButton.AddProvider )
             {
                 Application.CurrentPageType = new RegionalAddProvider( Application );
             }
 
             // на страницу ввода телефона абонента
-            if ( obj == ControlButton.Button6 )
+            if ( obj == ControlButton.AlreadyPay )
             {
                 Application.CurrentPageType = new RegionalEnterContactPhone( Application );
             }

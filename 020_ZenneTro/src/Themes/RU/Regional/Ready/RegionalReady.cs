@@ -1,5 +1,4 @@
 using GUIModel.Model;
-using Helpers.Localization;
 using ui.Shared.Structs;
 using ui.themes.Regional;
 
@@ -44,7 +43,7 @@ namespace ZenneTro.UI.Themes.RU.Regional
         protected override void Page_onNavigationBarButtonClick( NavigationBarButton obj )
         {
             // Новый платеж
-            if ( obj == NavigationBarButton.Archive )
+            if ( obj == NavigationBarButton.Menu )
             {
                 Application.CurrentPageType = new RegionalIndex( Application );
                 return;

@@ -5,7 +5,6 @@ namespace ZenneTro.UI.Advert.NormeVo.Helpers
 	using global::Helpers.Tracing;
 	using global::Helpers.Crypto;
 
-	using Core.Extensions;
 	using Core.Finances.Payments.Model;
 	using Core.Finances.Payments;
 	using Core.Control.Commands;
@@ -13,7 +12,6 @@ namespace ZenneTro.UI.Advert.NormeVo.Helpers
 	using GUIModel.Logic;
 	using GUIModel.Model;
 	using GUIModel.Model.ProviderModel;
-	using GUIModel.Model.Xml;
 
 	using hardware.Common.QRCode;
 	using hardware.Common.Printers.Formatting;

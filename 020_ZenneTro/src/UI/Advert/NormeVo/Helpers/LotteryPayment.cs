@@ -5,7 +5,6 @@ namespace ZenneTro.UI.Advert.NormeVo.Helpers
 	using global::Helpers.Tracing;
 	using global::Helpers.Crypto;
 
-	using Core.Extensions;
 	using Core.Finances.Payments.Model;
 	using Core.Finances.Payments;
 	using Core.Control.Commands;
@@ -15,7 +14,6 @@ namespace ZenneTro.UI.Advert.NormeVo.Helpers
 	using GUIModel.Logic;
 	using GUIModel.Model;
 	using GUIModel.Model.ProviderModel;
-	using GUIModel.Model.Xml;
 
 	using hardware.Common.QRCode;
 	using hardware.Common.Printers.Formatting;
@@ -202,8 +200,8 @@ namespace ZenneTro.UI.Advert.NormeVo.Helpers
 						}
 
 						CommandController.AddCommands(
-							Command.AcceptPositionValidation,
-							Command.CheckOnlineServices);
+							Command.SendPayments,
+							Command.Ping);
 						result = true;
 						break;
 					}

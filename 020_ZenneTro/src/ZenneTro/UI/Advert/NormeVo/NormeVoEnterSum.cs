@@ -2,31 +2,16 @@ using System;
 using System.Threading;
 using System.Timers;
 
-using Core.Currency;
-using Core.Extension;
 using Core.Finances.Commissions;
-using Core.Finances.CurrentCurrency;
 using Core.Finances.Payments.Model;
-using Core.Finances.Providers;
-using Core.Hardware.BillAcceptor;
-using Core.Hardware.HardwareContainer;
-using Core.Utils;
-using Core.WebService.Messages;
-using Core.WebService.Response;
 
 using GUIModel.Logic;
 using GUIModel.Model;
 
 using Helpers;
-using Helpers.Notification;
-using Helpers.Notification.Win32;
 using Helpers.Tracing;
 
-using OnlineStore.Entities.Enums;
-using OnlineStore.Entities.Models.Print;
 
-using ZenneTro.UI.ElementsExtension;
-using ZenneTro.UI.PaymentExecution.Detail;
 using ZenneTro.UI.Advert.NormeVo.Helpers;
 
 using ZenneTro.UI.Base.Implementations;
@@ -35,12 +20,7 @@ using System.Windows;
 using System.Windows.Controls;
 
 using hardware.Common.Enums;
-using Core.Hardware.Cashless;
 using BellaTro.Static;
-using ZenneTro.UI.Basket.Basket;
-using ZenneTro.UI.Shared;
-using Core.WebService.Exceptions;
-using ZenneTro.UI.ElementsExtension.InNAxisMenu;
 
 using ui.Shared.Structs;
 

@@ -3,15 +3,10 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Windows;
 
-using Core.EVA;
-using Core.Finances.CurrentCurrency;
-using Core.Hardware.HardwareContainer;
-using Core.WebService.Response;
 
 using Helpers;
 using Helpers.Tracing;
 
-using OnlineStore.Entities.Models.Print;
 
 using BellaTro.Enums;
 using BellaTro.Helpers;

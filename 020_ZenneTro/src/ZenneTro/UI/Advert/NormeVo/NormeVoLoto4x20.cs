@@ -1,12 +1,6 @@
 using System;
 
 using Core.Control.Statuses;
-using Core.Currency;
-using Core.Finances.CurrentCurrency;
-using Core.Hardware.HardwareContainer;
-using Core.Utils;
-using Core.WebService.Messages;
-using Core.WebService.Response;
 
 using GUIModel;
 

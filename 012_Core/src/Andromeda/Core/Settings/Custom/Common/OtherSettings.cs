@@ -23,6 +23,11 @@ namespace Core.Settings.Common
 
         public bool UseQiwiProcessing { get; set; }
 
+        /// <summary>
+        /// Код субъекта, чьих провайдеров показывает группа коммунальных платежей; пусто — субъект терминала
+        /// </summary>
+        public string AddProviderToSubject { get; set; }
+
         public bool IsValid
         {
             get { return true; }

@@ -3,10 +3,8 @@ using GUIModel.Helpers;
 using GUIModel.Model;
 using GUIModel.Model.ProviderModel.Fields;
 using ZenneTro.UI.Base.Abstractions;
-using ZenneTro.UI.Exceptions;
 using ui.Shared;
 using ui.Shared.Structs;
-using Binding=ui.Shared.Structs.Binding;
 
 namespace ZenneTro.UI.Themes.RU.Qiwi.Helpers
 {
@@ -60,24 +58,24 @@ namespace ZenneTro.UI.Themes.RU.Qiwi.Helpers
                 {
                     IField providerField = provider.Provider.Fields.FirstOrDefault();
 
-                    if (providerField.FieldType == FieldTypeEnum.Mobile)
+                    if (providerField.FieldType == FieldTypeEnum.MobilePhone)
                     {
-                        return new QiwiEnterNumber<EnterNumber.Mobile>(app);
+                        return new QiwiEnterNumber<ui.themes.Qiwi.EnterNumber.Mobile>(app);
                     }
 
-                    if (providerField.FieldType == FieldTypeEnum.TextField)
+                    if (providerField.FieldType == FieldTypeEnum.Regular)
                     {
                         // номер телефона(принимает тегь Login с значением numeric)
                         if (global::Helpers.Text.RegexHelper.IsOnlyDigits(((TextField)provider.Provider.Fields[0]).RegularExpression))
                         {
-                            return new QiwiEnterNumber<EnterNumber.Digital>(app);
+                            return new QiwiEnterNumber<ui.themes.Qiwi.EnterNumber.Digital>(app);
                         }
 
-                        return new QiwiEnterNumber<EnterNumber.Extended>(app);
+                        return new QiwiEnterNumber<ui.themes.Qiwi.EnterNumber.Extended>(app);
                     }
                 }
 
-                return new QiwiEnterNumber<EnterNumber.Composite>(app);
+                return new QiwiEnterNumber<ui.themes.Qiwi.EnterNumber.Composite>(app);
             }
 
             return null;

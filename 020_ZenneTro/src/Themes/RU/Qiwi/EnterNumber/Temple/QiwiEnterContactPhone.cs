@@ -4,11 +4,10 @@ using ui.Shared.Structs;
 using ui.themes.Qiwi;
 
 using GUIModel.Helpers;
-using Core.Statistics;
 
 namespace ZenneTro.UI.Themes.RU.Qiwi
 {
-    internal class QiwiEnterContactPhone : Base.Implementations.BaseEnterContactPhonePage<EnterNumber.ContactPhone>
+    internal class QiwiEnterContactPhone : Base.Implementations.BaseEnterContactPhonePage<ui.themes.Qiwi.EnterNumber.ContactPhone>
     {
         public QiwiEnterContactPhone(App app)
             : base(app)
@@ -22,7 +21,7 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.Archive) // В начальное меню
+            if (obj == NavigationBarButton.Menu) // В начальное меню
             {
                 Application.CurrentPageType = new QiwiIndex(Application);
                 return;
@@ -34,7 +33,7 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
                 return;
             }
 
-            if (obj == NavigationBarButton.AddCheck) // В неоплаченные платежи
+            if (obj == NavigationBarButton.Next) // В неоплаченные платежи
             {
                 Application.CurrentPageType = new QiwiPayments(Application);
                 return;

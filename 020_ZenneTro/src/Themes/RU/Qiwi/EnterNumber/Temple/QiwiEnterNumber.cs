@@ -4,7 +4,7 @@ using ui.Shared.Structs;
 using ui.themes.Qiwi;
 
 using GUIModel.Helpers;
-using Core.Statistics;
+using GUIModel.Logic;
 
 namespace ZenneTro.UI.Themes.RU.Qiwi
 {
@@ -32,7 +32,7 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.Archive) // В начальное меню
+            if (obj == NavigationBarButton.Menu) // В начальное меню
             {
                 Application.CurrentPageType = new QiwiIndex(Application);
                 return;
@@ -46,12 +46,12 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
             }
 
             // кнопка оплатить
-            if (obj == NavigationBarButton.AddCheck)
+            if (obj == NavigationBarButton.Next)
             {
                 if (Application.Prepayment.Provider.Provider.IsEnabled)
                 {
                     // не в предопределенном списке
-                    if (!Core.Settings.Common.Lists.ListsWrapper.InList(Page.Number, Core.Settings.Common.Lists.ListType.ExclusiveList))
+                    if (!Core.Settings.Common.Lists.ListsWrapper.InList(Page.Number, Core.Settings.Common.Lists.ListType.BlackList))
                     {
                         if (GUIModel.Helpers.ProviderHelper.IsSimpleNumber(Application.Prepayment.Provider.Provider))
                         {
@@ -91,7 +91,7 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
         protected override void Page_onControlButtonClick(ControlButton obj)
         {
             // в ручной выбор провайдера
-            if (obj == ControlButton.Button4)
+            if (obj == ControlButton.ChangeOperator)
             {
                 Application.ActiveElement = GUIModelWrapper.GetGroupByCode("mobile");
                 Application.CurrentPageType = new QiwiManualSelection(Application);

@@ -5,7 +5,10 @@ using ui.themes.Regional;
 
 namespace ZenneTro.UI.Themes.RU.Regional
 {
-    class RegionalAddProvider : BaseAddProviderPage<AddProvider>
+    /// <summary>
+    /// Класс реализует страницу с предложением добавить оператора
+    /// </summary>
+    internal class RegionalAddProvider : BaseAddProviderPage<AddProvider>
     {
         public RegionalAddProvider(App app)
             : base(app)
@@ -52,9 +55,15 @@ namespace ZenneTro.UI.Themes.RU.Regional
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.BtnCancel)
+            if (obj == NavigationBarButton.Menu) // В начальное меню
             {
                 Application.CurrentPageType = new RegionalIndex(Application);
+                return;
+            }
+
+            if (obj == NavigationBarButton.AddProvider) // Добавить провайдера
+            {
+                Page_OnAddButtonClick();
             }
         }
 

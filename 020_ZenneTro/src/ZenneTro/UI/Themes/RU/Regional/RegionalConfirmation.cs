@@ -1,4 +1,3 @@
-using Core.Control.Status.Enums;
 using Core.Control.Statuses;
 using Core.Settings.Common.Fiscal;
 using ZenneTro.UI.Base.Implementations;
@@ -45,15 +44,15 @@ namespace ZenneTro.UI.Themes.RU.Regional
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.BtnCancel)
+            if (obj == NavigationBarButton.Menu)
             {
                 Application.CurrentPageType = new RegionalIndex(Application);
             }
-            else if (obj == NavigationBarButton.BtnHome)
+            else if (obj == NavigationBarButton.Back)
             {
                 Application.CurrentPageType = RegionalPageFactory.GetEnterNumberPage(Application, Application.Prepayment.Provider);
             }
-            else if (obj == NavigationBarButton.BtnPay)
+            else if (obj == NavigationBarButton.Next)
             {
                 if (StatusWrapper.HasFatalStatus)
                 {
@@ -70,12 +69,12 @@ namespace ZenneTro.UI.Themes.RU.Regional
                     }
                     else
                     {
-                        if (Application.FiscalServer.Mode == FiscalServerMode.FnServer)
+                        if (Application.FiscalServer.Mode == FiscalServerMode.FiscalFarm)
                         {
                             Application.CurrentPageType = new RegionalValidationServer(Application);
                         }
-                        else if (Application.FiscalServer.Mode == FiscalServerMode.Kpk
-                                 || Application.FiscalServer.Mode == FiscalServerMode.KpkServer)
+                        else if (Application.FiscalServer.Mode == FiscalServerMode.Hard
+                                 || Application.FiscalServer.Mode == FiscalServerMode.Agile)
                         {
                             Application.CurrentPageType = new RegionalEnterMoney(Application);
                         }

@@ -43,12 +43,12 @@ namespace ZenneTro.UI.Themes.RU.Regional
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.BtnSkip)
+            if (obj == NavigationBarButton.Skip)
             {
                 Application.ClientEMail = string.Empty;
                 Application.CurrentPageType = new RegionalReady(Application);
             }
-            else if (obj == NavigationBarButton.BtnPay)
+            else if (obj == NavigationBarButton.Next)
             {
                 Application.ClientEMail = Page.Mail;
                 Application.CurrentPageType = new RegionalReady(Application);

@@ -23,15 +23,15 @@ namespace ZenneTro.UI.Themes.RU.Regional
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.BtnCancel)
+            if (obj == NavigationBarButton.Menu)
             {
                 Application.CurrentPageType = new RegionalIndex(Application);
             }
-            else if (obj == NavigationBarButton.BtnHome)
+            else if (obj == NavigationBarButton.Back)
             {
                 Application.CurrentPageType = new RegionalMain(Application);
             }
-            else if (obj == NavigationBarButton.BtnPay)
+            else if (obj == NavigationBarButton.Next)
             {
                 Application.CurrentPageType = new RegionalPayments(Application);
             }

@@ -46,11 +46,11 @@ namespace ZenneTro.UI.Themes.RU.Regional
 
                 Application.AttemptCounter.AddSuccessAttempt();
 
-                if (Application.FiscalServer.Mode == FiscalServerMode.Fn || Application.FiscalServer.Mode == FiscalServerMode.FnServer)
+                if (Application.FiscalServer.Mode == FiscalServerMode.FiscalSupport || Application.FiscalServer.Mode == FiscalServerMode.FiscalFarm)
                 {
                     Application.CurrentPageType = new RegionalProcessPayment(Application);
                 }
-                else if (Application.FiscalServer.Mode == FiscalServerMode.Kpk || Application.FiscalServer.Mode == FiscalServerMode.KpkServer)
+                else if (Application.FiscalServer.Mode == FiscalServerMode.Hard || Application.FiscalServer.Mode == FiscalServerMode.Agile)
                 {
                     if (Application.PrintingIsAvailable)
                     {
@@ -87,7 +87,7 @@ namespace ZenneTro.UI.Themes.RU.Regional
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.BtnCancel || obj == NavigationBarButton.BtnBack)
+            if (obj == NavigationBarButton.Menu || obj == NavigationBarButton.Back)
             {
                 if (Application.BillAcceptor == null || !Application.BillAcceptor.IsBusy)
                     Handle();

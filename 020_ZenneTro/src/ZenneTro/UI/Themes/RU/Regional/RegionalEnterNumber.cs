@@ -36,19 +36,19 @@ namespace ZenneTro.UI.Themes.RU.Regional
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.BtnCancel)
+            if (obj == NavigationBarButton.Menu)
             {
                 Application.CurrentPageType = new RegionalIndex(Application);
             }
-            else if (obj == NavigationBarButton.BtnHome)
+            else if (obj == NavigationBarButton.Back)
             {
                 Application.CurrentPageType = new RegionalMain(Application);
             }
-            else if (obj == NavigationBarButton.BtnPay)
+            else if (obj == NavigationBarButton.Next)
             {
                 if (Application.Prepayment.Provider.Provider.IsEnabled)
                 {
-                    if (!ListsWrapper.InList(Page.Number, ListType.Black))
+                    if (!ListsWrapper.InList(Page.Number, ListType.BlackList))
                     {
                         if (ProviderHelper.IsSimpleNumber(Application.Prepayment.Provider.Provider))
                         {
@@ -87,7 +87,7 @@ namespace ZenneTro.UI.Themes.RU.Regional
 
         protected override void Page_onControlButtonClick(ControlButton obj)
         {
-            if (obj == ControlButton.BtnChange)
+            if (obj == ControlButton.ChangeOperator)
             {
                 Application.ActiveElement = GUIModel.Logic.GUIModelWrapper.GetGroupByCode("mobile");
                 Application.CurrentPageType = new RegionalManualSelection(Application);

@@ -51,7 +51,7 @@ namespace ZenneTro.UI.Themes.RU.Regional
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.BtnCancel)
+            if (obj == NavigationBarButton.Menu)
             {
                 Application.CurrentPageType = new RegionalIndex(Application);
             }

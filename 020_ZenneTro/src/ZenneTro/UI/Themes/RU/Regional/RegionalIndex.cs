@@ -75,15 +75,15 @@ namespace ZenneTro.UI.Themes.RU.Regional
 
         protected override void Page_onControlButtonClick(ControlButton obj)
         {
-            if (obj == ControlButton.BtnAbout)
+            if (obj == ControlButton.Payment)
             {
                 Application.CurrentPageType = new RegionalMain(Application);
             }
-            else if (obj == ControlButton.BtnInformation)
+            else if (obj == ControlButton.KioskInformation)
             {
                 Application.CurrentPageType = new RegionalInformation(Application);
             }
-            else if (obj == ControlButton.BtnStoLotto)
+            else if (obj == ControlButton.Advertise)
             {
                 if (LotteryDraws.DrawsWasLoaded)
                 {
@@ -91,7 +91,7 @@ namespace ZenneTro.UI.Themes.RU.Regional
                     return;
                 }
 
-                CommandController.AddCommands(new[] { Command.LoadToto });
+                CommandController.AddCommands(new[] { Command.NormeVoSmartPing });
 
                 var message = "В данный момент мы загружаем доступные тиражи. Повторите попытку немного позже.";
                 Application.CurrentPageType = new NormeVoMessage(Application, "Пожалуйста подождите", message, NormeVoPage.Current);

@@ -55,15 +55,15 @@ namespace ZenneTro.UI.Themes.RU.Regional
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.BtnCancel)
+            if (obj == NavigationBarButton.Menu)
             {
                 Application.CurrentPageType = new RegionalIndex(Application);
             }
-            else if (obj == NavigationBarButton.BtnFind)
+            else if (obj == NavigationBarButton.FindProvider)
             {
                 Application.CurrentPageType = new RegionalFindProvider(Application);
             }
-            else if (obj == NavigationBarButton.BtnReceiptCopy)
+            else if (obj == NavigationBarButton.DuplicateCheck)
             {
                 Application.CurrentPageType = new RegionalReceiptCopy(Application);
             }

@@ -32,11 +32,11 @@ namespace ZenneTro.UI.Themes.RU.Regional
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if(obj == NavigationBarButton.BtnCancel)
+            if(obj == NavigationBarButton.Menu)
             {
                 Application.CurrentPageType = new RegionalIndex(Application);
             }
-            else if(obj == NavigationBarButton.BtnPay)
+            else if(obj == NavigationBarButton.Next)
             {
                 var payments = FindReceipts();
 

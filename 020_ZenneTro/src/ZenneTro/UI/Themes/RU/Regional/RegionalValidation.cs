@@ -58,22 +58,22 @@ namespace ZenneTro.UI.Themes.RU.Regional
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.BtnHome)
+            if (obj == NavigationBarButton.Back)
             {
                 Application.CurrentPageType = RegionalPageFactory.GetEnterNumberPage(Application, Application.Prepayment.Provider);
             }
-            else if (obj == NavigationBarButton.BtnCancel)
+            else if (obj == NavigationBarButton.Menu)
             {
                 Application.CurrentPageType = new RegionalIndex(Application);
             }
-            else if (obj == NavigationBarButton.BtnPay)
+            else if (obj == NavigationBarButton.Next)
             {
-                if (Application.FiscalServer.Mode == FiscalServerMode.FnServer)
+                if (Application.FiscalServer.Mode == FiscalServerMode.FiscalFarm)
                 {
                     Application.CurrentPageType = new RegionalValidationServer(Application);
                 }
-                else if (Application.FiscalServer.Mode == FiscalServerMode.Kpk
-                    || Application.FiscalServer.Mode == FiscalServerMode.KpkServer)
+                else if (Application.FiscalServer.Mode == FiscalServerMode.Hard
+                    || Application.FiscalServer.Mode == FiscalServerMode.Agile)
                 {
                     if (Application.PrintingIsAvailable)
                     {

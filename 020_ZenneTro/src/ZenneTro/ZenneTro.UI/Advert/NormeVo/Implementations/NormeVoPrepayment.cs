@@ -3,7 +3,6 @@
 using System;
 using System.Threading;
 using Core.Control.Statuses;
-using Core.Objects;
 using Network;
 using ZenneTro.UI.Advert.NormeVo.Helpers;
 using ZenneTro.UI.Base.Implementations;

@@ -1,12 +1,9 @@
-using Additional;
-using Helpers.Net;
 using Network;
 using ZenneTro.UI.Base;
 using ZenneTro.UI.Base.Implementations;
 using ZenneTro.UI.Helpers;
 using ui.Shared.Structs;
 using ui.themes.Qiwi;
-using Core.Settings.Administration;
 
 namespace ZenneTro.UI.Themes.RU.Qiwi
 {
@@ -41,14 +38,14 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.P12)
+            if (obj == NavigationBarButton.Skip)
             {
                 Application.ClientEMail = string.Empty;
                 Application.CurrentPageType = new QiwiReady(Application);
                 return;
             }
 
-            if (obj == NavigationBarButton.P2)
+            if (obj == NavigationBarButton.Next)
             {
                 Application.ClientEMail = Page.Mail;
                 Application.CurrentPageType = new QiwiReady(Application);

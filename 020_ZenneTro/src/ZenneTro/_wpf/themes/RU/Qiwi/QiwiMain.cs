@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Helpers;
 using Network;
-using Qiwi.ConfigurationHelpers;
 using ZenneTro.UI.Base;
 using ZenneTro.UI.Base.Implementations;
 using ZenneTro.UI.Helpers;
@@ -29,9 +28,9 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
 		public override void Inicialize()
 		{
 			base.Inicialize();
-		    IList<GUIElement> groups = GUIElementFacade.GetTopLevelGroups(InterfaceTheme.QIWI);
+		    IList<GUIElement> groups = GUIElementFacade.GetTopLevelGroups(InterfaceTheme.Qiwi);
 			Page.SetTopLevelGroups(groups);
-			Page.SetTopProviders(GUIElementFacade.GetTopProviders(InterfaceTheme.QIWI, Application.OtherSettings.HideDisabledProviders));
+			Page.SetTopProviders(GUIElementFacade.GetTopProviders(InterfaceTheme.Qiwi, Application.OtherSettings.HideDisabledProviders));
 
             if (Application.SoundsIsOn && Application.PreviousPageType is QiwiIndex) Player.PlaySound("Main.wav");
 		}
@@ -48,19 +47,19 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.P3)
+            if (obj == NavigationBarButton.Menu)
             {
                 Application.CurrentPageType = new QiwiIndex(Application);
                 return;
             }
 
-            if (obj == NavigationBarButton.P4)
+            if (obj == NavigationBarButton.FindProvider)
             {
                 Application.CurrentPageType = new QiwiFindProvider(Application);
                 return;
             }
 
-            if (obj == NavigationBarButton.P5)
+            if (obj == NavigationBarButton.DuplicateCheck)
             {
                 Application.CurrentPageType = new QiwiReceiptCopy(Application);
                 return;

@@ -2,7 +2,6 @@ using GUIModel.Model;
 using GUIModel.Model.ProviderModel.Fields;
 using Helpers;
 using Network;
-using Qiwi.ConfigurationHelpers;
 using ZenneTro.UI.Base;
 using ZenneTro.UI.Base.Implementations;
 using ZenneTro.UI.Helpers;
@@ -59,13 +58,13 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.P3)
+            if (obj == NavigationBarButton.Menu)
             {
                 Application.CurrentPageType = new QiwiMain(Application);
                 return;
             }
 
-            if (obj == NavigationBarButton.P4)
+            if (obj == NavigationBarButton.FindProvider)
             {
                 Page.Warning("Данный функционал на этой странице недоступен.");
                 return;

@@ -18,7 +18,7 @@ namespace ZenneTro.UI.Themes.RU.Qiwi {
         }
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj) {
-            if (obj == NavigationBarButton.P3)
+            if (obj == NavigationBarButton.Menu)
             {
                 Application.CurrentPageType = new QiwiIndex(Application);
                 return;

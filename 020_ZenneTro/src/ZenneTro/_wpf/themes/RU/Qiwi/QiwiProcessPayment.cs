@@ -1,5 +1,4 @@
 using Network;
-using Qiwi.ConfigurationHelpers;
 using ZenneTro.UI.Base;
 using ZenneTro.UI.Base.Abstractions;
 using ZenneTro.UI.Base.Implementations;

@@ -74,19 +74,19 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
 		{
-			if (obj == NavigationBarButton.P3)
+			if (obj == NavigationBarButton.Menu)
 			{
                 Application.CurrentPageType = new QiwiMain(Application);
 				return;
 			}
 
-			if (obj == NavigationBarButton.P4)
+			if (obj == NavigationBarButton.FindProvider)
 			{
                 Application.CurrentPageType = new QiwiFindProvider(Application);
 				return;
 			}
 
-            if (obj == NavigationBarButton.P1 && Application.GUIHistory.Count != 0)
+            if (obj == NavigationBarButton.Back && Application.GUIHistory.Count != 0)
             {
                 Application.GUIHistory.Pop();
 
@@ -106,7 +106,7 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
 
 		protected override void Page_onControlButtonClick(ControlButton obj)
         {
-            if (obj == ControlButton.P3)
+            if (obj == ControlButton.ChangeSubject)
             {
                 GroupElement group = GUIModelWrapper.GetGroupByCode("utilities");
                 if (group != null)
@@ -116,12 +116,12 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
                 }
             }
 
-            if (obj == ControlButton.P5)
+            if (obj == ControlButton.AddProvider)
             {
                 Application.CurrentPageType = new QiwiAddProvider(Application);
             }
 
-            if (obj == ControlButton.P6)
+            if (obj == ControlButton.AlreadyPay)
             {
                 Application.CurrentPageType = new QiwiEnterContactPhone(Application);
             }

@@ -1,8 +1,5 @@
 using System.Net.Mail;
-using Additional;
-using Helpers.Net;
 using Network;
-using Qiwi.ConfigurationHelpers;
 using ZenneTro.UI.Base;
 using ZenneTro.UI.Base.Abstractions;
 using ZenneTro.UI.Base.Implementations;
@@ -10,7 +7,6 @@ using ZenneTro.UI.Helpers;
 using ZenneTro.UI.Themes.RU.Qiwi.Helpers;
 using ui.Shared.Structs;
 using ui.themes.Qiwi;
-using Core.Settings.Administration;
 
 namespace ZenneTro.UI.Themes.RU.Qiwi
 {
@@ -54,7 +50,7 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.P3)
+            if (obj == NavigationBarButton.Menu)
             {
                 Application.CurrentPageType = new QiwiIndex(Application);
                 return;

@@ -51,29 +51,29 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.P1)
+            if (obj == NavigationBarButton.Back)
             {
                 Application.CurrentPageType =
                     QiwiPageFactory.GetEnterNumberPage(Application, Application.Prepayment.Provider);
                 return;
             }
 
-            if (obj == NavigationBarButton.P3)
+            if (obj == NavigationBarButton.Menu)
             {
                 Application.CurrentPageType = new QiwiIndex(Application);
                 return;
             }
 
-            if (obj == NavigationBarButton.P2)
+            if (obj == NavigationBarButton.Next)
 			{
-                if (Application.FiscalServer.Mode == Core.Settings.Common.Fiscal.FiscalServerMode.FullSscdNoServer)
+                if (Application.FiscalServer.Mode == Core.Settings.Common.Fiscal.FiscalServerMode.FiscalFarm)
                 {
                     Application.CurrentPageType = new QiwiValidationServer(Application);
                     return;
                 }
 
-                if (Application.FiscalServer.Mode == Core.Settings.Common.Fiscal.FiscalServerMode.FullSscdAndServer ||
-                    Application.FiscalServer.Mode == Core.Settings.Common.Fiscal.FiscalServerMode.NoFullSscdAndServer)
+                if (Application.FiscalServer.Mode == Core.Settings.Common.Fiscal.FiscalServerMode.Hard ||
+                    Application.FiscalServer.Mode == Core.Settings.Common.Fiscal.FiscalServerMode.Agile)
                 {
                     if (Application.PrintingIsAvailable)
                     {

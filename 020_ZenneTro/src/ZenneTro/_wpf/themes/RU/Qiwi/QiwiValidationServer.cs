@@ -41,7 +41,7 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.P1 || obj == NavigationBarButton.P3)
+            if (obj == NavigationBarButton.Back || obj == NavigationBarButton.Menu)
             {
                 Application.CurrentPageType = new QiwiIndex(Application);
                 return;

@@ -35,13 +35,13 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
         {
-            if (obj == NavigationBarButton.P3)
+            if (obj == NavigationBarButton.Menu)
             {
                 Application.CurrentPageType = new QiwiIndex(Application);
                 return;
             }
 
-            if (obj == NavigationBarButton.P2)
+            if (obj == NavigationBarButton.Next)
             {
                 Application.CurrentPageType = new QiwiEnterMoney(Application);
                 return;
