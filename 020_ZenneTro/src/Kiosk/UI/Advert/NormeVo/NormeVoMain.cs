@@ -7,6 +7,8 @@ using BellaTro.Draws;
 using BellaTro.Enums;
 using BellaTro.RequestResponse;
 
+using Static = BellaTro.Static;
+
 namespace ZenneTro.UI.Advert.NormeVo
 {
     internal class NormeVoMain : BasePageType<ui.advert.NormeVo.Main>
@@ -35,7 +37,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 
             if (!FirstRun)
             {
-                MusicPlayer.PlaySound(ui.advert.NormeVo.Helpers.LotterySound.MainPageLoad);
+                MusicPlayer.PlaySound(ui.advert.NormeVo.Helpers.LotterySound.SelectLottery);
             }
             else
             {
@@ -56,7 +58,7 @@ namespace ZenneTro.UI.Advert.NormeVo
         {
             switch (obj)
             {
-                case NormeVoControlButton.Logout:
+                case NormeVoControlButton.Exit:
                     {
                         Static.LotteryPlayer.LogOut();
 
@@ -77,7 +79,7 @@ namespace ZenneTro.UI.Advert.NormeVo
                         }
                     }
 
-                case NormeVoControlButton.NextDraw:
+                case NormeVoControlButton.RandomGame:
                     {
                         NormeVoBaseDraw nextDraw = Static.LotteryDraws.FirstNextDraw;
                         if (nextDraw == null)
@@ -86,11 +88,6 @@ namespace ZenneTro.UI.Advert.NormeVo
                         }
                         switch (nextDraw.Game)
                         {
-                            case NormeVoGame.Loto6x36Plus:
-                            case NormeVoGame.Loto6x36Double:
-                            case NormeVoGame.Loto12x24Plus:
-                            case NormeVoGame.Loto12x24Double1:
-                            case NormeVoGame.Loto12x24Double2: break;
                             case NormeVoGame.Loto4x20: Application.CurrentPageType = new NormeVoLoto4x20(Application, true); break;
                             case NormeVoGame.Loto6x45: Application.CurrentPageType = new NormeVoLoto6x45(Application, true); break;
                             case NormeVoGame.MatchBall: Application.CurrentPageType = new NormeVoMatchBall(Application, true); break;
@@ -106,19 +103,19 @@ namespace ZenneTro.UI.Advert.NormeVo
                             case NormeVoGame.Joker: Application.CurrentPageType = new NormeVoJoker(Application, true); break;
                             case NormeVoGame.House: Application.CurrentPageType = new NormeVoHouse(Application, true, true); break;
                             case NormeVoGame.Loto6x36: Application.CurrentPageType = new NormeVoLoto6x36(Application, true, true); break;
-                            case NormeVoGame.GoldenShoes: Application.CurrentPageType = new NormeVoGoldenShoe(Application, true, true); break;
+                            case NormeVoGame.GoldenShoe: Application.CurrentPageType = new NormeVoGoldenShoe(Application, true, true); break;
                             case NormeVoGame.Bingo75: Application.CurrentPageType = new NormeVoBingo75(Application, true, true); break;
                             case NormeVoGame.RusLoto: Application.CurrentPageType = new NormeVoRusLoto(Application, true, true); break;
                             default: break;
                         }
                         break;
                     }
-                case NormeVoControlButton.Sound:
+                case NormeVoControlButton.PlaySound:
                     {
                         MusicPlayer.PlaySound(Page.Sound);
                         break;
                     }
-                case NormeVoControlButton.Ok:
+                case NormeVoControlButton.Next:
                     {
                         if (Static.LotteryPlayer.LoggedIn)
                         {
@@ -126,7 +123,7 @@ namespace ZenneTro.UI.Advert.NormeVo
                         }
                         break;
                     }
-                case NormeVoControlButton.RefreshBalance:
+                case NormeVoControlButton.UpdateBalance:
                     {
                         if (Static.LotteryPlayer.LoggedIn)
                         {
@@ -140,97 +137,97 @@ namespace ZenneTro.UI.Advert.NormeVo
                         }
                         break;
                     }
-                case NormeVoControlButton.BiletSpecialRusLoto:
+                case NormeVoControlButton.SpecialGame:
                     {
                         Application.CurrentPageType = new NormeVoRusLotoSpecial(Application, true,false);
                         break;
                     }
-                case NormeVoControlButton.BiletLoto4x20:
+                case NormeVoControlButton.GameLoto4x20:
                     {
                         Application.CurrentPageType = new NormeVoLoto4x20(Application, false);
                         break;
                     }
-                case NormeVoControlButton.BilletJoker:
+                case NormeVoControlButton.GameJoker:
                     {
                         Application.CurrentPageType = new NormeVoJoker(Application, false);
                         break;
                     }
-                case NormeVoControlButton.BilletRusLoto:
+                case NormeVoControlButton.GameRusLoto:
                     {
                         Application.CurrentPageType = new NormeVoRusLoto(Application, true,false);
                         break;
                     }
-                case NormeVoControlButton.BilletBingo75:
+                case NormeVoControlButton.GameBingo75:
                     {
                         Application.CurrentPageType = new NormeVoBingo75(Application,true, false);
                         break;
                     }
-                case NormeVoControlButton.BilletLoto6x45:
+                case NormeVoControlButton.GameLoto6x45:
                     {
                         Application.CurrentPageType = new NormeVoLoto6x45(Application, false);
                         break;
                     }
-                case NormeVoControlButton.BilletMatchBall:
+                case NormeVoControlButton.GameMatchBall:
                     {
                         Application.CurrentPageType = new NormeVoMatchBall(Application, false);
                         break;
                     }
-                case NormeVoControlButton.BilletLoto5x36:
+                case NormeVoControlButton.GameLoto5x36:
                     {
                         Application.CurrentPageType = new NormeVoLoto5x36(Application, false);
                         break;
                     }
-                case NormeVoControlButton.BilletZodiac:
+                case NormeVoControlButton.GameZodiac:
                     {
                         Application.CurrentPageType = new NormeVoZodiac(Application, false);
                         break;
                     }
-                case NormeVoControlButton.BilletRapido:
+                case NormeVoControlButton.GameRapido:
                     {
                         Application.CurrentPageType = new NormeVoRapido(Application, false);
                         break;
                     }
-                case NormeVoControlButton.BilletRapido2:
+                case NormeVoControlButton.GameRapido2:
                     {
                         Application.CurrentPageType = new NormeVoRapido2(Application, false);
                         break;
                     }
-                case NormeVoControlButton.BilletLoto12x24:
+                case NormeVoControlButton.GameLoto12x24:
                     {
                         Application.CurrentPageType = new NormeVoLoto12x24(Application, false);
                         break;
                     }
-                case NormeVoControlButton.BilletDuel:
+                case NormeVoControlButton.GameDuel:
                     {
                         Application.CurrentPageType = new NormeVoDuel(Application, false);
                         break;
                     }
-                case NormeVoControlButton.BilletTop3:
+                case NormeVoControlButton.GameTop3:
                     {
                         Application.CurrentPageType = new NormeVoTop3(Application, false);
                         break;
                     }
-                case NormeVoControlButton.BilletKeno:
+                case NormeVoControlButton.GameKeno:
                     {
                         Application.CurrentPageType = new NormeVoKeno(Application, false);
                         break;
                     }
-                case NormeVoControlButton.BilletHouse:
+                case NormeVoControlButton.GameHouse:
                     {
                         Application.CurrentPageType = new NormeVoHouse(Application, true,false);
                         break;
                     }
-                case NormeVoControlButton.BilletLoto6x36:
+                case NormeVoControlButton.GameLoto6x36:
                     {
                         Application.CurrentPageType = new NormeVoLoto6x36(Application, true, false);
                         break;
                     }
-                case NormeVoControlButton.BilletGoldenShoe:
+                case NormeVoControlButton.GameGoldenShoe:
                     {
                         Application.CurrentPageType = new NormeVoGoldenShoe(Application, true, false);
                         break;
                     }
-                case NormeVoControlButton.BilletLoto7x49:
+                case NormeVoControlButton.GameLoto7x49:
                     {
                         Application.CurrentPageType = new NormeVoLoto7x49(Application, false);
                         break;
@@ -264,7 +261,7 @@ namespace ZenneTro.UI.Advert.NormeVo
                 {
                     if (Static.LotteryPlayer.PhoneNumber.ToString().Length == 10 && Static.LotteryPlayer.PinCode.Length == 6)
                     {
-                        using (NormeVoResponseParser parser = new NormeVoResponseParser(Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.PlayerLogin, NormeVoRequestBuilder.LoginRequest(Static.LotteryPlayer.PhoneNumber, Static.LotteryPlayer.PinCode))))
+                        using (NormeVoResponseParser parser = new NormeVoResponseParser(Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.Login, NormeVoRequestBuilder.LoginRequest(Static.LotteryPlayer.PhoneNumber, Static.LotteryPlayer.PinCode))))
                         {
                             if (parser.GetInteger("RESULT") == 0)
                             {
@@ -298,7 +295,7 @@ namespace ZenneTro.UI.Advert.NormeVo
                 {
                     string request = NormeVoRequestBuilder.PlayerAddSummRequest(Static.LotteryPlayer.PhoneNumber, 0);
 
-                    using (NormeVoResponseParser parser = new NormeVoResponseParser(Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.PlayerGetBalance, request)))
+                    using (NormeVoResponseParser parser = new NormeVoResponseParser(Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.ChangeSum, request)))
                     {
                         if (parser.GetInteger("RESULT") == 0)
                         {

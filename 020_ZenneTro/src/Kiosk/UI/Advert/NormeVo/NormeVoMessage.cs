@@ -3,6 +3,8 @@ using ZenneTro.UI.Base.Implementations;
 using BellaTro;
 using BellaTro.Enums;
 
+using Static = BellaTro.Static;
+
 namespace ZenneTro.UI.Advert.NormeVo
 {
     internal class NormeVoMessage : BasePageType<ui.advert.NormeVo.Message>
@@ -10,7 +12,7 @@ namespace ZenneTro.UI.Advert.NormeVo
         private NormeVoPage _nextPage;
         private string _message;
 
-        public NormeVoMessage(App app, string header, string message, NormeVoPage nextPage = NormeVoPage.Main)
+        public NormeVoMessage(App app, string header, string message = "", NormeVoPage nextPage = NormeVoPage.Main)
             : base(app)
         {
             _message = message;

@@ -3,6 +3,8 @@ using ZenneTro.UI.Base.Implementations;
 using BellaTro;
 using BellaTro.Enums;
 
+using Static = BellaTro.Static;
+
 namespace ZenneTro.UI.Advert.NormeVo
 {
     internal class NormeVoOffer : BasePageType<ui.advert.NormeVo.Offer>
@@ -20,7 +22,7 @@ namespace ZenneTro.UI.Advert.NormeVo
             Page = new ui.advert.NormeVo.Offer();
             Page.onControlButtonClick += Page_onControlButtonClick;
 
-            MusicPlayer.PlaySound(ui.advert.NormeVo.Helpers.LotterySound.OfferLoad);
+            MusicPlayer.PlaySound(ui.advert.NormeVo.Helpers.LotterySound.ReadOffer);
         }
 
         private void Page_onControlButtonClick(NormeVoControlButton obj)

@@ -3,6 +3,8 @@ using ZenneTro.UI.Base.Implementations;
 using BellaTro;
 using BellaTro.Enums;
 
+using Static = BellaTro.Static;
+
 namespace ZenneTro.UI.Advert.NormeVo
 {
     internal class NormeVoPhone : BasePageType<ui.advert.NormeVo.Phone>
@@ -21,7 +23,7 @@ namespace ZenneTro.UI.Advert.NormeVo
             Page.onControlButtonClick += Page_onControlButtonClick;
             if (!Static.LotteryPlayer.LoggedIn)
             {
-                MusicPlayer.PlaySound(ui.advert.NormeVo.Helpers.LotterySound.PhoneLoad);
+                MusicPlayer.PlaySound(ui.advert.NormeVo.Helpers.LotterySound.EnterPhonenumber);
             }
         }
 
@@ -77,7 +79,7 @@ namespace ZenneTro.UI.Advert.NormeVo
                 case NormeVoGame.Keno: { Application.CurrentPageType = new NormeVoKeno(Application, false); break; }
                 case NormeVoGame.House: { Application.CurrentPageType = new NormeVoHouse(Application, false, false); break; }
                 case NormeVoGame.Loto6x36: { Application.CurrentPageType = new NormeVoLoto6x36(Application, false, false); break; }
-                case NormeVoGame.GoldenShoes: { Application.CurrentPageType = new NormeVoGoldenShoe(Application, false, false); break; }
+                case NormeVoGame.GoldenShoe: { Application.CurrentPageType = new NormeVoGoldenShoe(Application, false, false); break; }
                 case NormeVoGame.Loto7x49: { Application.CurrentPageType = new NormeVoLoto7x49(Application, false); break; }
                 default: { Application.CurrentPageType = new NormeVoMain(Application); break; }
                 }
@@ -88,24 +90,24 @@ namespace ZenneTro.UI.Advert.NormeVo
         {
             switch (cb)
             {
-                case NormeVoControlButton.Cancel:
+                case NormeVoControlButton.Back:
                     {
                         Handle();
                         break;
                     }
-                case NormeVoControlButton.Ok:
+                case NormeVoControlButton.Next:
                     {
                         Static.LotteryCurrentGame.PhoneNumber = Page.PhoneNumber;
                         Application.Prepayment.Requisites = Static.LotteryCurrentGame.PhoneNumber.ToString();
                         Application.CurrentPageType = new NormeVoPrepayment(Application);
                         break;
                     }
-                case NormeVoControlButton.BackToMain:
+                case NormeVoControlButton.Offer:
                     {
                         Application.CurrentPageType = new NormeVoOffer(Application);
                         break;
                     }
-                case NormeVoControlButton.Sound:
+                case NormeVoControlButton.PlaySound:
                     {
                         MusicPlayer.PlaySound(Page.Sound);
                         break;

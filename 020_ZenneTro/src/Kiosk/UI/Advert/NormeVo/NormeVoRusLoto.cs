@@ -6,6 +6,8 @@ using BellaTro;
 using BellaTro.Enums;
 using BellaTro.RequestResponse;
 
+using Static = BellaTro.Static;
+
 namespace ZenneTro.UI.Advert.NormeVo
 {
     internal class NormeVoRusLoto : BasePageType<ui.advert.NormeVo.RusLoto>
@@ -57,7 +59,7 @@ namespace ZenneTro.UI.Advert.NormeVo
             {
                 if (force || Static.LotteryDraws.RusLotoDraw.Tickets == null || Static.LotteryDraws.RusLotoDraw.Tickets.Count != 4)
                 {
-                    string dn = Application.WebService.SendNormeVoRequest(Application.AuthData.TerminalId, NormeVoRequest.GetTicket, NormeVoRequestBuilder.ReserveTicketRequest(NormeVoGame.RusLoto));
+                    string dn = Application.WebService.SendNormeVoRequest(Application.AuthData.TerminalId, NormeVoRequest.ReserveTicket, NormeVoRequestBuilder.ReserveTicketRequest(NormeVoGame.RusLoto));
                     Static.LotteryDraws.RusLotoDraw.SetTickets(dn);
                 }
             }
@@ -82,17 +84,17 @@ namespace ZenneTro.UI.Advert.NormeVo
                         TicketsThread.Start();
                         break;
                     }
-                case NormeVoControlButton.Cancel:
+                case NormeVoControlButton.Back:
                     {
                         Handle();
                         break;
                     }
-                case NormeVoControlButton.Sound:
+                case NormeVoControlButton.PlaySound:
                     {
                         MusicPlayer.PlaySound(Page.Sound);
                         break;
                     }
-                case NormeVoControlButton.Ok:
+                case NormeVoControlButton.Next:
                     {
                         if (StatusWrapper.HasFatalStatus || !Application.PrintingIsAvailable)
                         {
@@ -104,7 +106,7 @@ namespace ZenneTro.UI.Advert.NormeVo
                         }
                         break;
                     }
-                case NormeVoControlButton.Escrow:
+                case NormeVoControlButton.Message:
                     {
                         Application.CurrentPageType = new NormeVoMessage(Application, "Произошла ошибка", Page.Message, NormeVoPage.Main);
                         break;

@@ -97,7 +97,7 @@ namespace ZenneTro.UI.Advert.NormeVo
             var opResult = "Операция завершилась неудачно";
 			var addInfo = "Платеж отправить не удалось";
 
-            if(COut.CashOutType == NormeVoCashoutType.CashOut)
+            if(COut.CashOutType == NormeVoCashoutType.Money)
             {
                 addInfo = "Выдать деньги не удалось";
             }
@@ -105,7 +105,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 			if (Result != null && Result.Success)
 			{
 				opResult = "Операция завершилась успешно";
-				if(COut.CashOutType == NormeVoCashoutType.CashOut)
+				if(COut.CashOutType == NormeVoCashoutType.Money)
 				{
 					if(Result.Sum == 0)
 					{
@@ -149,7 +149,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 				//снимаем деньги с баланса
                 var requestStr = NormeVoRequestBuilder.PlayerAddSummRequest(LotteryPlayer.PhoneNumber, -ca.From);
                 using (var response = new NormeVoResponseParser(
-					this.Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.AddSum, requestStr)))
+					this.Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.ChangeSum, requestStr)))
 				{
 					if (response.GetInteger("RESULT") == 0)
 					{
@@ -170,7 +170,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 
 				switch (ca.CashOutType)
 				{
-					case NormeVoCashoutType.CashOut:
+					case NormeVoCashoutType.Money:
 
 						provider = "4050f";
 
@@ -201,10 +201,10 @@ namespace ZenneTro.UI.Advert.NormeVo
 						}
 
 						break;
-					case NormeVoCashoutType.Phonenumber:
+					case NormeVoCashoutType.Mobile:
 						provider = "4050e";
 						break;
-					case NormeVoCashoutType.Account:
+					case NormeVoCashoutType.Card:
 						provider = "4050g";
 						account = string.Format("number={0};phonenumber={1};", ca.Account, LotteryPlayer.PhoneNumber);
 						break;

@@ -103,7 +103,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 				this.Result = false;
                 var requestStr = NormeVoRequestBuilder.PlayerChangePinRequest(hlpr.PhoneNumber, hlpr.PinCode, hlpr.NewPinCode);
                 using (var response = new NormeVoResponseParser(
-					this.Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.ChangePin, requestStr)))
+					this.Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.ChangePassword, requestStr)))
 				{
 					if (response.GetInteger("RESULT") == 0)
 					{

@@ -108,7 +108,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 
         private void Page_onControlButtonClick(NormeVoControlButton obj)
         {
-			if (obj == NormeVoControlButton.EmailDone)
+			if (obj == NormeVoControlButton.Next)
 			{
 				//добавляем в адресата = оператор ввел
 				Message.To.Add(Page.EmailAddress);
@@ -122,7 +122,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 				}
 				else
 				{
-					this.Application.CurrentPageType = new NormeVoMessage(this.Application, "E-Mail", "Электронное письмо было успешно отправлено.", NormeVoPage.StartPage);
+					this.Application.CurrentPageType = new NormeVoMessage(this.Application, "E-Mail", "Электронное письмо было успешно отправлено.", NormeVoPage.Main);
 				}
 
 				return;

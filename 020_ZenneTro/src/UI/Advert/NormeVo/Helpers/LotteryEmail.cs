@@ -29,9 +29,10 @@ namespace ZenneTro.UI.Advert.NormeVo.Helpers
 	/// </summary>
 	public class LotteryEmail
 	{
-		private readonly MailAddress FromAddress = new MailAddress("check@kiosk-mail.example");
-
-		private readonly string Password = "<SMTP_PASSWORD>";
+		/// <summary>
+		/// Отправитель, как и сервер, — из system.net/mailSettings/smtp файла конфигурации
+		/// </summary>
+		private readonly MailAddress FromAddress = new MailMessage().From;
 
 		/// <summary>
 		/// Отправка emailа
@@ -46,11 +47,7 @@ namespace ZenneTro.UI.Advert.NormeVo.Helpers
 				mailMessage.Headers.Add("DKIM-Signature", "v=DKIM1; k=rsa; t=s; p=MIGfMA0GCSqGSIb3DQEBAQUAA4GNADCBiQKBgQD4QKIF13//HGgBCmP4P9R7QwvDE0lHCZgwfsdizSyvcj/yjDqgMuH2N5AnxbDWcQ7WOlzNfO0Yfw1s8K05uB8n2g9aq+WukqC3p852rXmDx+UVwhyyVyvwXDIkpN7QIOv6KQtWI4fEaEtS0Qa/VG+7RQOzEpENAYMxKn5TnJZElwIDAQAB");
 
 
-				SmtpClient smtpClient = new SmtpClient("smtp.yandex.ru", 25);
-				smtpClient.EnableSsl = true;
-				smtpClient.UseDefaultCredentials = false;
-				smtpClient.Credentials = new System.Net.NetworkCredential(this.FromAddress.Address, this.Password);
-				smtpClient.DeliveryMethod = SmtpDeliveryMethod.Network;
+				SmtpClient smtpClient = new SmtpClient();
 				smtpClient.Send(mailMessage);
 			}
 			catch

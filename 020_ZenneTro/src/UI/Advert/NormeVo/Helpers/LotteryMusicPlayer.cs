@@ -26,13 +26,10 @@ namespace ZenneTro.UI.Advert.NormeVo.Helpers
 		{
 			if (this.SoundIsOn)
 			{
-				if (sound == LotterySound.Selection ||
-					sound == LotterySound.PressButton ||
-					sound == LotterySound.PauseWelcomeSound ||
-					sound == LotterySound.BeginGame ||
+				if (sound == LotterySound.Select ||
+					sound == LotterySound.Click ||
 					sound == LotterySound.GoodLuck ||
-					sound == LotterySound.Skip ||
-					sound == LotterySound.ErrorFormingTicket)
+					sound == LotterySound.Unactive)
 				{
 					return;
 				}

@@ -59,7 +59,7 @@ namespace ZenneTro.UI.Advert.NormeVo
                 if (force || BellaTro.Static.LotteryDraws.Bingo75Draw.Tickets == null || BellaTro.Static.LotteryDraws.Bingo75Draw.Tickets.Count != 4)
                 {
                     var resp = Application.WebService.SendNormeVoRequest(Application.AuthData.TerminalId,
-                        NormeVoRequest.ReserveBingoTicket75, NormeVoRequestBuilder.ReserveTicketRequest(NormeVoGame.Bingo75));
+                        NormeVoRequest.ReserveTicket, NormeVoRequestBuilder.ReserveTicketRequest(NormeVoGame.Bingo75));
                     BellaTro.Static.LotteryDraws.Bingo75Draw.SetTickets(resp);
                 }
             }
@@ -91,18 +91,18 @@ namespace ZenneTro.UI.Advert.NormeVo
                 case NormeVoControlButton.Back:
                     Handle();
                     break;
-                case NormeVoControlButton.Sound:
+                case NormeVoControlButton.PlaySound:
                     {
                         MusicPlayer.PlaySound(Page.Sound);
                         break;
                     }                  
-                case NormeVoControlButton.Buy:
+                case NormeVoControlButton.Next:
                     {
                         if (StatusWrapper.HasFatalStatus || !Application.PrintingIsAvailable)
                         {
                             string t = "Aвтомат временно не принимает платежи";
                             string m = "Попробуйте повторить операцию позже";
-                            Application.CurrentPageType = new NormeVoMessage(Application, t, m, NormeVoPage.NormeVoMain);
+                            Application.CurrentPageType = new NormeVoMessage(Application, t, m, NormeVoPage.Main);
                         }
                         else
                         {
@@ -110,9 +110,9 @@ namespace ZenneTro.UI.Advert.NormeVo
                         }
                         break;
                     }
-                case NormeVoControlButton.SMSInform:
+                case NormeVoControlButton.Message:
                     {
-                        Application.CurrentPageType = new NormeVoMessage(Application, "Произошла ошибка", Page.Message, NormeVoPage.NormeVoMain);
+                        Application.CurrentPageType = new NormeVoMessage(Application, "Произошла ошибка", Page.Message, NormeVoPage.Main);
                         break;
                     }
             }

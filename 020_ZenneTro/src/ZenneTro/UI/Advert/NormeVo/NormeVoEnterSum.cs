@@ -64,7 +64,7 @@ namespace ZenneTro.UI.Advert.NormeVo
             }
             if (LotteryPlayer.BalanceDelta < LotteryCurrentGame.CombinationCost)
             {
-                this.MusicPlayer.PlaySound(LotterySound.SoundShortIntro);
+                this.MusicPlayer.PlaySound(LotterySound.EnterMoney);
             }
         }
 
@@ -101,7 +101,7 @@ namespace ZenneTro.UI.Advert.NormeVo
                         break;
                     }
                     moneys -= money;
-                    base.Application.Prepayment.Moneys.Add((money >= 10) ? MoneyTypeEnum.Bill : MoneyTypeEnum.Coin, money);
+                    base.Application.Prepayment.Moneys.Add((money >= 10) ? MoneyTypeEnum.Banknote : MoneyTypeEnum.Coin, money);
                 }
             }
             base.Application.Prepayment.Amount = base.Application.Prepayment.AmountAll;
@@ -120,7 +120,7 @@ namespace ZenneTro.UI.Advert.NormeVo
             }
             Logs.Message("Платеж завершился неудачей");
             base.Application.AttemptCounter.AddUnsuccessAttempt();
-            base.Application.CurrentPageType = new NormeVoMessage(base.Application, "Платеж завершился неудачей", "Сумма внесенных средств слишком мала", NormeVoPage.MainPage);
+            base.Application.CurrentPageType = new NormeVoMessage(base.Application, "Платеж завершился неудачей", "Сумма внесенных средств слишком мала", NormeVoPage.Main);
         }
 
         protected override void Page_onNavigationBarButtonClick(NavigationBarButton obj)
@@ -128,7 +128,7 @@ namespace ZenneTro.UI.Advert.NormeVo
             if (base.Application.BillAcceptor != null)
             if (base.Application.BillAcceptor.IsBusy)
             {
-                if (obj == NavigationBarButton.Cancel)
+                if (obj == NavigationBarButton.DeactivateAccept)
                 {
                     base.Application.DeactivateCoinAcceptor();
                 }
@@ -141,24 +141,27 @@ namespace ZenneTro.UI.Advert.NormeVo
             }
             switch (obj)
             {
-                case NavigationBarButton.Help:
+                case NavigationBarButton.Sound:
                     this.MusicPlayer.PlaySound(this.Page.Sound);
                     return;
-                case NavigationBarButton.Accept:
+                case NavigationBarButton.Next:
                     this.Handle();
                     return;
-                case NavigationBarButton.PayWithCashless:
+                case NavigationBarButton.CardPay:
                     base.Application.ActivateCashless(this.Page.RemainSum);
                     return;
-                case NavigationBarButton.Return:
+                case NavigationBarButton.Back:
                     this.Page.ShowWaitGrid();
                     this.ReturnThread = new Thread(new ThreadStart(() => ReturnBalance()));
                     this.ReturnThread.Start();
                     return;
-                case NavigationBarButton.NewNumber:
+                case NavigationBarButton.Skip:
                     base.Application.CurrentPageType = new NormeVoPhone(base.Application);
                     return;
-                case NavigationBarButton.Cancel:
+                case NavigationBarButton.Menu:
+                    base.Application.CurrentPageType = new NormeVoMain(base.Application);
+                    return;
+                case NavigationBarButton.DeactivateAccept:
                     break;
                 default:
                     return;

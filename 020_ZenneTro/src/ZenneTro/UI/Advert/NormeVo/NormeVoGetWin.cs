@@ -80,7 +80,7 @@ namespace ZenneTro.UI.Advert.NormeVo
                 var response = string.Empty;
                 try
                 {
-                    response = Application.WebService.SendNormeVoRequest(Application.AuthData.TerminalId, NormeVoRequest.GetWin, sendRequest);
+                    response = Application.WebService.SendNormeVoRequest(Application.AuthData.TerminalId, NormeVoRequest.PayWin, sendRequest);
                 }
                 catch { response = string.Empty; }
                 if (string.IsNullOrEmpty(response))

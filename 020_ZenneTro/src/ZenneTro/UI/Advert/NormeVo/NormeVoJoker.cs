@@ -35,27 +35,27 @@ namespace ZenneTro.UI.Advert.NormeVo
             Randomize = randomize;
             Page = new ui.advert.NormeVo.Joker();
             Page.onControlButtonClick += new Action<NormeVoControlButton>(Page_onControlButtonClick);
-            if (!Randomize) MusicPlayer.PlaySound(LotterySound.SoundLong);
+            if (!Randomize) MusicPlayer.PlaySound(LotterySound.SelectCombination);
         }
 
         void Page_onControlButtonClick(NormeVoControlButton obj)
         {
             switch (obj)
             {
-                case NormeVoControlButton.LeftAfterGameButton:
+                case NormeVoControlButton.Back:
                     base.Application.CurrentPageType = new NormeVoMain(base.Application, false);
                     return;
-                case NormeVoControlButton.Help:
+                case NormeVoControlButton.PlaySound:
                     MusicPlayer.PlaySound(this.Page.Sound);
                     return;
                 default:
-                    if (obj == NormeVoControlButton.RightAfterGameButton)
+                    if (obj == NormeVoControlButton.Next)
                     {
                         if (StatusWrapper.HasFatalStatus || (!base.Application.PrintingIsAvailable))
                         {
                             var msg1 = @"Aвтомат временно не принимает платежи";
                             var msg2 = @"Попробуйте повторить операцию позже";
-                            base.Application.CurrentPageType = new NormeVoMessage(base.Application, msg1, msg2, NormeVoPage.MainPage);
+                            base.Application.CurrentPageType = new NormeVoMessage(base.Application, msg1, msg2, NormeVoPage.Main);
                             return;
                         }
                         base.Application.CurrentPageType = new NormeVoPhone(base.Application);

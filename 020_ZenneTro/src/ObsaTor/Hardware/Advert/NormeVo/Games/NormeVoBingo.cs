@@ -96,7 +96,7 @@ namespace ZenneTro.UI.Advert.NormeVo
         {
             switch (obj)
             {
-                case NormeVoControlButton.Forward:
+                case NormeVoControlButton.Refresh:
                     if (TicketsThread != null)
                     {
                         TicketsThread.Abort();
@@ -106,26 +106,26 @@ namespace ZenneTro.UI.Advert.NormeVo
                     TicketsThread.Start();
 
                     break;
-                case NormeVoControlButton.Ok:
+                case NormeVoControlButton.Back:
                     Handle();
                     break;
-                case NormeVoControlButton.Play:
+                case NormeVoControlButton.PlaySound:
                     MusicPlayer.PlaySound(Page.Sound);
                     break;
-                case NormeVoControlButton.Continue:
+                case NormeVoControlButton.Next:
                     if (Core.Control.Statuses.StatusWrapper.HasFatalStatus || !Application.PrintingIsAvailable)
                     {
                         const string message = "Aвтомат временно не принимает платежи";
                         const string noticeText = "Попробуйте повторить операцию позже";
-                        Application.CurrentPageType = new NormeVoMessage(Application, message, noticeText, NormeVoPage.MainPage);
+                        Application.CurrentPageType = new NormeVoMessage(Application, message, noticeText, NormeVoPage.Main);
                     }
                     else
                     {
                         Application.CurrentPageType = new NormeVoPhone(Application);
                     }
                     break;
-                case NormeVoControlButton.OkMessage:
-                    Application.CurrentPageType = new NormeVoMessage(Application, "Произошла ошибка", Page.Message, NormeVoPage.MainPage);
+                case NormeVoControlButton.Message:
+                    Application.CurrentPageType = new NormeVoMessage(Application, "Произошла ошибка", Page.Message, NormeVoPage.Main);
                     break;
             }
         }

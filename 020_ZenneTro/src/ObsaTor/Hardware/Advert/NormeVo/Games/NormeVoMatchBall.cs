@@ -34,7 +34,7 @@ namespace ZenneTro.UI.Advert.NormeVo
             ((MatchBall)Page).onControlButtonClick += Page_onControlButtonClick;
             if (!Randomize)
             {
-                MusicPlayer.PlaySound(LotterySound.StruggleForLife);
+                MusicPlayer.PlaySound(LotterySound.SelectCombination);
             }
         }
 
@@ -46,18 +46,18 @@ namespace ZenneTro.UI.Advert.NormeVo
         {
             switch (obj)
             {
-                case NormeVoControlButton.Ok:
+                case NormeVoControlButton.Back:
                     Application.CurrentPageType = new NormeVoMain(Application);
                     break;
-                case NormeVoControlButton.Play:
+                case NormeVoControlButton.PlaySound:
                     MusicPlayer.PlaySound(Page.Sound);
                     break;
-                case NormeVoControlButton.Continue:
+                case NormeVoControlButton.Next:
                     if (Core.Control.Statuses.StatusWrapper.HasFatalStatus || !Application.PrintingIsAvailable)
                     {
                         const string message = "Aвтомат временно не принимает платежи";
                         const string noticeText = "Попробуйте повторить операцию позже";
-                        Application.CurrentPageType = new NormeVoMessage(Application, message, noticeText, NormeVoPage.MainPage);
+                        Application.CurrentPageType = new NormeVoMessage(Application, message, noticeText, NormeVoPage.Main);
                     }
                     else
                     {

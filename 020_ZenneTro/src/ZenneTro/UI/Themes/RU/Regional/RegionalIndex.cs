@@ -94,7 +94,7 @@ namespace ZenneTro.UI.Themes.RU.Regional
                 CommandController.AddCommands(new[] { Command.NormeVoSmartPing });
 
                 var message = "В данный момент мы загружаем доступные тиражи. Повторите попытку немного позже.";
-                Application.CurrentPageType = new NormeVoMessage(Application, "Пожалуйста подождите", message, NormeVoPage.Current);
+                Application.CurrentPageType = new NormeVoMessage(Application, "Пожалуйста подождите", message, NormeVoPage.Index);
             }
         }
 

@@ -46,10 +46,10 @@ namespace ZenneTro.UI.Advert.NormeVo
             };
             switch (BellaTro.Static.LotteryCurrentGame.Game)
             {
-                case NormeVoGame.RussianLoto:
+                case NormeVoGame.RusLoto:
                     BellaTro.Static.LotteryDraws.RusLotoDraw.SetTickets(string.Empty);
                     break;
-                case NormeVoGame.Bingo:
+                case NormeVoGame.Bingo75:
                     BellaTro.Static.LotteryDraws.Bingo75Draw.SetTickets(string.Empty);
                     break;
                 case NormeVoGame.GoldenShoe:
@@ -58,10 +58,10 @@ namespace ZenneTro.UI.Advert.NormeVo
                 case NormeVoGame.House:
                     BellaTro.Static.LotteryDraws.HouseDraw.SetTickets(string.Empty);
                     break;
-                case NormeVoGame.Lotto:
+                case NormeVoGame.Loto6x36:
                     BellaTro.Static.LotteryDraws.Loto6x36Draw.SetTickets(string.Empty);
                     break;
-                case NormeVoGame.Lotto6x45:
+                case NormeVoGame.Loto6x45:
                     break;
                 case NormeVoGame.Keno:
                     break;
@@ -117,7 +117,7 @@ namespace ZenneTro.UI.Advert.NormeVo
             if (OperationResult != null && OperationResult.Success)
             {
                 string drawDT = OperationResult.DrawTime.ToString("dd.MM.yy в HH:mm МСК");
-                if (BellaTro.Static.LotteryCurrentGame.Game == NormeVoGame.RussianLoto)
+                if (BellaTro.Static.LotteryCurrentGame.Game == NormeVoGame.RusLoto)
                     drawDT = OperationResult.DrawTime.ToString("dd.MM.yyyy");
                 Header = "Поздравляем, Вы успешно оформили билет!";
                 Message = string.Format(
@@ -231,7 +231,7 @@ namespace ZenneTro.UI.Advert.NormeVo
                     BellaTro.Static.LotteryCurrentGame.PhoneNumber, BellaTro.Static.LotteryCurrentGame.DrawNumber,
                     BellaTro.Static.LotteryCurrentGame.DrawsCount, BellaTro.Static.LotteryCurrentGame.Multiplier,
                     BellaTro.Static.LotteryCurrentGame.StopSale, BellaTro.Static.LotteryCurrentGame.AutoBet);
-                using (NormeVoResponseParser returnVal = new NormeVoResponseParser(Application.WebService.SendNormeVoRequest(Application.AuthData.TerminalId, NormeVoRequest.BuyTicket, Request)))
+                using (NormeVoResponseParser returnVal = new NormeVoResponseParser(Application.WebService.SendNormeVoRequest(Application.AuthData.TerminalId, NormeVoRequest.SellTicket, Request)))
                 {
                     OperationResult = returnVal.GetTicketResult();
                     
@@ -278,7 +278,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 
 
                         //Играем звук
-                        this.MusicPlayer.PlaySound(LotterySound.BuyTicket);
+                        this.MusicPlayer.PlaySound(LotterySound.Complete);
                         //А затем ждем немного
                         Thread.Sleep(1200);
 

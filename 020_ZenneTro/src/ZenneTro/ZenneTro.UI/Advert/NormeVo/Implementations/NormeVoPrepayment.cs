@@ -92,7 +92,7 @@ namespace ZenneTro.UI.Advert.NormeVo
                 {
                     BellaTro.Static.LotteryPlayer.BalanceDelta = 0;
                     string Request = NormeVoRequestBuilder.PlayerAddSummRequest(BellaTro.Static.LotteryPlayer.PhoneNumber, 0);
-                    using (NormeVoResponseParser returnVal = new NormeVoResponseParser(Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.ChangeBalance, Request)))
+                    using (NormeVoResponseParser returnVal = new NormeVoResponseParser(Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.ChangeSum, Request)))
                     {
                         if (returnVal.GetInteger("RESULT") == 0)
                         {
@@ -112,7 +112,7 @@ namespace ZenneTro.UI.Advert.NormeVo
                         BellaTro.Static.LotteryPlayer.BalanceDelta = Math.Floor(BellaTro.Static.LotteryPlayer.Balance);
                     }
                     Request = NormeVoRequestBuilder.PlayerAddSummRequest(BellaTro.Static.LotteryPlayer.PhoneNumber, BellaTro.Static.LotteryPlayer.BalanceDelta * -1);
-                    using (NormeVoResponseParser returnVal = new NormeVoResponseParser(Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.ChangeBalance, Request)))
+                    using (NormeVoResponseParser returnVal = new NormeVoResponseParser(Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.ChangeSum, Request)))
                     {
                         if (returnVal.GetInteger("RESULT") == 0)
                         {

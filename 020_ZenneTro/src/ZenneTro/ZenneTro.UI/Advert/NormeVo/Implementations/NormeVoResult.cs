@@ -38,7 +38,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 
         private void Page_onControlButtonClick(NormeVoControlButton cb)
         {
-            if (cb == NormeVoControlButton.ReceiveInBank)
+            if (cb == NormeVoControlButton.Email)
             {
                 Application.CurrentPageType = new NormeVoEmail(Application, Page.Checks, ReturnToCabinet);
             }

@@ -34,7 +34,7 @@ namespace ZenneTro.UI.Advert.NormeVo
                 if (BellaTro.Static.LotteryPlayer.LoggedIn)
                 {
                     string Request = NormeVoRequestBuilder.PlayerAddSummRequest(BellaTro.Static.LotteryPlayer.PhoneNumber, 0);
-                    using (NormeVoResponseParser returnVal = new NormeVoResponseParser(Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.ChangeBalance, Request)))
+                    using (NormeVoResponseParser returnVal = new NormeVoResponseParser(Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.ChangeSum, Request)))
                     {
                         if (returnVal.GetInteger("RESULT") == 0)
                         {
@@ -62,8 +62,8 @@ namespace ZenneTro.UI.Advert.NormeVo
         {
             switch (cb)
             {
-                case NormeVoControlButton.Prev: Handle(); break;
-                case NormeVoControlButton.NextPage:
+                case NormeVoControlButton.Back: Handle(); break;
+                case NormeVoControlButton.OpenTicket:
                     new Thread(() => { Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.OpenTicket, NormeVoRequestBuilder.OpenTicketRequest(Page.OpenID)); }).Start();
                     break;
                 case NormeVoControlButton.Refresh: 
@@ -71,10 +71,10 @@ namespace ZenneTro.UI.Advert.NormeVo
                     TicketsThread = new Thread(() => { Tickets(); });
                     TicketsThread.Start();
                     break;
-                case NormeVoControlButton.ViewWin:
-                    Application.CurrentPageType = new NormeVoMessage(Application, "Операция невозможна", Page.Message, NormeVoPage.Tickets);
+                case NormeVoControlButton.Message:
+                    Application.CurrentPageType = new NormeVoMessage(Application, "Операция невозможна", Page.Message, NormeVoPage.Cabinet);
                     break;
-                case NormeVoControlButton.PrintWin:
+                case NormeVoControlButton.GetWin:
                     if (Page.WinHlpr != null)
                     {
                         if (!Application.PrintingIsAvailable)
@@ -82,14 +82,14 @@ namespace ZenneTro.UI.Advert.NormeVo
                             string Message = "Печать чеков в данный момент не доступна.";
                             string Details = "Получить выигрыш без печати фикального чека невозможно" + Environment.NewLine +  
                                 "Попробуйте повторить операцию позже.";
-                            Application.CurrentPageType = new NormeVoMessage(Application, Message, Details, NormeVoPage.Tickets);
+                            Application.CurrentPageType = new NormeVoMessage(Application, Message, Details, NormeVoPage.Cabinet);
                             break;
                         }
 
                         Application.CurrentPageType = new NormeVoGetWin(Application, Page.WinHlpr);
                     }
                     break;
-                case NormeVoControlButton.Sound: break;
+                case NormeVoControlButton.PlaySound: break;
             }
         }
 
@@ -102,7 +102,7 @@ namespace ZenneTro.UI.Advert.NormeVo
                 if (BellaTro.Static.LotteryPlayer.LoggedIn)
                 {
                     string token = NormeVoRequestBuilder.PlayerTicketsRequest(BellaTro.Static.LotteryPlayer.PhoneNumber);
-                    using (NormeVoResponseParser returnVal = new NormeVoResponseParser(Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.History, token)))
+                    using (NormeVoResponseParser returnVal = new NormeVoResponseParser(Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.TicketsHistory, token)))
                     {
                         BellaTro.Static.LotteryPlayer.SetTickets(returnVal.GetHistory());
                     }

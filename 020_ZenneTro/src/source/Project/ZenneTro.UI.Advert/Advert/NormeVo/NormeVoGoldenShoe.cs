@@ -71,7 +71,7 @@ namespace ZenneTro.UI.Advert.NormeVo
                 {
                     var response = Application.WebService.SendNormeVoRequest(
                         Application.AuthData.TerminalId,
-                        NormeVoRequest.GetTicket,
+                        NormeVoRequest.ReserveTicket,
                         NormeVoRequestBuilder.ReserveTicketRequest(NormeVoGame.GoldenShoe));
 
                     BellaTro.Static.LotteryDraws.GoldenShoeDraw.SetTickets(response);
@@ -106,15 +106,15 @@ namespace ZenneTro.UI.Advert.NormeVo
 
                     break;
 
-                case NormeVoControlButton.Main:
+                case NormeVoControlButton.Back:
                     Handle();
                     break;
 
-                case NormeVoControlButton.Sound:
+                case NormeVoControlButton.PlaySound:
                     this.MusicPlayer.PlaySound(this.Page.Sound);
                     break;
 
-                case NormeVoControlButton.Play:
+                case NormeVoControlButton.Next:
 
                     if (StatusWrapper.HasFatalStatus || !Application.PrintingIsAvailable)
                     {
@@ -130,7 +130,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 
                     break;
 
-                case NormeVoControlButton.CallError:
+                case NormeVoControlButton.Message:
                     Application.CurrentPageType = new NormeVoMessage(Application, "Произошла ошибка", Page.Message, NormeVoPage.RusLotoSpecial);
                     break;
             }

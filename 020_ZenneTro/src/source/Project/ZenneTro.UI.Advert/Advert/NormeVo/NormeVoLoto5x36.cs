@@ -37,7 +37,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 
             if (!Randomize)
             {
-                this.MusicPlayer.PlaySound(LotterySound.Intro);
+                this.MusicPlayer.PlaySound(LotterySound.SelectCombination);
             }
         }
         
@@ -45,15 +45,15 @@ namespace ZenneTro.UI.Advert.NormeVo
         {
             switch (obj)
             {
-                case NormeVoControlButton.Main:
+                case NormeVoControlButton.Back:
                     Application.CurrentPageType = new NormeVoMain(Application, false);
                     break;
 
-                case NormeVoControlButton.Sound:
+                case NormeVoControlButton.PlaySound:
                     this.MusicPlayer.PlaySound(this.Page.Sound);
                     break;
 
-                case NormeVoControlButton.Play:
+                case NormeVoControlButton.Next:
 
                     if (StatusWrapper.HasFatalStatus || !Application.PrintingIsAvailable)
                     {

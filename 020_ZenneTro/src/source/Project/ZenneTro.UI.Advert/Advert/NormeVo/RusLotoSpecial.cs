@@ -49,7 +49,7 @@ namespace ZenneTro.UI.Advert.NormeVo
                 this.TicketsThread = null;
             }
 
-            BellaTro.Static.LotteryCurrentGame.Game = NormeVoGame.RusLotoSpecial;
+            BellaTro.Static.LotteryCurrentGame.Game = NormeVoGame.RusLoto;
             BellaTro.Static.LotteryCurrentGame.Combination = this.Page.Combination;
             BellaTro.Static.LotteryCurrentGame.CombinationCost = this.Page.CombinationCost;
             BellaTro.Static.LotteryCurrentGame.DrawNumber = this.Page.DrawNumber;
@@ -72,8 +72,8 @@ namespace ZenneTro.UI.Advert.NormeVo
                 {
                     var response = Application.WebService.SendNormeVoRequest(
                         Application.AuthData.TerminalId,
-                        NormeVoRequest.GetTicket,
-                        NormeVoRequestBuilder.ReserveTicketRequest(NormeVoGame.RusLotoSpecial));
+                        NormeVoRequest.ReserveTicket,
+                        NormeVoRequestBuilder.ReserveTicketRequest(NormeVoGame.RusLoto));
 
                     BellaTro.Static.LotteryDraws.RusLotoDraw.SetTickets(response);
                 }
@@ -107,15 +107,15 @@ namespace ZenneTro.UI.Advert.NormeVo
 
                     break;
 
-                case NormeVoControlButton.Main:
+                case NormeVoControlButton.Back:
                     Handle();
                     break;
 
-                case NormeVoControlButton.Sound:
+                case NormeVoControlButton.PlaySound:
                     this.MusicPlayer.PlaySound(this.Page.Sound);
                     break;
 
-                case NormeVoControlButton.Play:
+                case NormeVoControlButton.Next:
 
                     if (StatusWrapper.HasFatalStatus || !Application.PrintingIsAvailable)
                     {
@@ -131,7 +131,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 
                     break;
 
-                case NormeVoControlButton.CallError:
+                case NormeVoControlButton.Message:
                     Application.CurrentPageType = new NormeVoMessage(Application, "Произошла ошибка", Page.Message, NormeVoPage.RusLotoSpecial);
                     break;
             }

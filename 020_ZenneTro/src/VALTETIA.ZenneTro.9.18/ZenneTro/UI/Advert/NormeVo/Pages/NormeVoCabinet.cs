@@ -103,7 +103,7 @@ namespace ZenneTro.UI.Advert.NormeVo
                     //добавляем нули для получения актуальной информации о балансе
                     var requestStr = NormeVoRequestBuilder.PlayerAddSummRequest(LotteryPlayer.PhoneNumber, 0);
                     using (var response = new NormeVoResponseParser(
-                        this.Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.AddSum, requestStr))) 
+                        this.Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.ChangeSum, requestStr))) 
 					{
                         if (response.GetInteger("RESULT") == 0)
                         LotteryPlayer.ChangeBalance(response.GetDecimal("BALANCE"));
@@ -148,7 +148,7 @@ namespace ZenneTro.UI.Advert.NormeVo
             //не обрабатываем во врерия внесения
             if (Application.BillAcceptor != null && Application.BillAcceptor.IsBusy)
             {
-                if (cb == NormeVoControlButton.CashInEnd)
+                if (cb == NormeVoControlButton.DeactivateAccept)
                 {                    
                     this.Application.DeactivateCoinAcceptor();
                 }
@@ -158,11 +158,11 @@ namespace ZenneTro.UI.Advert.NormeVo
 
 			switch (cb)
 			{
-				case NormeVoControlButton.CashInEnd:
+				case NormeVoControlButton.DeactivateAccept:
                     this.Application.DeactivateBillAcceptor();
                     this.Application.DeactivateCoinAcceptor();
 					break;
-				case NormeVoControlButton.LotteryPage:
+				case NormeVoControlButton.ActivateAccept:
 
 					//в случае обновления страницы - проверим обновился ли номер телефона
 					//он мог быть перезаписан, если до кабинета юзер не авторизовался
@@ -171,7 +171,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 					this.Inicialize();
 					this.DownloadComplete();
 					break;
-				case NormeVoControlButton.CashInProcess:
+				case NormeVoControlButton.ChangeBalance:
 
 					if (LotteryPlayer.LoggedIn && LotteryPlayer.BalanceDelta > 0)
 					{
@@ -185,7 +185,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 					//но таки-де есть немного времени, когда операция все же возможна
 					this.Application.CurrentPageType = new NormeVoMessage(this.Application, "Операция некорректна");
 					break;
-				case NormeVoControlButton.Refresh:
+				case NormeVoControlButton.UpdateBalance:
 					if (this.BalanceThread != null)
 					{
 						this.BalanceThread.Abort();
@@ -194,36 +194,36 @@ namespace ZenneTro.UI.Advert.NormeVo
 					this.BalanceThread = new Thread(() => this.UpdateBalance());
 					this.BalanceThread.Start();
 					break;
-				case NormeVoControlButton.ChangePin:
+				case NormeVoControlButton.ChangePinCode:
 
 					if (Page.PinHlpr != null)
 					{
 						this.Application.CurrentPageType = new NormeVoChangePin(this.Application, this.Page.PinHlpr);
 					}
 					break;
-				case NormeVoControlButton.LogOut:
+				case NormeVoControlButton.Exit:
 					LotteryPlayer.LogOut();
 					this.Handle();
 
 					break;
-				case NormeVoControlButton.StartPage:
+				case NormeVoControlButton.Back:
 					this.Handle();
 					break;
-				case NormeVoControlButton.CashInBegin:
+				case NormeVoControlButton.Message:
 
 					this.Application.CurrentPageType = new NormeVoMessage(this.Application, "Операция невозможна", this.Page.Message);
 					break;
 				case NormeVoControlButton.PlaySound:
 					this.MusicPlayer.PlaySound(this.Page.Sound);
 					break;
-				case NormeVoControlButton.Tickets:
+				case NormeVoControlButton.Next:
 					this.Application.CurrentPageType = new NormeVoTickets(this.Application);
 					break;
-				case NormeVoControlButton.CashOutProcess:
+				case NormeVoControlButton.CashOut:
 
 					if (Page.CashOutHlpr != null)
 					{
-						if (!Application.PrintingIsAvailable && Page.CashOutHlpr.CashOutType == NormeVoCashoutType.Phonenumber)
+						if (!Application.PrintingIsAvailable && Page.CashOutHlpr.CashOutType == NormeVoCashoutType.Mobile)
 						{
 							this.Application.CurrentPageType = new NormeVoMessage(
 								this.Application, 
@@ -235,16 +235,6 @@ namespace ZenneTro.UI.Advert.NormeVo
 						this.Application.CurrentPageType = new NormeVoCashOut(this.Application, this.Page.CashOutHlpr);
 					}
 
-					break;
-				case NormeVoControlButton.PassOff:
-					break;
-				case NormeVoControlButton.CashInPage:
-					break;
-				case NormeVoControlButton.SetAmount:
-					break;
-				case NormeVoControlButton.GoodPrint:
-					break;
-				case NormeVoControlButton.BadPrint:
 					break;
 				default:
 					return;
@@ -262,7 +252,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 				{
 					var requestStr = NormeVoRequestBuilder.PlayerTicketsRequest(LotteryPlayer.PhoneNumber);
                     using (var response = new NormeVoResponseParser(
-						this.Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.Tickets, requestStr)))
+						this.Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.TicketsHistory, requestStr)))
 					{
 						var history = response.GetHistory();
                         LotteryPlayer.SetTickets(history);
