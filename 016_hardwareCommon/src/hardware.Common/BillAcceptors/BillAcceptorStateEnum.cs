@@ -10,5 +10,9 @@ namespace hardware.Common.BillAcceptors
         CassetteJammed,
         UnknownError,
         Fishing,
+        /// <summary>
+        /// Принят штрихкод вместо купюры
+        /// </summary>
+        BarCodeMoney,
     }
 }

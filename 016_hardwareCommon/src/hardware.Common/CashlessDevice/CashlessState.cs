@@ -4,6 +4,10 @@ namespace hardware.Common.CashlessDevice
     {
         Wait,
         Active,
-        Payment
+        Payment,
+        /// <summary>
+        /// Оплата картой завершена
+        /// </summary>
+        Done
     }
 }

@@ -193,7 +193,7 @@ namespace ZenneTro
                 {
                     { DeviceType.BillAcceptor, "Empty Validator" },
                     { DeviceType.Printer, "Empty Printer" },
-                    { DeviceType.CoinAcceptor, "Empty CoinSolve" },
+                    { DeviceType.CoinSolve, "Empty CoinSolve" },
                     { DeviceType.Modem, "Empty Modem" },
                     { DeviceType.CoinHopper, "Empty Hopper" },
                     { DeviceType.WatchDog, "Empty WatchDog" },
@@ -344,7 +344,7 @@ namespace ZenneTro
             Core.Checks.Settings.ReceiptSettings receiptSettings = Core.Checks.Settings.ReceiptSettingsProvider.LoadSettings();
             if (this.FiscalServer.Mode != FiscalServerMode.None)
             {
-                receiptSettings.Type = Core.Checks.Settings.ReceiptType.Fiscal;
+                receiptSettings.Type = Core.Checks.Settings.ReceiptType.Law;
                 receiptSettings.BoldFields.Clear();
             }
 
@@ -691,17 +691,17 @@ namespace ZenneTro
 
                 if (this.FiscalServer.Mode == FiscalServerMode.Hard || this.FiscalServer.Mode == FiscalServerMode.Agile)
                 {
-                    StatusWrapper.SetCommonStatus(StatusEnum.FiscalServerOnKiosk);
+                    StatusWrapper.SetCommonStatus(StatusEnum.FiscalServerMode);
                 }
 
                 if (this.FiscalServer.Mode == FiscalServerMode.FiscalFarm)
                 {
-                    StatusWrapper.SetCommonStatus(StatusEnum.OnlineFarm);
+                    StatusWrapper.SetCommonStatus(StatusEnum.FiscalFarmMode);
                 }
 
                 if (this.FiscalServer.Mode == FiscalServerMode.FiscalSupport)
                 {
-                    StatusWrapper.SetCommonStatus(StatusEnum.CloudFiscalServer);
+                    StatusWrapper.SetCommonStatus(StatusEnum.FiscalSupportMode);
                 }
             }
             catch (System.IO.FileNotFoundException)
@@ -963,7 +963,7 @@ namespace ZenneTro
             try
             {                
                 StatusWrapper.BillAcceptor = StatusConverter.Convert(obj);
-                if (StatusWrapper.BillAcceptor == StatusEnum.PDA)
+                if (StatusWrapper.BillAcceptor == StatusEnum.CasseteOut)
                 {
                     Logs.Message("Снят стекер купюроприемника");
                     if (!this.ItsEnterMoneyPage)
@@ -974,9 +974,9 @@ namespace ZenneTro
 
                 if (this.ItsEnterMoneyPage)
                 {
-                    if (obj == BillAcceptorStateEnum.BarCodeFishing || obj == BillAcceptorStateEnum.BarCodeMoney)
+                    if (obj == BillAcceptorStateEnum.Fishing || obj == BillAcceptorStateEnum.BarCodeMoney)
                     {
-                        string typeOfAcceptor = "fishing=" + (obj == BillAcceptorStateEnum.BarCodeFishing ? 0 : 1) + ";";
+                        string typeOfAcceptor = "fishing=" + (obj == BillAcceptorStateEnum.Fishing ? 0 : 1) + ";";
                         if (!this.Prepayment.ExtData.Contains(typeOfAcceptor))
                         {
                             this.Prepayment.ExtData += typeOfAcceptor;
@@ -1015,7 +1015,7 @@ namespace ZenneTro
 
         private void BillAcceptor_CoinAccepted(int obj)
         {
-            StatusWrapper.SetCommonStatus(StatusEnum.CoinAccepted);
+            StatusWrapper.SetCommonStatus(StatusEnum.HasCoinSolve);
             this.HandleMoney(obj, Core.Finances.Payments.Model.MoneyTypeEnum.Coin);            
         }
 
@@ -1026,7 +1026,7 @@ namespace ZenneTro
 
         private void Cashless_SumAccepted(int obj)
         {
-            this.HandleMoney(obj, Core.Finances.Payments.Model.MoneyTypeEnum.Cashless);
+            this.HandleMoney(obj, Core.Finances.Payments.Model.MoneyTypeEnum.Card);
         }
 
         private void Cashless_OnChangeState(CashlessState obj)
@@ -1050,16 +1050,16 @@ namespace ZenneTro
             if (obj == 6 || obj == 7 || obj == 9 || obj == 11 || obj == 12 || obj == 13 || obj == 14 || obj == 15 || obj == 21)
             {
                 Logs.Message("Требуется заново выполнить авторизацию");
-                StatusWrapper.SetCommonStatus(StatusEnum.NeedForNewAuth);
+                StatusWrapper.SetCommonStatus(StatusEnum.NotAuthorize);
                 CommandController.AddCommand(Command.Authorize);
             }
         }
         
         private void WebService_onServerGetBalance(decimal arg1, decimal arg2)
         {            
-            bool overdraft = StatusWrapper.InCommonStatus(StatusEnum.NegativeBalance);
+            bool overdraft = StatusWrapper.InCommonStatus(StatusEnum.NotEnoughMoney);
             BasicDataWrapper.SetBalanceAndOverdraft(arg1, arg2);
-            bool currentOverdraft = StatusWrapper.InCommonStatus(StatusEnum.NegativeBalance);
+            bool currentOverdraft = StatusWrapper.InCommonStatus(StatusEnum.NotEnoughMoney);
             // в лог сообщение о доступном балансе будет выводиться каждые полчаса или при смене статуса баланса
             if (DateTime.Now.Subtract(AppDateTimes.LastOutputBalanceInLog) > TimeSpan.FromMinutes(30) || overdraft != currentOverdraft)
             {
@@ -1104,7 +1104,7 @@ namespace ZenneTro
 
         private void ParametrizedTaskController_OnAddTask(ParametrizedTask obj)
         {
-            if (obj == ParametrizedTask.FirmwareUpdate)
+            if (obj == ParametrizedTask.ValidatorFirmwareUpdate)
             {
                 new Action(this.LoadValidatorFirmwareMethod).BeginInvoke(null, null);
             }
@@ -1376,7 +1376,7 @@ namespace ZenneTro
         {
             get
             {
-                return StatusWrapper.InCommonStatus(StatusEnum.AccumulatedThreeOrMore);
+                return StatusWrapper.InCommonStatus(StatusEnum.ThreeNotSendedPayments);
             }
         }
         
@@ -1598,7 +1598,7 @@ namespace ZenneTro
                 try
                 {
                     string path = string.Empty;
-                    if (type == SettingsType.Authorization)
+                    if (type == SettingsType.AuthorizeData)
                     {
                         path = Core.Store.SerializePathHelper.GetPath(typeof(Core.Settings.Custom.Authorization.AuthorizationData));
                         if (System.IO.File.Exists(path))
@@ -1613,7 +1613,7 @@ namespace ZenneTro
                         }
                     }
 
-                    if (type == SettingsType.Hardware || type == SettingsType.All)
+                    if (type == SettingsType.Hardware || type == SettingsType.HardwareAndNetwork)
                     {
                         path = Core.Store.SerializePathHelper.GetPath(typeof(HardwareSettings));
                         if (System.IO.File.Exists(path))
@@ -1622,7 +1622,7 @@ namespace ZenneTro
                         }
                     }
 
-                    if (type == SettingsType.Network || type == SettingsType.All)
+                    if (type == SettingsType.Network || type == SettingsType.HardwareAndNetwork)
                     {
                         path = Core.Store.SerializePathHelper.GetPath(typeof(NetworkSettings));
                         if (System.IO.File.Exists(path))
@@ -2065,7 +2065,7 @@ namespace ZenneTro
             this.AppFlags.NetworkThreadIsExecuting = true;
             this.SetPriorityForCurrentThread(ThreadPriority.Lowest);
 
-            if (NetworkSettings.ConnectionType == ConnectionTypeEnum.Lan)
+            if (NetworkSettings.ConnectionType == ConnectionTypeEnum.LocalNetwork)
             {
                 if (this.AppThreadAndTimers.NetworkThreadTimer != null)
                 {
@@ -2198,11 +2198,11 @@ namespace ZenneTro
                         {
                             string modem = "Empty Modem";
                             Logs.Message("Пытаемся идентифицировать модем...");
-                            bool itsModem = ModemWrapper.ItsYou(ref modem);                                                        
+                            bool itsModem = ModemWrapper.ItsYou(out modem);                                                        
                             if (!itsModem)
                             {
                                 Thread.Sleep(TimeSpan.FromSeconds(10));
-                                itsModem = ModemWrapper.ItsYou(ref modem);
+                                itsModem = ModemWrapper.ItsYou(out modem);
                             }
 
                             if (itsModem)
@@ -2644,11 +2644,11 @@ namespace ZenneTro
 
             try
             {
-                if (ParametrizedTaskController.InTask(ParametrizedTask.FirmwareUpdate))
+                if (ParametrizedTaskController.InTask(ParametrizedTask.ValidatorFirmwareUpdate))
                 {
                     Logs.Message("Запуск обновления прошивки купюроприемника");                    
-                    string archiveFileName = ParametrizedTaskController.GetTask(ParametrizedTask.FirmwareUpdate).Parameters["firmware"] + ".zip";
-                    ParametrizedTaskController.ClearTask(ParametrizedTask.FirmwareUpdate);
+                    string archiveFileName = ParametrizedTaskController.GetTask(ParametrizedTask.ValidatorFirmwareUpdate).Parameters["firmware"] + ".zip";
+                    ParametrizedTaskController.ClearTask(ParametrizedTask.ValidatorFirmwareUpdate);
                     string user = "terminal";
                     string password = "<FTP_PASSWORD>";
                     string serverIP = "203.0.113.10";
@@ -2722,7 +2722,7 @@ namespace ZenneTro
                         try
                         {
                             // распаковываем                            
-                            if (global::Update.Logic.ZipWrapper.Extract(System.IO.Path.Combine(this.ArchiveDirectory, archiveFileName), System.IO.Path.GetTempPath()))
+                            if (global::Helpers.Helpers.ZipWrapper.Extract(System.IO.Path.Combine(this.ArchiveDirectory, archiveFileName), System.IO.Path.GetTempPath()))
                             {
                                 Logs.Message(string.Format("Архив {0} успешно распакован", archiveFileName));
                                 string firmwareFilePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), archiveFileName.Replace("zip", "ssf"));
@@ -2774,14 +2774,14 @@ namespace ZenneTro
                 // на всякий случай :)
                 System.Threading.Thread.Sleep(2000);
 
-                if (this.BillAcceptor != null && this.BillAcceptor.BillAcceptorType == BillAcceptorModel.CashCode)
+                if (this.BillAcceptor != null && this.BillAcceptor.BillAcceptorType == BillAcceptorModel.CCNet)
                 {                   
                     while (this.ItsEnterMoneyPage)
                     {
                         System.Threading.Thread.Sleep(TimeSpan.FromSeconds(5));
                     }
 
-                    StatusWrapper.SetCommonStatus(StatusEnum.UpdateValidatorFirmware);
+                    StatusWrapper.SetCommonStatus(StatusEnum.BillAcceptorFirmwareUpdate);
 
                     CCNet.Firmware.Firmware_CashCode firmware = new CCNet.Firmware.Firmware_CashCode(path);
                     try
@@ -2824,7 +2824,7 @@ namespace ZenneTro
             }
             finally
             {                
-                StatusWrapper.ClearCommonStatus(StatusEnum.UpdateValidatorFirmware);
+                StatusWrapper.ClearCommonStatus(StatusEnum.BillAcceptorFirmwareUpdate);
             }
         }
 
@@ -2840,7 +2840,7 @@ namespace ZenneTro
                 if (this.CoinHopper != null && coinsCount > 0)
                 {
                     int result = this.CoinHopper.ReturnCoins(coinsCount);
-                    if (this.CoinHopper.HopperModel == CoinHopperModel.NRI)
+                    if (this.CoinHopper.HopperModel == CoinHopperModel.None)
                     {
                         result = coinsCount;
                     }
@@ -3039,7 +3039,7 @@ namespace ZenneTro
         {
             get
             {
-                var statuses = new[] { StatusEnum.None, StatusEnum.PrinterPaperIsAlmostOver };
+                var statuses = new[] { StatusEnum.Regular, StatusEnum.PaperNearEnd };
                 if (Printer != null && statuses.Contains(StatusWrapper.Printer))
                 {
                     return true;
@@ -3112,7 +3112,7 @@ namespace ZenneTro
                 CashregisterStateEnum cstate = ((ICashregister)this.Printer).Validate();
                 StatusWrapper.Cashregister = StatusConverter.Convert(cstate);
 
-                return StatusConverter.Convert(cstate) == StatusEnum.None;
+                return StatusConverter.Convert(cstate) == StatusEnum.Regular;
             }
             catch (CashregisterException err)
             {
@@ -3122,7 +3122,7 @@ namespace ZenneTro
             }
             catch (Exception err)
             {
-                StatusWrapper.Cashregister = StatusEnum.CashregisterConnectionError;
+                StatusWrapper.Cashregister = StatusEnum.CashregisterNoConnection;
                 Logs.Trace("App.ValidateCashregister()", err, TraceCategoryEnum.Error);
                 return false;
             }
@@ -3261,36 +3261,36 @@ namespace ZenneTro
                         decimal moneySum = payment.AmountAll - decimalCashless;
                         if (moneySum > decimal.Zero)
                         {
-                            fields.Add(Core.Checks.Settings.ReceiptField.MoneySum, moneySum.ToString("F2").Replace(",", ".") + " р.");
+                            fields.Add(Core.Checks.Settings.ReceiptField.SumCash, moneySum.ToString("F2").Replace(",", ".") + " р.");
                         }
 
-                        fields.Add(Core.Checks.Settings.ReceiptField.CashlessSum, decimalCashless.ToString("F2").Replace(",", ".") + " р.");
+                        fields.Add(Core.Checks.Settings.ReceiptField.SumCashless, decimalCashless.ToString("F2").Replace(",", ".") + " р.");
                     }
                 }
             }
             
-            fields.Add(Core.Checks.Settings.ReceiptField.Zennetro, "ПЛАТЕЖНЫЙ АГЕНТ");
+            fields.Add(Core.Checks.Settings.ReceiptField.BrandName, "ПЛАТЕЖНЫЙ АГЕНТ");
 
-            fields.Add(Core.Checks.Settings.ReceiptField.PerformerName, this.PerformerName);                    
-            fields.Add(Core.Checks.Settings.ReceiptField.PerformerInn, this.PerformerITN);            
+            fields.Add(Core.Checks.Settings.ReceiptField.Performer, this.PerformerName);                    
+            fields.Add(Core.Checks.Settings.ReceiptField.PerformerITN, this.PerformerITN);            
             fields.Add(Core.Checks.Settings.ReceiptField.Address, this.TerminalAddress);            
-            fields.Add(Core.Checks.Settings.ReceiptField.SupportPhone, this.SupportPhone);
+            fields.Add(Core.Checks.Settings.ReceiptField.Support, this.SupportPhone);
 
-            fields.Add(Core.Checks.Settings.ReceiptField.TransactionId, payment.TransactionId.ToString());
-            fields.Add(Core.Checks.Settings.ReceiptField.TerminalId, this.AuthData.TerminalId.ToString());
+            fields.Add(Core.Checks.Settings.ReceiptField.Transaction, payment.TransactionId.ToString());
+            fields.Add(Core.Checks.Settings.ReceiptField.Terminal, this.AuthData.TerminalId.ToString());
             fields.Add(Core.Checks.Settings.ReceiptField.Date, payment.PaymentDate.ToLongDateString());
             fields.Add(Core.Checks.Settings.ReceiptField.Time, payment.PaymentDate.ToLongTimeString());
-            fields.Add(Core.Checks.Settings.ReceiptField.AmountAll, string.Format("{0:0.00}", payment.AmountAll).Replace(",", ".") + " р.");
-            fields.Add(Core.Checks.Settings.ReceiptField.Amount, payment.Amount.ToString("F2").Replace(",", ".") + " р.");
+            fields.Add(Core.Checks.Settings.ReceiptField.SumAll, string.Format("{0:0.00}", payment.AmountAll).Replace(",", ".") + " р.");
+            fields.Add(Core.Checks.Settings.ReceiptField.Sum, payment.Amount.ToString("F2").Replace(",", ".") + " р.");
             fields.Add(Core.Checks.Settings.ReceiptField.Commission, (payment.AmountAll - payment.Amount).ToString("F2").Replace(",", ".") + " р.");
             fields.Add(Core.Checks.Settings.ReceiptField.Provider, provider.UIElement.Label);
             fields.Add(Core.Checks.Settings.ReceiptField.Account, payment.Account);
-            fields.Add(Core.Checks.Settings.ReceiptField.WebSite, "www.payment-agent.example");
-            fields.Add(Core.Checks.Settings.ReceiptField.NewDateTimePrint, string.Format("{0:dd.MM.yy HH:mm}", payment.PaymentDate));
+            fields.Add(Core.Checks.Settings.ReceiptField.BrandSite, "www.payment-agent.example");
+            fields.Add(Core.Checks.Settings.ReceiptField.DateTime, string.Format("{0:dd.MM.yy HH:mm}", payment.PaymentDate));
             
             if (!string.IsNullOrEmpty(AdditionalTextOnCheck))
             {
-                fields.Add(Core.Checks.Settings.ReceiptField.Additional, this.AdditionalTextOnCheck);
+                fields.Add(Core.Checks.Settings.ReceiptField.AdditionalTextCheck, this.AdditionalTextOnCheck);
             }
 
             this.AddFiscalData(fields);
@@ -3301,29 +3301,29 @@ namespace ZenneTro
         {
             Dictionary<Core.Checks.Settings.ReceiptField, string> fields = new Dictionary<Core.Checks.Settings.ReceiptField, string>();
 
-            fields.Add(Core.Checks.Settings.ReceiptField.Zennetro, "ПЛАТЕЖНЫЙ АГЕНТ");                        
-            fields.Add(Core.Checks.Settings.ReceiptField.PerformerName, this.PerformerName);                        
-            fields.Add(Core.Checks.Settings.ReceiptField.PerformerInn, this.PerformerITN);                        
+            fields.Add(Core.Checks.Settings.ReceiptField.BrandName, "ПЛАТЕЖНЫЙ АГЕНТ");                        
+            fields.Add(Core.Checks.Settings.ReceiptField.Performer, this.PerformerName);                        
+            fields.Add(Core.Checks.Settings.ReceiptField.PerformerITN, this.PerformerITN);                        
             fields.Add(Core.Checks.Settings.ReceiptField.Address, this.TerminalAddress);                        
-            fields.Add(Core.Checks.Settings.ReceiptField.SupportPhone, this.SupportPhone);
+            fields.Add(Core.Checks.Settings.ReceiptField.Support, this.SupportPhone);
 
-            fields.Add(Core.Checks.Settings.ReceiptField.TransactionId, payment1.TransactionId.ToString());
-            fields.Add(Core.Checks.Settings.ReceiptField.TerminalId, this.AuthData.TerminalId.ToString());
+            fields.Add(Core.Checks.Settings.ReceiptField.Transaction, payment1.TransactionId.ToString());
+            fields.Add(Core.Checks.Settings.ReceiptField.Terminal, this.AuthData.TerminalId.ToString());
             fields.Add(Core.Checks.Settings.ReceiptField.Date, payment1.PaymentDate.ToLongDateString());
             fields.Add(Core.Checks.Settings.ReceiptField.Time, payment1.PaymentDate.ToLongTimeString());
-            fields.Add(Core.Checks.Settings.ReceiptField.AmountAll, string.Format("{0:0.00}", payment1.AmountAll + payment2.AmountAll).Replace(",", ".") + " р.");
-            fields.Add(Core.Checks.Settings.ReceiptField.Amount, payment1.Amount.ToString("F2").Replace(",", ".") + " р.");
+            fields.Add(Core.Checks.Settings.ReceiptField.SumAll, string.Format("{0:0.00}", payment1.AmountAll + payment2.AmountAll).Replace(",", ".") + " р.");
+            fields.Add(Core.Checks.Settings.ReceiptField.Sum, payment1.Amount.ToString("F2").Replace(",", ".") + " р.");
             fields.Add(Core.Checks.Settings.ReceiptField.Commission, (payment1.AmountAll + payment2.AmountAll - payment1.Amount - payment2.Amount).ToString("F2").Replace(",", ".") + " р.");
             fields.Add(Core.Checks.Settings.ReceiptField.Provider, provider1.UIElement.Label);
             fields.Add(Core.Checks.Settings.ReceiptField.Account, payment1.Account);
-            fields.Add(Core.Checks.Settings.ReceiptField.WebSite, "www.payment-agent.example");
-            fields.Add(Core.Checks.Settings.ReceiptField.NewDateTimePrint, string.Format("{0:dd.MM.yy HH:mm}", payment1.PaymentDate));
-            fields.Add(Core.Checks.Settings.ReceiptField.SecondAmount, payment2.Amount.ToString("F2").Replace(",", ".") + " р.");
-            fields.Add(Core.Checks.Settings.ReceiptField.SecondProvider, provider2.Provider.Requisites != null ? provider2.Provider.Requisites.LegalName : provider2.UIElement.Label);
+            fields.Add(Core.Checks.Settings.ReceiptField.BrandSite, "www.payment-agent.example");
+            fields.Add(Core.Checks.Settings.ReceiptField.DateTime, string.Format("{0:dd.MM.yy HH:mm}", payment1.PaymentDate));
+            fields.Add(Core.Checks.Settings.ReceiptField.Sum2, payment2.Amount.ToString("F2").Replace(",", ".") + " р.");
+            fields.Add(Core.Checks.Settings.ReceiptField.Provider2, provider2.Provider.Requisites != null ? provider2.Provider.Requisites.LegalName : provider2.UIElement.Label);
 
             if (!string.IsNullOrEmpty(AdditionalTextOnCheck))
             {
-                fields.Add(Core.Checks.Settings.ReceiptField.Additional, this.AdditionalTextOnCheck);
+                fields.Add(Core.Checks.Settings.ReceiptField.AdditionalTextCheck, this.AdditionalTextOnCheck);
             }
 
             this.AddFiscalData(fields);
@@ -3424,7 +3424,7 @@ namespace ZenneTro
                         throw new Exception("Прием денег не на странице IEnterMoneyPage");
                     }
 
-                    if (moneyType == Core.Finances.Payments.Model.MoneyTypeEnum.Cashless)
+                    if (moneyType == Core.Finances.Payments.Model.MoneyTypeEnum.Card)
                     {
                         this.Prepayment.CashlessSum += nominal;
                     }
@@ -3474,7 +3474,7 @@ namespace ZenneTro
                         string cstring = string.Empty;
                         switch (cState)
                         {
-                            case CashlessState.Link:
+                            case CashlessState.Payment:
                                 cstring = "Связываемся с банком. Ожидайте завершения операции...";
                                 break;
                             case CashlessState.Wait:
@@ -3504,36 +3504,36 @@ namespace ZenneTro
                 if (!string.IsNullOrEmpty(this.FiscalServerLastResponse))
                 {
                     StringParser parser = new StringParser(this.FiscalServerLastResponse);
-                    fields.Add(Core.Checks.Settings.ReceiptField.RN, parser.GetParamValue("rn"));
-                    fields.Add(Core.Checks.Settings.ReceiptField.FN, parser.GetParamValue("fn"));
-                    fields.Add(Core.Checks.Settings.ReceiptField.Session, parser.GetParamValue("session"));
+                    fields.Add(Core.Checks.Settings.ReceiptField.RegistrationNumber, parser.GetParamValue("rn"));
+                    fields.Add(Core.Checks.Settings.ReceiptField.FiscalStorage, parser.GetParamValue("fn"));
+                    fields.Add(Core.Checks.Settings.ReceiptField.SessionNumber, parser.GetParamValue("session"));
                     fields.Add(Core.Checks.Settings.ReceiptField.CheckNumber, parser.GetParamValue("check"));
-                    fields.Add(Core.Checks.Settings.ReceiptField.Tax, ((Cashregisters.TerminalFA.Types.TaxType)(byte)int.Parse(parser.GetParamValue("tax"))).GetTypeDescription());
+                    fields.Add(Core.Checks.Settings.ReceiptField.TaxSystem, ((Cashregisters.TerminalFA.Types.TaxType)(byte)int.Parse(parser.GetParamValue("tax"))).GetTypeDescription());
                     if (!string.IsNullOrEmpty(parser.GetParamValue("agent")))
                     {
-                        fields.Add(Core.Checks.Settings.ReceiptField.AgentType, ((Cashregisters.TerminalFA.Types.AgentType)(byte)int.Parse(parser.GetParamValue("agent"))).GetTypeDescription());
+                        fields.Add(Core.Checks.Settings.ReceiptField.Agent, ((Cashregisters.TerminalFA.Types.AgentType)(byte)int.Parse(parser.GetParamValue("agent"))).GetTypeDescription());
                     }
                     else
                     {
-                        fields.Add(Core.Checks.Settings.ReceiptField.AgentType, Cashregisters.TerminalFA.Types.AgentType.HasNoAgent.GetTypeDescription());    
+                        fields.Add(Core.Checks.Settings.ReceiptField.Agent, Cashregisters.TerminalFA.Types.AgentType.HasNoAgent.GetTypeDescription());    
                     }
-                    fields.Add(Core.Checks.Settings.ReceiptField.FD, parser.GetParamValue("fd"));
+                    fields.Add(Core.Checks.Settings.ReceiptField.FiscalDocument, parser.GetParamValue("fd"));
                     string fp = parser.GetParamValue("fp");
                     if (fp.Length < 10)
                     {
                         fp = new string('0', 10 - fp.Length) + fp;
                     }
 
-                    fields.Add(Core.Checks.Settings.ReceiptField.FP, fp);
+                    fields.Add(Core.Checks.Settings.ReceiptField.FiscalSign, fp);
                                         
                     if (!string.IsNullOrEmpty(parser.GetParamValue("organization")))
                     {
-                        fields[Core.Checks.Settings.ReceiptField.PerformerName] = parser.GetParamValue("organization");
+                        fields[Core.Checks.Settings.ReceiptField.Performer] = parser.GetParamValue("organization");
                     }
 
                     if (!string.IsNullOrEmpty(parser.GetParamValue("inn")))
                     {
-                        fields[Core.Checks.Settings.ReceiptField.PerformerInn] = parser.GetParamValue("inn");
+                        fields[Core.Checks.Settings.ReceiptField.PerformerITN] = parser.GetParamValue("inn");
                     }
 
                     if (!string.IsNullOrEmpty(parser.GetParamValue("address")))
@@ -3543,25 +3543,25 @@ namespace ZenneTro
 
                     if (!string.IsNullOrEmpty(parser.GetParamValue("place")))
                     {
-                        fields.Add(Core.Checks.Settings.ReceiptField.PlaceOfSettlement, parser.GetParamValue("place"));
+                        fields.Add(Core.Checks.Settings.ReceiptField.Place, parser.GetParamValue("place"));
                     }
                     else 
                     {
-                        fields.Add(Core.Checks.Settings.ReceiptField.PlaceOfSettlement, "Платежный терминал");                        
+                        fields.Add(Core.Checks.Settings.ReceiptField.Place, "Платежный терминал");                        
                     }
 
                     if (!string.IsNullOrEmpty(parser.GetParamValue("automat")))
                     {
-                        fields.Add(Core.Checks.Settings.ReceiptField.VendingMachine, parser.GetParamValue("automat"));
+                        fields.Add(Core.Checks.Settings.ReceiptField.Automat, parser.GetParamValue("automat"));
                     }
                     else
                     {
-                        fields.Add(Core.Checks.Settings.ReceiptField.VendingMachine, this.AuthData.TerminalId.ToString());
+                        fields.Add(Core.Checks.Settings.ReceiptField.Automat, this.AuthData.TerminalId.ToString());
                     }
 
                     if (!string.IsNullOrEmpty(parser.GetParamValue("dt")))
                     {
-                        fields[Core.Checks.Settings.ReceiptField.NewDateTimePrint] = parser.GetParamValue("dt");
+                        fields[Core.Checks.Settings.ReceiptField.DateTime] = parser.GetParamValue("dt");
                     }
                 }
             }
@@ -3575,9 +3575,9 @@ namespace ZenneTro
         {
             try
             {
-                DateTime dt = DateTime.ParseExact(fields[Core.Checks.Settings.ReceiptField.NewDateTimePrint], "dd.MM.yy HH:mm", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None);                
+                DateTime dt = DateTime.ParseExact(fields[Core.Checks.Settings.ReceiptField.DateTime], "dd.MM.yy HH:mm", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None);                
                 // t=20121103T1641&s=10.50&fn=8710000100200331&i=703&fp=2980192411&n=1                
-                return string.Format("t={0}T{1}&s={2}&fn={3}&i={4}&fp={5}&n={6}", dt.ToString("yyyyMMdd"), dt.ToString("HHmm"), fields[Core.Checks.Settings.ReceiptField.AmountAll].Replace(" р.", string.Empty), fields[Core.Checks.Settings.ReceiptField.FN], fields[Core.Checks.Settings.ReceiptField.FD], fields[Core.Checks.Settings.ReceiptField.FP], calculationType);
+                return string.Format("t={0}T{1}&s={2}&fn={3}&i={4}&fp={5}&n={6}", dt.ToString("yyyyMMdd"), dt.ToString("HHmm"), fields[Core.Checks.Settings.ReceiptField.SumAll].Replace(" р.", string.Empty), fields[Core.Checks.Settings.ReceiptField.FiscalStorage], fields[Core.Checks.Settings.ReceiptField.FiscalDocument], fields[Core.Checks.Settings.ReceiptField.FiscalSign], calculationType);
             }
             catch (Exception err)
             {

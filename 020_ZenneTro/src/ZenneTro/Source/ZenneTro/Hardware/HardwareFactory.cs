@@ -11,7 +11,7 @@ using hardware.Common.WatchDogs;
 namespace ZenneTro.Hardware {
     public static class HardwareFactory {
         public static IBillAcceptor GetBillAcceptorInstance(BillAcceptorModel model, string port, PortSettings settings) {
-            if (model == BillAcceptorModel.CcnetIt) {
+            if (model == BillAcceptorModel.CCNet) {
                 return new CCNet.CCNetDevice(port, settings);
             }
             return null;
@@ -19,11 +19,11 @@ namespace ZenneTro.Hardware {
 
         public static ICoinAcceptor GetCoinAcceptorInstance(CoinAcceptorModel model, string port, PortSettings settings) {
             switch (model) {
-                case CoinAcceptorModel.Nri13:
+                case CoinAcceptorModel.NRI13:
                     return new CCTalk.NRI13(port, settings);
-                case CoinAcceptorModel.MicrocoinSP:
+                case CoinAcceptorModel.Microcoin:
                     return new CCTalk.MicrocoinSP(port, settings);
-                case CoinAcceptorModel.Ict:
+                case CoinAcceptorModel.ICT:
                     return new CCTalk.ICT(port, settings);
                 default:
                     return null;
@@ -31,7 +31,7 @@ namespace ZenneTro.Hardware {
         }
 
         public static IWatchDog GetWatchDogInstance(WatchDogModel model, string port, PortSettings settings) {
-            if (model == WatchDogModel.WatchDogOSMP) {
+            if (model == WatchDogModel.OSMP) {
                 return new hardware.Common.WatchDogs.OSMP.WatchDogOSMP(port, settings);
             }
             return null;
@@ -39,25 +39,25 @@ namespace ZenneTro.Hardware {
 
         public static IPrinter GetPrinterInstance(PrinterModel model, string port, PortSettings settings) {
             switch (model) {
-                case PrinterModel.StarTsp700:
+                case PrinterModel.Star:
                     return new Star.StarTSP700(port, settings);
                 case PrinterModel.StarEscPos:
                     return new Star.StarEscPos(port, settings);
-                case PrinterModel.VKP80:
+                case PrinterModel.CustomVKP80:
                     return new CustomVkp80.VKP80(port, settings);
-                case PrinterModel.TG2480:
+                case PrinterModel.CustomTG2480:
                     return new CustomVkp80.TG2480(port, settings);
-                case PrinterModel.PPU700:
+                case PrinterModel.CitizenPPU700:
                     return new Citizen.PPU700(port, settings);
-                case PrinterModel.CTS2000:
+                case PrinterModel.CitizenCST2000:
                     return new Citizen.CTS2000(port, settings);
-                case PrinterModel.EpsonEU:
+                case PrinterModel.EpsonEUT422:
                     return new Epson.EpsonEU(port, settings);
-                case PrinterModel.Av268:
+                case PrinterModel.AV268:
                     return new AV268.Av268(port, settings);
-                case PrinterModel.Win32Printer:
+                case PrinterModel.WindowsPrinter:
                     return new WinPrinter.WindowsPrinter();
-                case PrinterModel.FA:
+                case PrinterModel.TerminalFA:
                     return new Cashregisters.TerminalFA.TerminalFADevice(port, settings, false);
                 default:
                     return null;
@@ -68,7 +68,7 @@ namespace ZenneTro.Hardware {
             switch (model) {
                 case CoinHopperModel.CubeMkIIPulse:
                     return new CubeMkIIPulse.CubeMkIIPulse(port, coinNominal, settings);
-                case CoinHopperModel.CubeMkII:
+                case CoinHopperModel.CubeMkIICCTalk:
                     return new CCTalk.CubeMkII(port, coinNominal, settings);
                 case CoinHopperModel.SA595LC:
                     return new CCTalk.SA595LC(port, coinNominal, settings);
@@ -78,7 +78,7 @@ namespace ZenneTro.Hardware {
         }
 
         public static IBillDispenser GetDispenserInstance(BillDispenserModel model, int[] cassetesNominals, string port, PortSettings settings) {
-            if (model == BillDispenserModel.GalratixLCDM1000) {
+            if (model == BillDispenserModel.GalratixLDCM1000) {
                 return new Galratix.GalratixLCDM1000(port, cassetesNominals, settings);
             }
             return null;
