@@ -5,7 +5,7 @@ using System.Net;
 namespace Update.Logic
 {
     /// <summary>
-    /// Загрузка файлов с FTP-сервера
+    /// Загрузка файлов с FTP-сервера и выгрузка на него
     /// </summary>
     public class FTPClientWrapper : IDisposable
     {
@@ -32,17 +32,34 @@ namespace Update.Logic
 
         public void GetFile(string remoteFile, string localFile)
         {
-            var request = (FtpWebRequest)WebRequest.Create(new Uri(string.Format("ftp://{0}/{1}", host, string.IsNullOrEmpty(directory) ? remoteFile : directory.Trim('/') + "/" + remoteFile)));
-            request.Method = WebRequestMethods.Ftp.DownloadFile;
-            request.Credentials = credential;
-            request.UsePassive = passive;
-            request.UseBinary = true;
+            var request = Request(remoteFile, WebRequestMethods.Ftp.DownloadFile);
             using (var response = request.GetResponse())
             using (var stream = response.GetResponseStream())
             using (var file = File.Create(localFile))
             {
                 stream.CopyTo(file);
             }
+        }
+
+        public void PutFile(string localFile, string remoteFile)
+        {
+            var request = Request(remoteFile, WebRequestMethods.Ftp.UploadFile);
+            using (var stream = request.GetRequestStream())
+            using (var file = File.OpenRead(localFile))
+            {
+                file.CopyTo(stream);
+            }
+            request.GetResponse().Dispose();
+        }
+
+        private FtpWebRequest Request(string remoteFile, string method)
+        {
+            var request = (FtpWebRequest)WebRequest.Create(new Uri(string.Format("ftp://{0}/{1}", host, string.IsNullOrEmpty(directory) ? remoteFile : directory.Trim('/') + "/" + remoteFile)));
+            request.Method = method;
+            request.Credentials = credential;
+            request.UsePassive = passive;
+            request.UseBinary = true;
+            return request;
         }
 
         public void Dispose()
