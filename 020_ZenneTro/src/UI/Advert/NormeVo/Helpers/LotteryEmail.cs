@@ -32,7 +32,7 @@ namespace ZenneTro.UI.Advert.NormeVo.Helpers
 		/// <summary>
 		/// Отправитель, как и сервер, — из system.net/mailSettings/smtp файла конфигурации
 		/// </summary>
-		private readonly MailAddress FromAddress = new MailMessage().From;
+		private readonly MailAddress FromAddress = new MailAddress(((System.Net.Configuration.SmtpSection)System.Configuration.ConfigurationManager.GetSection("system.net/mailSettings/smtp")).From);
 
 		/// <summary>
 		/// Отправка emailа
