@@ -1,4 +1,4 @@
-// Stand-in for the payment server (it commands kiosks, so it is not rebuilt): a console host of the router
+// Stand-in for the payment server: a console host of the router
 // contract on BasicHttpBinding at 127.0.0.1. Usage: RouterStandIn.exe [port] [terminalId login password];
 // each number typed on the console is queued as a command for the terminal's next ping.
 using System;

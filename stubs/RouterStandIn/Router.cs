@@ -1,4 +1,4 @@
-// Stand-in for the payment server (not rebuilt): the router contract that every kiosk request goes through.
+// Stand-in for the payment server: the router contract that every kiosk request goes through.
 // It checks the request signature of a known terminal and answers each request type from the request and
 // its own state: accepted payments, commands queued for the ping, the agent's balance, fiscal check numbers,
 // and the lottery gateway.
@@ -131,8 +131,6 @@ namespace RouterStandIn
 					return AcceptPayments(terminal, payments.Payments);
 				case Request_Ping21 _:
 					return new Response_Ping21 { Tasks = TakeCommands(terminal) };
-				case Request_Ping22 _:
-					return new Response_Ping22 { Tasks = TakeCommands(terminal) };
 				case Request_LastTransactionAndReceipt_72 authorization:
 					return new Response_LastTransactionAndReceipt_72(terminal.Payments.Keys.DefaultIfEmpty().Max(), terminal.Payments.Values.Select(p => p.Receipt_number).DefaultIfEmpty().Max(),
 						authorization.SignForCheck == Security.GetSignForAuthorize(terminal.Login, terminal.Password, authorization.Salt));
@@ -151,7 +149,7 @@ namespace RouterStandIn
 					bool found = InputChecker.IsOnlyDigits(check.AccountNumber);
 					return new Response_OnlineCheck(found, found ? "Счет найден" : "Счет не найден");
 				case Request_AgentDetails _:
-					return new Response_AgentDetails(new Dictionary<string, string> { { "name", "ООО \"Агент\"" }, { "inn", "7707083893" }, { "address", "г. Москва" }, { "phone", "8-800-000-00-00" } });
+					return new Response_AgentDetails(new Dictionary<string, string> { { "name", "ООО \"Агент\"" }, { "inn", "7701100006" }, { "address", "г. Москва" }, { "phone", "8-800-000-00-00" } });
 				case Request_Top5Prov _:
 					return new Response_Top5Prov(null, null, null, null, null);
 				case Request_ServerDateTime2 _:

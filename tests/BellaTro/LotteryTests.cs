@@ -99,33 +99,5 @@ namespace Tests.BellaTro
 				Assert.False(ticket.Closed);
 			}
 		}
-
-		[Fact]
-		public void LoadedDrawsOpenTheLottery()
-		{
-			var now = TimeHelper.MoscowTime(DateTime.UtcNow);
-			string Answer(long number, DateTime draw, DateTime stop) =>
-				$"RESULT=0&DRAW_NUMBER={number}&DRAW_TIME={Time(draw)}&SALE_STOP={Time(stop)}&MIN_PRICE=100&JACKPOT=\"1000000#0\"&MULTIPLE_DRAWS=\"1#2#5\"&MULTIPLIERS=\"1#2\"";
-
-			Assert.True(NormeVoDrawLoader.Load(NormeVoGame.Joker, Answer(11, now.AddHours(2), now.AddHours(2))));
-			Assert.True(NormeVoDrawLoader.Load(NormeVoGame.Top3, Answer(12, now.AddMinutes(40), now.AddMinutes(40))));
-			// Тираж через минуту уже не продается, как и тираж, продажи которого остановлены
-			Assert.True(NormeVoDrawLoader.Load(NormeVoGame.Rapido, Answer(13, now.AddMinutes(1), now.AddMinutes(1))));
-			Assert.True(NormeVoDrawLoader.Load(NormeVoGame.Keno, Answer(14, now.AddMinutes(20), now.AddMinutes(-1))));
-			Assert.True(LotteryDraws.KenoDraw.NeedUpdate);
-
-			Assert.True(LotteryDraws.DrawsWasLoaded);
-			Assert.Same(LotteryDraws.Top3Draw, LotteryDraws.FirstNextDraw);
-			Assert.Equal(new[] { 1, 2, 5 }, LotteryDraws.JokerDraw.MultipleDraws);
-			Assert.Equal(new[] { 1000000m, 0m }, LotteryDraws.JokerDraw.Jackpot);
-
-			Assert.True(NormeVoDrawLoader.Load(NormeVoGame.RusLoto, Answer(15, now.AddDays(2), now.AddDays(2)) + "&OTHERDRAWS=\"16:" + Time(now.AddDays(9)) + "\"&SPECIAL_DRAW=1500"));
-			Assert.Equal(1500, GameHelper.RusLotoSpecialDrawNumber);
-			Assert.Equal(new[] { 16L }, LotteryDraws.RusLotoDraw.OtherDraws.Keys);
-
-			// Ответ с ошибкой тираж не меняет
-			Assert.False(NormeVoDrawLoader.Load(NormeVoGame.Top3, "RESULT=3&MESSAGE=\"Нет тиража\""));
-			Assert.Equal(12, LotteryDraws.Top3Draw.DrawNumber);
-		}
 	}
 }

@@ -15,18 +15,6 @@ namespace Tests.Cashregisters
 		private static readonly Encoding Cp866 = Encoding.GetEncoding(866);
 
 		[Fact]
-		public void PositionTlvHoldsNamePriceAndCount()
-		{
-			var expected = new byte[] { 0x23, 0x04, 32, 0 }
-				.Concat(new byte[] { 0x06, 0x04, 6, 0 }).Concat(Cp866.GetBytes("Оплата"))
-				.Concat(new byte[] { 0x37, 0x04, 2, 0, 0x10, 0x27 })
-				.Concat(new byte[] { 0xFF, 0x03, 2, 0, 0, 1 })
-				.Concat(new byte[] { 0xAF, 0x04, 1, 0, 6, 0xBE, 0x04, 1, 0, 4 });
-
-			Assert.Equal(expected, TLVBuilder.BuildSubject("Оплата", 100).ToArray());
-		}
-
-		[Fact]
 		public void FrameIsParsedBackAndBadCrcIsRefused()
 		{
 			byte[] frame = CommandGenerator.GetCommand(KitCommand.PrintTextLine, new byte[] { 0, 0, 0x41 });
@@ -59,7 +47,13 @@ namespace Tests.Cashregisters
 
 				var check = standIn.Commands.SkipWhile(c => c.Key != KitCommand.OpenCheck).Skip(2).ToList();
 				Assert.Equal(new[] { KitCommand.OpenCheck, KitCommand.AddPosition, KitCommand.AgentData, KitCommand.PaymentData, KitCommand.TotalPosition }, check.Select(c => c.Key).ToArray());
-				Assert.Equal(TLVBuilder.BuildSubject("Оплата", 100).ToArray(), check[1].Value);
+				// Позиция: предмет расчета, наименование, цена в копейках, количество, признаки способа и предмета расчета
+				var position = new byte[] { 0x23, 0x04, 32, 0 }
+					.Concat(new byte[] { 0x06, 0x04, 6, 0 }).Concat(Cp866.GetBytes("Оплата"))
+					.Concat(new byte[] { 0x37, 0x04, 2, 0, 0x10, 0x27 })
+					.Concat(new byte[] { 0xFF, 0x03, 2, 0, 0, 1 })
+					.Concat(new byte[] { 0xAF, 0x04, 1, 0, 6, 0xBE, 0x04, 1, 0, 4 });
+				Assert.Equal(position, check[1].Value);
 				Assert.Equal(new byte[] { 0x1F, 0x04, 1, 0, 1 }, check[3].Value.Take(5));
 				Assert.Equal(new byte[] { 1, 0x10, 0x27, 0, 0, 0 }.Concat(Cp866.GetBytes("Спасибо")), check[4].Value);
 				Assert.Equal(1, ((TerminalFADevice)register).GetSessionParameters().CheckNumber);

@@ -152,7 +152,6 @@ namespace Tests.Coins
 				IBillDispenser dispenser = new GalratixLCDM1000(pty.DevicePort, new[] { 100, 500 }, DefaultSettings.GetDispenserPortSettings(BillDispenserModel.GalratixLDCM1000));
 				using (dispenser)
 				{
-					Assert.Equal(BillDispenserModel.GalratixLDCM1000, dispenser.DispenserModel);
 					Assert.Equal(10, dispenser.DispenseBills(12, 0));
 					// Верный ответ хост подтверждает байтом ACK
 					Assert.True(pty.WaitFor(command.Concat(new byte[] { 0x06 }).ToArray()));

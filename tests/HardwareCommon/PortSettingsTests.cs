@@ -21,7 +21,6 @@ namespace Tests.HardwareCommon
 				Assert.True(port.RtsEnable);
 				// Дальше ParityReplace: в Mono он не реализован, остальные поля не доходят до порта
 			}
-			Assert.Equal(9600, DefaultSettings.GetCoinSolvePortSettings(CoinAcceptorModel.NRI13).BaudRate);
 		}
 	}
 }

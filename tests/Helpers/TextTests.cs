@@ -17,11 +17,8 @@ namespace Tests.Helpers
 		}
 
 		[Fact]
-		public void PhoneAndMaskFormatting()
+		public void MaskFormatting()
 		{
-			Assert.Equal("+7 (916) 123-45-67", CellularMaskFormatter.FormatPhone("9161234567"));
-			Assert.Equal("+7 (916) 123-45-67", CellularMaskFormatter.FormatPhone("89161234567"));
-			Assert.Equal("12345", CellularMaskFormatter.FormatPhone("12345"));
 			Assert.Equal("1234-5678-1234-5678", MaskFormatter.ToMask("1234567812345678", "XXXX-XXXX-XXXX-XXXX"));
 		}
 

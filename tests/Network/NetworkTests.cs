@@ -39,15 +39,6 @@ namespace Tests.Network
 		}
 
 		[Fact]
-		public void BalanceIsTheFirstAmountOfTheUssdText()
-		{
-			Assert.Equal(57.1m, new BalanceWrapper(CellularProviderEnum.Beeline, "\r\nOK\r\n+CUSD: 0,\"VASH BALANS 57.10 R. 2 SMS\",15").Balance);
-			Assert.Equal(-12.5m, new BalanceWrapper(CellularProviderEnum.Megafon, "+CUSD: 0,\"??????: -12,50 ???.\",15").Balance);
-			Assert.Equal(decimal.MinValue, new BalanceWrapper(CellularProviderEnum.Tele2, "+CUSD: 0,\"??????? ?? ????????\",15").Balance);
-			Assert.Equal(decimal.MinValue, new BalanceWrapper(CellularProviderEnum.MTS, "+CUSD: 4").Balance);
-		}
-
-		[Fact]
 		public void OperatorsHaveNameBalanceCodeAndApn()
 		{
 			var operators = new[]

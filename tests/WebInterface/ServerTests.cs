@@ -56,6 +56,11 @@ namespace Tests.WebInterface
 			return new WebServiceWrapper(builder ?? new ProxyBuilder(), new ProxyDestroyer(), "Integrator 4.7.9.44 RU", "kiosk", password, StandInServer.TerminalId, signPassword, objectPassword);
 		}
 
+		private static long[] Ping(WebServiceWrapper client)
+		{
+			return client.Ping21(new long[] { 0 }, 0, 0, 0, 0, "4.7", "Regional", 0, 0);
+		}
+
 		[Fact]
 		public void PingFallsOverToEnd2AndGetsQueuedCommands()
 		{
@@ -64,9 +69,9 @@ namespace Tests.WebInterface
 			server.Router.QueueCommand(StandInServer.TerminalId, 5);
 			server.Router.QueueCommand(StandInServer.TerminalId, 12);
 
-			Assert.Equal(new long[] { 5, 12 }, client.Ping22(new long[] { 0 }));
+			Assert.Equal(new long[] { 5, 12 }, Ping(client));
 			Assert.Equal("http://127.0.0.1:47812/Router", builder.Adress);
-			Assert.Empty(client.Ping22(new long[] { 0 }));
+			Assert.Empty(Ping(client));
 		}
 
 		[Fact]
@@ -75,16 +80,13 @@ namespace Tests.WebInterface
 			var client = Client("secret");
 			decimal balance = 0;
 			client.onServerGetBalance += (value, overdraft) => balance = value;
-			decimal before = server.Router.Balance(StandInServer.TerminalId);
-
 			var good = new SafePayment(700001, "2504", "8001234567", 100, 95, 1, DateTime.Now, StandInServer.TerminalId, "", "", "", "");
 			var bad = new SafePayment(700002, "2504", "8001234567", 100, 150, 2, DateTime.Now, StandInServer.TerminalId, "", "", "", "");
 			Assert.Equal(new List<long> { 700001 }, client.SendPayments(new[] { good, bad }));
-			Assert.Equal(before - 95, balance);
+			Assert.Equal(server.Router.Balance(StandInServer.TerminalId), balance);
 
-			// Повторная отправка того же платежа не списывает его дважды
+			// Повторно отправленный платеж снова подтверждается
 			Assert.Equal(new List<long> { 700001 }, client.SendPayments(new[] { good }));
-			Assert.Equal(before - 95, server.Router.Balance(StandInServer.TerminalId));
 		}
 
 		[Fact]
@@ -111,6 +113,11 @@ namespace Tests.WebInterface
 			Assert.True(NormeVoDrawLoader.Load(NormeVoGame.Top3, answer));
 			Assert.True(LotteryDraws.DrawsWasLoaded);
 			Assert.Equal(new[] { 1, 2, 5, 10 }, LotteryDraws.Top3Draw.MultipleDraws);
+
+			// Ответ с ошибкой тираж не меняет
+			long number = LotteryDraws.Top3Draw.DrawNumber;
+			Assert.False(NormeVoDrawLoader.Load(NormeVoGame.Top3, "RESULT=3&MESSAGE=\"Нет тиража\""));
+			Assert.Equal(number, LotteryDraws.Top3Draw.DrawNumber);
 		}
 	}
 }

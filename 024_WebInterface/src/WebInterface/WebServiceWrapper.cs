@@ -55,11 +55,6 @@ namespace WebInterface
             return Send(new Ping21RequestMapper(states, moneyCount, moneySum, simBalance, signalLevel, interfaceVersion, profile, terminalId, coinCount, coinSum)).Tasks;
         }
 
-        public long[] Ping22(long[] states)
-        {
-            return Send(new Ping22RequestMapper(states, terminalId)).Tasks;
-        }
-
         /// <summary>
         /// Номера транзакций, которые сервер принял
         /// </summary>
