@@ -36,6 +36,7 @@ namespace Configurator.Settings
                 radioButton.Margin = new Thickness(15, 0, 0, 0);
                 InterfaceThemePanel.Children.Add(radioButton);
             }
+            NormeVoLotteryCheck.IsChecked = Settings.NormeVoLotteryEnable;
             NormeVoIsMainCheck.IsChecked = Settings.NormeVoIsMainPage;
             HolidayThemeCheck.IsChecked = Settings.UseHolidayTheme;
         }
@@ -52,6 +53,7 @@ namespace Configurator.Settings
                         break;
                     }
                 }
+                Settings.NormeVoLotteryEnable = NormeVoLotteryCheck.IsChecked.Value;
                 Settings.NormeVoIsMainPage = NormeVoIsMainCheck.IsChecked.Value;
                 Settings.UseHolidayTheme = HolidayThemeCheck.IsChecked.Value;
                 Serializer<InterfaceThemeSettings>.Instance = Settings;
