@@ -18,8 +18,7 @@ namespace ui.themes.Regional
 		public void SetDeadProvider(ProviderElement provider, string message)
 		{
 			MessageText.Text = message;
-			UIElementHelper.Clear(ProviderGrid);
-			UIElementHelper.DrawProviderGrid(ProviderGrid, new GUIElement[] { provider }, Element_MouseDown, 1);
+			CatalogGrid.Draw(ProviderGrid, new GUIElement[] { provider }, Element_MouseDown, 1);
 		}
 	}
 }

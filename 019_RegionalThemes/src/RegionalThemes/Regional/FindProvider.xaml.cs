@@ -23,7 +23,7 @@ namespace ui.themes.Regional
 
 		public void SetElements(IList<GUIElement> elements)
 		{
-			Draw(ResultsGrid, elements);
+			CatalogGrid.Draw(ResultsGrid, elements, Element_MouseDown);
 		}
 
 		private void Keyboard_KeyboardClick(string key)
@@ -46,15 +46,6 @@ namespace ui.themes.Regional
 		{
 			FilterText.Text = filter;
 			OnFilterChanged?.Invoke(filter);
-		}
-
-		private void Draw(Grid grid, IList<GUIElement> elements)
-		{
-			UIElementHelper.Clear(grid);
-			if (elements != null)
-			{
-				UIElementHelper.DrawProviderGrid(grid, elements, Element_MouseDown);
-			}
 		}
 	}
 }

@@ -1,9 +1,8 @@
-using System.Collections.Generic;
 using System.Windows;
+using System.Collections.Generic;
 using System.Windows.Controls;
 using GUIModel.Model;
 using ui.Shared.Controls;
-using ui.Shared.PageInterfaces;
 using ui.themes.Regional.Helpers;
 
 namespace ui.themes.Regional
@@ -11,31 +10,12 @@ namespace ui.themes.Regional
 	/// <summary>
 	/// Стартовая страница: группы, оплата, информация и лотереи
 	/// </summary>
-	public partial class Index : KioskPage, IIndexPage
+	public partial class Index : IndexPage
 	{
 		public Index()
 		{
 			InitializeComponent();
-		}
-
-		public void SetSupportContacts(string text)
-		{
-			SupportText.Text = text;
-		}
-
-		public void SetTopLevelGroups(IList<GUIElement> groups)
-		{
-			Draw(GroupsGrid, groups);
-		}
-
-		public void SetTopProviders(IList<GUIElement> providers)
-		{
-			Draw(ProvidersGrid, providers);
-		}
-
-		public void SetHolidayBackground()
-		{
-			SetBackgroundImage("Holiday.png");
+			Bind(GroupsGrid, ProvidersGrid, SupportText);
 		}
 
 		/// <summary>
@@ -46,13 +26,9 @@ namespace ui.themes.Regional
 			LotteryButton.Visibility = Visibility.Visible;
 		}
 
-		private void Draw(Grid grid, IList<GUIElement> elements)
+		protected override void Draw(Panel panel, IList<GUIElement> elements)
 		{
-			UIElementHelper.Clear(grid);
-			if (elements != null)
-			{
-				UIElementHelper.DrawProviderGrid(grid, elements, Element_MouseDown);
-			}
+			CatalogGrid.Draw((Grid)panel, elements, Element_MouseDown);
 		}
 	}
 }

@@ -22,8 +22,8 @@ namespace ui.themes.Regional
 
 		public void SetElement(GUIElement element, bool hideDisabled)
 		{
-			Draw(ElementsGrid, element == null ? null : element.Childs
-				.Where(child => !hideDisabled || !(child is ProviderElement) || ((ProviderElement)child).Provider.IsEnabled).ToList());
+			CatalogGrid.Draw(ElementsGrid, element == null ? null : element.Childs
+				.Where(child => !hideDisabled || !(child is ProviderElement) || ((ProviderElement)child).Provider.IsEnabled).ToList(), Element_MouseDown);
 		}
 
 		public void SetSubject(string name, string image)
@@ -46,15 +46,6 @@ namespace ui.themes.Regional
 		public void Warning(string message)
 		{
 			WarningText.Text = message;
-		}
-
-		private void Draw(Grid grid, IList<GUIElement> elements)
-		{
-			UIElementHelper.Clear(grid);
-			if (elements != null)
-			{
-				UIElementHelper.DrawProviderGrid(grid, elements, Element_MouseDown);
-			}
 		}
 	}
 }
