@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using Core.Finances.Commissions;
 using Core.Finances.Dispenser;
 using Core.Finances.Encashments;
@@ -78,6 +79,25 @@ namespace Tests.Core
 			Assert.DoesNotContain(EncashmentBaseWrapper.GetNotRegisteredEncashments(), x => x.Id == encashment.Id);
 			EncashmentBaseWrapper.Collect(EncashmentTypeEnum.Full);
 			Assert.True(EncashmentBaseWrapper.CurrentEncashment.IsEmpty);
+		}
+
+		[Fact]
+		public void CashlessResetDropsOnlyCardsOfCurrentEncashment()
+		{
+			EncashmentBaseWrapper.AddMoney(MoneyTypeEnum.Card, 300);
+			EncashmentBaseWrapper.AddMoney(MoneyTypeEnum.Banknote, 100);
+			EncashmentBaseWrapper.AddMoney(MoneyTypeEnum.Coin, 5);
+
+			EncashmentBaseWrapper.DumpCashless();
+			Assert.DoesNotContain(EncashmentBaseWrapper.CurrentEncashment.Details, x => x.MoneyType == MoneyTypeEnum.Card);
+
+			// Перезапуск обертки читает текущую инкассацию из БД
+			typeof(EncashmentBaseWrapper).GetProperty("InitializeFlag", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+			EncashmentBaseWrapper.Initialize(4321, "kiosk", "secret");
+			Assert.DoesNotContain(EncashmentBaseWrapper.CurrentEncashment.Details, x => x.MoneyType == MoneyTypeEnum.Card);
+			Assert.Equal(100, EncashmentBaseWrapper.CurrentEncashment.BanknoteSum);
+			Assert.Equal(5, EncashmentBaseWrapper.CurrentEncashment.CoinSum);
+			EncashmentBaseWrapper.Collect(EncashmentTypeEnum.Full);
 		}
 
 		[Fact]

@@ -2,6 +2,9 @@ using System.IO;
 using System.Text;
 using Core.Checks.Settings;
 using Core.Settings.Custom.Authorization;
+using Core.Settings.Custom.Hardware;
+using Core.Settings.Custom.Hardware.Devices;
+using hardware.Common.Enums;
 using Core.Store;
 using Xunit;
 
@@ -37,6 +40,18 @@ namespace Tests.Core
 			Assert.Equal("kiosk-login", read.Login);
 			Assert.True(read.IsValidPassword("9123456789", "1111"));
 			Assert.False(read.IsValidPassword("9123456789", "2222"));
+		}
+
+		[Fact]
+		public void PrinterWithoutSerialPortIsKeptOnlyForWindowsPrinter()
+		{
+			var windows = new HardwareSettings();
+			windows.AddDeviceLine(new PrinterLine { Model = PrinterModel.WindowsPrinter, PortName = "xxx" });
+			var none = new HardwareSettings();
+			none.AddDeviceLine(new PrinterLine { Model = PrinterModel.None, PortName = "xxx" });
+
+			Assert.Equal(PrinterModel.WindowsPrinter, windows.Printer.Model);
+			Assert.Null(none.Printer);
 		}
 	}
 }

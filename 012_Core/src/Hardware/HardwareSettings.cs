@@ -41,7 +41,7 @@ namespace Core.Settings.Custom.Hardware
             if (device.Settings == null || String.IsNullOrEmpty(device.PortName))
             {
                 // Если это принтер без порта, то все равно добавляем
-                if (!(device is PrinterLine) || ((PrinterLine)device).Model != hardware.Common.Enums.PrinterModel.None)
+                if (!(device is PrinterLine) || ((PrinterLine)device).Model != hardware.Common.Enums.PrinterModel.WindowsPrinter)
                     return;
             }
 

@@ -128,6 +128,23 @@ namespace ZenneTro
                         this.AuthData.TerminalId, p.Signature, this.AuthData.Login, p.ExtData, p.Comment));
                     PaymentBaseWrapper.MarkAsSendPayments(this.WebService.SendPayments(safePayments).ToArray());
                 }
+            }
+            catch (Exception err)
+            {
+                Logs.Trace("App.SendPayments()", err, TraceCategoryEnum.Error);
+            }
+
+            // три и более неотправленных платежа - повод перезагрузить модем (NetworkThread)
+            try
+            {
+                if (PaymentBaseWrapper.NotSendedCount >= 3)
+                {
+                    StatusWrapper.SetCommonStatus(StatusEnum.ThreeNotSendedPayments);
+                }
+                else
+                {
+                    StatusWrapper.ClearCommonStatus(StatusEnum.ThreeNotSendedPayments);
+                }
 
                 return PaymentBaseWrapper.NotSendedCount == 0;
             }

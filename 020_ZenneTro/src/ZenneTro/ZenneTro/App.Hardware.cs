@@ -48,7 +48,7 @@ namespace ZenneTro
                     this.BillAcceptor.BillAccepted += this.BillAcceptor_BillAccepted;
                     this.BillAcceptor.CoinAccepted += this.BillAcceptor_CoinAccepted;
                     this.BillAcceptor.OnRejecting += this.BillAcceptor_OnRejecting;
-                    this.DisposableObjects.Add(this.BillAcceptor);
+                    this.AddDevice(this.BillAcceptor);
                     this.BillAcceptor.Initialize();
                     this.BillAcceptorFirmware = this.BillAcceptor.Firmware;
                     this.DeviceNames[DeviceType.BillAcceptor] = this.BillAcceptor.BillAcceptor;
@@ -58,12 +58,25 @@ namespace ZenneTro
             this.InitDevice("принтер", hardware.Printer != null, () =>
                 {
                     this.Printer = HardwareFactory.GetPrinterInstance(hardware.Printer.Model, hardware.Printer.PortName, hardware.Printer.Settings);
-                    this.DisposableObjects.Add(this.Printer);
-                    StatusWrapper.Printer = StatusConverter.Convert(this.Printer.Initialize(this.PrinterSettings));
+                    this.AddDevice(this.Printer);
                     this.DeviceNames[DeviceType.Printer] = this.Printer.PrinterName;
-                    if (this.Printer is ICashregister)
+                    ICashregister cashregister = this.Printer as ICashregister;
+                    if (cashregister == null)
                     {
-                        StatusWrapper.SetCommonStatus(StatusEnum.FiscalMode);
+                        StatusWrapper.Printer = StatusConverter.Convert(this.Printer.Initialize(this.PrinterSettings));
+                        return;
+                    }
+
+                    // ККТ запускается своей инициализацией (система налогообложения, признаки агента)
+                    StatusWrapper.SetCommonStatus(StatusEnum.FiscalMode);
+                    try
+                    {
+                        StatusWrapper.Cashregister = StatusConverter.Convert(cashregister.Initialize());
+                    }
+                    catch (CashregisterException err)
+                    {
+                        StatusWrapper.Cashregister = StatusConverter.Convert(err.State);
+                        throw;
                     }
                 }, () => StatusWrapper.Printer = hardware.Printer == null ? StatusEnum.NoPrinter : StatusEnum.PrinterInitError);
 
@@ -71,7 +84,7 @@ namespace ZenneTro
                 {
                     this.CoinAcceptor = HardwareFactory.GetCoinAcceptorInstance(hardware.CoinSolve.Model, hardware.CoinSolve.PortName, hardware.CoinSolve.Settings);
                     this.CoinAcceptor.CoinAccepted += this.CoinSolve_CoinAccepted;
-                    this.DisposableObjects.Add(this.CoinAcceptor);
+                    this.AddDevice(this.CoinAcceptor);
                     StatusWrapper.SetCommonStatus(StatusEnum.HasCoinSolve);
                     if (!this.CoinAcceptor.GetCoinValues() || !this.CoinAcceptor.Init())
                     {
@@ -89,7 +102,7 @@ namespace ZenneTro
             this.InitDevice("сторожевой таймер", hardware.WatchDog != null && this.WatchDogSettings != null && this.WatchDogSettings.IsTurnedOn, () =>
                 {
                     this.WatchDog = HardwareFactory.GetWatchDogInstance(hardware.WatchDog.Model, hardware.WatchDog.PortName, hardware.WatchDog.Settings);
-                    this.DisposableObjects.Add(this.WatchDog);
+                    this.AddDevice(this.WatchDog);
                     this.WatchDog.Start();
                     this.DeviceNames[DeviceType.WatchDog] = this.WatchDog.WatchDog;
                     StatusWrapper.SetCommonStatus(StatusEnum.WatchDog);
@@ -98,7 +111,7 @@ namespace ZenneTro
             this.InitDevice("хоппер", hardware.CoinHopper != null, () =>
                 {
                     this.CoinHopper = HardwareFactory.GetCoinHopperInstance(hardware.CoinHopper.Model, hardware.CoinHopper.CoinNominal, hardware.CoinHopper.PortName, hardware.CoinHopper.Settings);
-                    this.DisposableObjects.Add(this.CoinHopper);
+                    this.AddDevice(this.CoinHopper);
                     if (!this.CoinHopper.Init())
                     {
                         throw new InvalidOperationException("Хоппер не отвечает");
@@ -110,7 +123,7 @@ namespace ZenneTro
             this.InitDevice("диспенсер", hardware.Dispenser != null, () =>
                 {
                     this.Dispenser = HardwareFactory.GetDispenserInstance(hardware.Dispenser.Model, hardware.Dispenser.CassetesNominals, hardware.Dispenser.PortName, hardware.Dispenser.Settings);
-                    this.DisposableObjects.Add(this.Dispenser);
+                    this.AddDevice(this.Dispenser);
                     this.DeviceNames[DeviceType.Dispenser] = string.Format("{0} {1}", this.Dispenser.DispenserModel, this.Dispenser.Init());
                     StatusWrapper.SetCommonStatus(StatusEnum.HasDispenser);
                 }, null);
@@ -120,7 +133,7 @@ namespace ZenneTro
                     this.Cashless = HardwareFactory.GetCashlessInstance(hardware.Cashless.Model, hardware.Cashless.Login, hardware.Cashless.Password, hardware.Cashless.PortName, hardware.Cashless.Settings);
                     this.Cashless.SumAccepted += this.Cashless_SumAccepted;
                     this.Cashless.OnChangeState += this.Cashless_OnChangeState;
-                    this.DisposableObjects.Add(this.Cashless);
+                    this.AddDevice(this.Cashless);
                     StartWorkCycle(this.Cashless.WorkCycle);
                     this.DeviceNames[DeviceType.Cashless] = this.Cashless.CashlessModel.ToString();
                     StatusWrapper.SetCommonStatus(StatusEnum.HasCashless);
@@ -151,6 +164,19 @@ namespace ZenneTro
             {
                 failed();
             }
+        }
+
+        /// <summary>
+        /// Устройство попадает в освобождаемые при выходе, только если фабрика его создала
+        /// </summary>
+        private void AddDevice(IDisposable device)
+        {
+            if (device == null)
+            {
+                throw new NotSupportedException("Модель устройства не поддерживается");
+            }
+
+            this.DisposableObjects.Add(device);
         }
 
         private static void StartWorkCycle(ThreadStart workCycle)

@@ -2649,9 +2649,9 @@ namespace ZenneTro
                     Logs.Message("Запуск обновления прошивки купюроприемника");                    
                     string archiveFileName = ParametrizedTaskController.GetTask(ParametrizedTask.ValidatorFirmwareUpdate).Parameters["firmware"] + ".zip";
                     ParametrizedTaskController.ClearTask(ParametrizedTask.ValidatorFirmwareUpdate);
-                    string user = "terminal";
-                    string password = "<FTP_PASSWORD>";
-                    string serverIP = "203.0.113.10";
+                    string user = System.Configuration.ConfigurationManager.AppSettings["ValidatorFirmwareFtpLogin"];
+                    string password = System.Configuration.ConfigurationManager.AppSettings["ValidatorFirmwareFtpPassword"];
+                    string serverIP = System.Configuration.ConfigurationManager.AppSettings["ValidatorFirmwareFtpAddress"];
                     string serverDir = "Firmware";
 
                     // удаляем старый файл прошивки (если остался)

@@ -223,6 +223,31 @@ namespace Core.Finances.Encashments
             }
         }
 
+        /// <summary>
+        /// Сбрасывает счетчик безнала: удаляет из текущей инкассации оплаты картой, купюры и монеты остаются.
+        /// </summary>
+        public static void DumpCashless()
+        {
+            try
+            {
+                if (CurrentEncashment == null)
+                {
+                    throw new Exception("EncashmentBaseWrapper не инициализирован");
+                }
+
+                // Обновляем время.
+                LastChangeTimeCurrentEncashment = System.DateTime.Now;
+
+                CurrentEncashment.Details = CurrentEncashment.Details.Where(x => x.MoneyType != MoneyTypeEnum.Card).ToList();
+                new EncashmentProvider().DeleteFromCurrentEncashmentTable(MoneyTypeEnum.Card);
+            }
+            catch (Exception ex)
+            {
+                // Залогируем ошибку.
+                Logs.Trace("EncashmentBaseWrapper.DumpCashless()", ex, TraceCategoryEnum.Critical);
+            }
+        }
+
         public static List<Encashment> GetAllEncashments()
         {
             var encashments = new EncashmentProvider().GetAllEncashments();

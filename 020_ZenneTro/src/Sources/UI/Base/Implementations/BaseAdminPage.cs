@@ -364,6 +364,9 @@ namespace ZenneTro.UI.Base.Implementations
 						}
 
 						break;
+					case ActionButton.DumpCashless:
+						EncashmentBaseWrapper.DumpCashless();
+						break;
 
 						#endregion Действия для Сведения
 				}
