@@ -1,4 +1,5 @@
 using ui.Shared.Controls;
+using ui.Shared.PageInterfaces;
 using ui.Shared.Structs;
 
 namespace ui.themes.Qiwi
@@ -6,7 +7,7 @@ namespace ui.themes.Qiwi
 	/// <summary>
 	/// Внесение денег
 	/// </summary>
-	public class EnterMoney : PaymentPage
+	public class EnterMoney : PaymentPage, IEnterMoneyPage
 	{
 		public EnterMoney()
 			: base("Внесите деньги", "Отмена", NavigationBarButton.Back, "Оплатить", NavigationBarButton.Menu)

@@ -22,6 +22,11 @@ namespace ui.themes.Qiwi
 			ShowElements(ElementsPanel, element == null ? null : element.Childs, hideDisabled);
 		}
 
+		protected override void Raise(object tag)
+		{
+			base.Raise(CatalogButton(tag));
+		}
+
 		public void SetSubject(string name, string image)
 		{
 			SubjectText.Text = name;

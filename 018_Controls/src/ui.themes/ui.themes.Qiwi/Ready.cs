@@ -1,4 +1,5 @@
 using ui.Shared.Controls;
+using ui.Shared.PageInterfaces;
 using ui.Shared.Structs;
 
 namespace ui.themes.Qiwi
@@ -6,7 +7,7 @@ namespace ui.themes.Qiwi
 	/// <summary>
 	/// Платеж принят: квитанция и популярные провайдеры
 	/// </summary>
-	public class Ready : PaymentPage
+	public class Ready : PaymentPage, IReadyPage
 	{
 		public Ready()
 			: base("Платеж принят", "В начало", NavigationBarButton.Menu)

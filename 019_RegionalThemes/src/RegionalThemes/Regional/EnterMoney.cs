@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using GUIModel.Model;
 using ui.Shared.Controls;
+using ui.Shared.PageInterfaces;
 using ui.Shared.Structs;
 using ui.themes.Regional.Helpers;
 
@@ -10,7 +11,7 @@ namespace ui.themes.Regional
 	/// <summary>
 	/// Внесение денег: с примечаниями провайдера и инструкцией по оплате
 	/// </summary>
-	public class EnterMoney : PaymentPage
+	public class EnterMoney : PaymentPage, IEnterMoneyPage
 	{
 		private readonly Grid notesGrid = new Grid();
 		private readonly Grid instructionGrid = new Grid();

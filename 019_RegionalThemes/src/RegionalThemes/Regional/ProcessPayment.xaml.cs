@@ -12,7 +12,7 @@ namespace ui.themes.Regional
     /// <summary>
     /// Interaction logic for ProcessPayment.xaml
     /// </summary>
-    public partial class ProcessPayment : Page, IPage
+    public partial class ProcessPayment : Page, IPage, IDisposable
     {
         public ProcessPayment()
         {

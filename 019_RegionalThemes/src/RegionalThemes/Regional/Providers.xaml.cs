@@ -26,6 +26,11 @@ namespace ui.themes.Regional
 				.Where(child => !hideDisabled || !(child is ProviderElement) || ((ProviderElement)child).Provider.IsEnabled).ToList(), Element_MouseDown);
 		}
 
+		protected override void Raise(object tag)
+		{
+			base.Raise(CatalogButton(tag));
+		}
+
 		public void SetSubject(string name, string image)
 		{
 			SubjectText.Text = name;

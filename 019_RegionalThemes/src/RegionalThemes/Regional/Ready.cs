@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Windows.Documents;
 using ui.Shared.Controls;
+using ui.Shared.PageInterfaces;
 using ui.Shared.Structs;
 using ui.themes.Regional.Controls;
 
@@ -9,7 +10,7 @@ namespace ui.themes.Regional
 	/// <summary>
 	/// Платеж принят: квитанция в ReceiptControl темы и популярные провайдеры
 	/// </summary>
-	public class Ready : PaymentPage
+	public class Ready : PaymentPage, IReadyPage
 	{
 		private readonly ReceiptControl receipt = new ReceiptControl();
 

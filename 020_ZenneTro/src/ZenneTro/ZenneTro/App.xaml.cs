@@ -3229,6 +3229,7 @@ namespace ZenneTro
                 }
 
                 this.FiscalServerLastResponse = string.Empty;
+                this.ClientEMail = null;
                 CommandController.AddCommands(Command.SendPayments, Command.Ping);
             }
             catch (Exception err)

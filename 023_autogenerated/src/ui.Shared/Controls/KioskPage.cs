@@ -56,6 +56,23 @@ namespace ui.Shared.Controls
 		}
 
 		/// <summary>
+		/// Плитки каталога «Добавить провайдера» и «Я уже платил» поднимают кнопки страницы, а не провайдеров
+		/// </summary>
+		protected static object CatalogButton(object tag)
+		{
+			ProviderElement provider = tag as ProviderElement;
+			if (provider != null && provider.Provider.ProviderId == "addprv")
+			{
+				return ControlButton.AddProvider;
+			}
+			if (provider != null && provider.Provider.ProviderId == "alreadypay")
+			{
+				return ControlButton.AlreadyPay;
+			}
+			return tag;
+		}
+
+		/// <summary>
 		/// Кнопки элементов каталога; отключенные провайдеры скрываются по hideDisabled
 		/// </summary>
 		protected void ShowElements(Panel panel, IEnumerable<GUIElement> elements, bool hideDisabled = false)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -9,6 +10,7 @@ using GUIModel.Model;
 using GUIModel.Model.ProviderModel.Fields;
 using ui.Shared.Helpers;
 using ui.Shared.PageInterfaces;
+using ui.Shared.Structs;
 
 namespace ui.Shared.Controls
 {
@@ -115,6 +117,7 @@ namespace ui.Shared.Controls
 			else if (fields.Count != 0)
 			{
 				((TextBlock)fieldsPanel.Children[0]).Text = fields[0].Header ?? fields[0].Name;
+				current.Tag = fields[0];
 			}
 		}
 
@@ -188,6 +191,45 @@ namespace ui.Shared.Controls
 		public void SetIncreasedButtons()
 		{
 			keyboard.LayoutTransform = new ScaleTransform(1.25, 1.25);
+		}
+
+		/// <summary>
+		/// «Далее» — только когда обязательные поля заполнены и каждое заполненное поле отвечает правилам каталога
+		/// </summary>
+		protected override void Raise(object tag)
+		{
+			if (tag is NavigationBarButton && (NavigationBarButton)tag == NavigationBarButton.Next)
+			{
+				foreach (Control editor in fieldsPanel.Children.OfType<Control>())
+				{
+					string error = FieldError(editor);
+					if (error != null)
+					{
+						Warning(error);
+						return;
+					}
+				}
+				Warning(string.Empty);
+			}
+
+			base.Raise(tag);
+		}
+
+		private string FieldError(Control editor)
+		{
+			IField field = editor.Tag as IField;
+			TextField textField = field as TextField;
+			string value = editor is ComboBox ? (string)((ComboBox)editor).SelectedValue : ((TextBox)editor).Text;
+			if (string.IsNullOrEmpty(value))
+			{
+				return field == null || field.IsRequare ? "Заполните все обязательные поля" : null;
+			}
+			if ((editor is TextBox && IsPhone((TextBox)editor) && value.Length != PhoneLength)
+				|| (textField != null && !string.IsNullOrEmpty(textField.RegularExpression) && !Regex.IsMatch(value, textField.RegularExpression)))
+			{
+				return string.Format("Неверно заполнено поле «{0}»", field == null ? "Номер" : field.Header ?? field.Name);
+			}
+			return field != null && field.Validator != null && !field.Validator.Validate(value) ? field.Validator.ErrorText : null;
 		}
 
 		private void AddField(string caption, IField field)

@@ -14,7 +14,7 @@ namespace ui.Shared.Controls
 	/// Страница платежа для тем (подтверждение, внесение денег, готово): провайдер, реквизиты, суммы и комиссия,
 	/// текст квитанции и популярные провайдеры; показывается только то, что задала страница-состояние
 	/// </summary>
-	public class PaymentPage : KioskPage, IEnterMoneyPage, IReadyPage
+	public class PaymentPage : KioskPage, IConfirmationPage
 	{
 		private readonly Image providerImage = new Image { Height = 64 };
 		private readonly TextBlock providerText = Text(24);

@@ -4,6 +4,7 @@ namespace GUIModel.Logic.Builder {
 	using GUIModel.Model;
 	using GUIModel.Model.ProviderModel;
 	using GUIModel.Model.ProviderModel.Fields;
+	using GUIModel.Model.ProviderModel.Validation;
 
 	/// <summary>
 	/// Группы и провайдеры, которые ищут другие части каталога и интерфейс: Ростелеком, интернет,
@@ -40,6 +41,8 @@ namespace GUIModel.Logic.Builder {
 			steam.MinSum = steam.MaxSum = 500;
 			var xbox = NewProvider("onlinegames", "4406f", "Карта оплаты Xbox 1000 руб.", "xbox.png", @"^\d{10}$", "Введите номер телефона для SMS с кодом").Provider;
 			xbox.MinSum = xbox.MaxSum = 1000;
+			steam.Validation = Validation.CreateOnline(false);
+			xbox.Validation = Validation.CreateOnline(false);
 		}
 
 		private static void BuildProviders4() {
@@ -91,6 +94,14 @@ namespace GUIModel.Logic.Builder {
 			NewProvider("budget", "5025", "Налоги ФНС", "fns.png", @"^\d{20}$", "Введите индекс документа (УИН)");
 
 			NewGroup("root", "bookmaker", "Букмекерские конторы", "Bookmaker.png", false);
+			foreach (var bookmaker in new[] {
+				new[] { "4601", "Фонбет", "fonbet.png" },
+				new[] { "4602", "Лига Ставок", "ligastavok.png" },
+				new[] { "4603", "Winline", "winline.png" },
+				new[] { "4604", "BetBoom", "betboom.png" },
+			}) {
+				NewProvider("bookmaker", bookmaker[0], bookmaker[1], bookmaker[2], @"^\d{10}$", "Введите номер телефона, привязанный к счету");
+			}
 		}
 
 		private static void NewGroup(string parentCode, string groupCode, string label, string image, bool isProviderWrapper) {

@@ -6,7 +6,7 @@ using GUIModel.Model;
 namespace ui.themes.Regional.Helpers
 {
 	/// <summary>
-	/// Сетка элементов каталога темы, нарисованная заново
+	/// Сетка элементов каталога темы, нарисованная заново; строк сколько нужно
 	/// </summary>
 	internal static class CatalogGrid
 	{
@@ -16,6 +16,12 @@ namespace ui.themes.Regional.Helpers
 			if (elements != null)
 			{
 				UIElementHelper.DrawProviderGrid(grid, elements, handler, rowCount);
+
+				// по 4 элемента в строке: строк столько, сколько нужно элементам (сетка лежит в ScrollViewer)
+				while (grid.RowDefinitions.Count < (elements.Count + 3) / 4)
+				{
+					grid.RowDefinitions.Add(new RowDefinition());
+				}
 			}
 		}
 	}

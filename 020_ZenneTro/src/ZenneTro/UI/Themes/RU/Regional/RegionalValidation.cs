@@ -79,6 +79,10 @@ namespace ZenneTro.UI.Themes.RU.Regional
                     {
                         Application.CurrentPageType = EnterMoneyPage();
                     }
+                    else
+                    {
+                        Application.CurrentPageType = new RegionalWarning(Application);
+                    }
                 }
                 else
                 {
