@@ -1,5 +1,6 @@
 // Stand-in for the lottery gateway behind the payment server (messages 88.0 and 88.1): draws every hour from now,
-// reserved bingo tickets, sold tickets, wins and the players' balances, all kept in memory.
+// reserved bingo tickets, sold tickets, wins and the players' balances, all kept in memory. A player is registered
+// by the first 88.1 login of its phone; its balance rises with the kiosk's lottery payments.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -51,10 +52,21 @@ namespace RouterStandIn
 		/// </summary>
 		public decimal MinPrice { get; set; } = 100;
 
-		public void AddPlayer(long phone, string pin, decimal balance)
+		/// <summary>
+		/// Платеж киоска на лотерейного провайдера (счет - телефон игрока) пополняет баланс игрока: пополнение (4050d),
+		/// сдача и возврат на баланс (4050r), полученный выигрыш (4050c). Вызывается один раз на платеж
+		/// </summary>
+		public void Credit(string providerId, string account, decimal sum)
 		{
+			long phone;
+			Player player;
 			lock (players)
-				players[phone] = new Player { Pin = pin, Balance = balance };
+			{
+				if ((providerId == "4050d" || providerId == "4050r" || providerId == "4050c") && long.TryParse(account, out phone) && players.TryGetValue(phone, out player))
+				{
+					player.Balance += sum;
+				}
+			}
 		}
 
 		/// <summary>
@@ -87,7 +99,7 @@ namespace RouterStandIn
 							return Pairs("RESULT", 0, "DRAW_NUMBER", DrawNumber(draw), "DRAW_TIME", draw, "SALE_STOP", draw, "MIN_PRICE", MinPrice,
 								"JACKPOT", "1000000#0", "MULTIPLE_DRAWS", "1#2#5#10", "MULTIPLIERS", "1#2#3",
 								"OTHERDRAWS", string.Join(";", new[] { 1, 2 }.Select(n => DrawNumber(NextDraw(n)) + ":" + NextDraw(n).ToString(TimeFormat, CultureInfo.InvariantCulture))),
-								"SPECIAL_DRAW", 0);
+								"SPECIAL_DRAW", values.GetInteger("GAME_ID") == (int)NormeVoGame.RusLoto ? DrawNumber(NextDraw(2)) : 0);
 						case NormeVoRequest.ReserveTicket:
 							var reserve = new List<object> { "RESULT", 0, "N_TICKETS", 4 };
 							for (int n = 1; n <= 4; n++)
@@ -103,6 +115,7 @@ namespace RouterStandIn
 							{
 								return Pairs("RESULT", 4, "MESSAGE", "Выигрыш не найден");
 							}
+							// на баланс выигрыш зачисляется платежом 4050c, который киоск отправит следом
 							ticket.Closed = true;
 							return Pairs("RESULT", 0, "SUM", ticket.Win);
 						default:
@@ -128,7 +141,12 @@ namespace RouterStandIn
 					switch ((NormeVoPlayerRequest)requestType)
 					{
 						case NormeVoPlayerRequest.Login:
-							return player != null && player.Pin == values.GetString("PINCODE")
+							// незнакомый телефон регистрируется со своим PIN-кодом и нулевым балансом
+							if (player == null)
+							{
+								players[phone] = player = new Player { Pin = values.GetString("PINCODE") };
+							}
+							return player.Pin == values.GetString("PINCODE")
 								? Pairs("RESULT", 0, "BALANCE", player.Balance)
 								: Pairs("RESULT", 1, "MESSAGE", "Неверный номер телефона или PIN-код");
 						case NormeVoPlayerRequest.ChangeSum:
@@ -198,12 +216,12 @@ namespace RouterStandIn
 		}
 
 		/// <summary>
-		/// Карточка бинго: три строки по пять чисел
+		/// Карточка бинго: три строки по пять чисел, в строке по возрастанию
 		/// </summary>
 		private string BingoCard()
 		{
 			var numbers = Enumerable.Range(1, 90).OrderBy(n => random.Next()).Take(15).ToArray();
-			return string.Join("*", Enumerable.Range(0, 3).Select(row => string.Join("#", numbers.Skip(row * 5).Take(5))));
+			return string.Join("*", Enumerable.Range(0, 3).Select(row => string.Join("#", numbers.Skip(row * 5).Take(5).OrderBy(n => n))));
 		}
 
 		/// <summary>

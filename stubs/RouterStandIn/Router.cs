@@ -202,7 +202,7 @@ namespace RouterStandIn
 		/// <summary>
 		/// Платеж принимается, если указан провайдер и сумма к зачислению не больше внесенной; списывается с баланса агента
 		/// </summary>
-		private static Response_ProcessPayment AcceptPayments(Terminal terminal, List<SafePayment> payments)
+		private Response_ProcessPayment AcceptPayments(Terminal terminal, List<SafePayment> payments)
 		{
 			var answer = new Response_ProcessPayment();
 			foreach (var payment in payments)
@@ -215,6 +215,7 @@ namespace RouterStandIn
 					}
 					terminal.Payments.Add(payment.Transaction_number, payment);
 					terminal.Balance -= payment.Amount_to;
+					Lottery.Credit(payment.Service_id, payment.Account_number, payment.Amount_to);
 				}
 				answer.Answer.Add(payment.Transaction_number);
 			}

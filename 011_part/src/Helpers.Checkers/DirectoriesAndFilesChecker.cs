@@ -8,7 +8,7 @@ namespace Helpers.Checkers
 	/// </summary>
 	public static class DirectoriesAndFilesChecker
 	{
-		private static readonly string[] Directories = { "config", "settings", "db", "repository", "temp", Path.Combine("content", "banners") };
+		private static readonly string[] Directories = { "config", "settings", "db", "repository", "temp", Path.Combine("content", "banners"), "qr" };
 
 		private static readonly string[] CriticalFiles = { "AuthData.dat", "NetworkSettings.dat", "HardwareSettings.dat" };
 
