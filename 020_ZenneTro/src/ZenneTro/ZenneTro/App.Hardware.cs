@@ -76,7 +76,6 @@ namespace ZenneTro
                     catch (CashregisterException err)
                     {
                         StatusWrapper.Cashregister = StatusConverter.Convert(err.State);
-                        throw;
                     }
                 }, () => StatusWrapper.Printer = hardware.Printer == null ? StatusEnum.NoPrinter : StatusEnum.PrinterInitError);
 
