@@ -102,6 +102,8 @@ namespace Cashregisters.TerminalFA
                                     command = CommandGenerator.GetCommand(KitCommand.AddPosition, subjectTLV.ToArray());
                                     port.Write(command, 0, command.Length);
                                     response = ReadResponse(port);
+                                    if (response == null)
+                                        throw new CashregisterException(CashregisterStateEnum.NoAnswer, string.Empty);
 
                                     if (response[0] != (byte)ErrorCode.OK)
                                     {
@@ -123,6 +125,8 @@ namespace Cashregisters.TerminalFA
                                 port.Write(command, 0, command.Length);
                                 
                                 response = ReadResponse(port);
+                                if (response == null)
+                                    throw new CashregisterException(CashregisterStateEnum.NoAnswer, string.Empty);
                                 if (response[0] == (byte) ErrorCode.OK)
                                 {
                                     var paymentData = TLVBuilder.BuildPaymentData(
@@ -134,6 +138,8 @@ namespace Cashregisters.TerminalFA
                                     command = CommandGenerator.GetCommand(KitCommand.PaymentData, paymentData.ToArray());
                                     port.Write(command, 0, command.Length);
                                     response = ReadResponse(port);
+                                    if (response == null)
+                                        throw new CashregisterException(CashregisterStateEnum.NoAnswer, string.Empty);
 
                                     if (response[0] == (byte) ErrorCode.OK)
                                     {
@@ -150,6 +156,8 @@ namespace Cashregisters.TerminalFA
                                         command = CommandGenerator.GetCommand(KitCommand.TotalPosition, bytes.ToArray());
                                         port.Write(command, 0, command.Length);
                                         response = ReadResponse(port);
+                                        if (response == null)
+                                            throw new CashregisterException(CashregisterStateEnum.NoAnswer, string.Empty);
 
                                         if (response[0] != (byte)ErrorCode.OK)
                                         {
@@ -393,6 +401,9 @@ namespace Cashregisters.TerminalFA
 
                                 response = ReadResponse(fr);
                             }
+
+                            if (response == null)
+                                return CashregisterStateEnum.NoAnswer;
 
                             if (response[0] == (byte)ErrorCode.OK)
                             {
@@ -759,7 +770,9 @@ namespace Cashregisters.TerminalFA
             {
                 port.Write(cmd, 0, cmd.Length);
 
-                ReadResponse(port);
+                var response = ReadResponse(port);
+                if (response != null && response[0] != (byte)ErrorCode.OK)
+                    throw new CashregisterException(TerminalFAHelper.ConvertState((ErrorCode)response[1]), ((ErrorCode)response[1]).GetTypeDescription());
             }
         }
         
@@ -769,7 +782,9 @@ namespace Cashregisters.TerminalFA
             using (var port = GetOpenPort())
             {
                 port.Write(cmd, 0, cmd.Length);
-                ReadResponse(port);
+                var response = ReadResponse(port);
+                if (response != null && response[0] != (byte)ErrorCode.OK)
+                    throw new CashregisterException(TerminalFAHelper.ConvertState((ErrorCode)response[1]), ((ErrorCode)response[1]).GetTypeDescription());
             }
         }
 
