@@ -22,6 +22,9 @@ namespace Cashregisters.TerminalFA
                 }
             }
 
+            if (line.Length > 0)
+                lines.Add(line);
+
             return lines;
         }
     }
