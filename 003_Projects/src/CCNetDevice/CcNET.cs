@@ -244,7 +244,7 @@ namespace CCNet
                     Thread.Sleep(TimeSpan.FromSeconds(1));
 
                     var resp = ReadResponse();
-                    if (resp == ResponseType.ACK)
+                    if (resp == ResponseType.ACK || resp == ResponseType.DATA)
                     {
                         var billtable = Response;
                         var currencyTable = new Dictionary<byte, int>();
