@@ -471,7 +471,7 @@ namespace CCTalk
 			
 			// header 
 			byte header = aAnswer[3];
-			if (header != 0)
+			if (header != CCTalkConst.ACK && header != CCTalkConst.NAK && header != CCTalkConst.BUSY)
 			{
 				aErrMsg = String.Format("Wrong header = {0}, need = 0", header);
 				return false;
