@@ -311,7 +311,7 @@ namespace CCTalk
             }
             if (EventCounter == ECounter)
                 return false;
-            if (EventCounter > ECounter || (ECounter == 255 && EventCounter == 1))
+            if (EventCounter != ECounter)
             {
                 ECounter = EventCounter;
                 int sorterPath = data[1];
