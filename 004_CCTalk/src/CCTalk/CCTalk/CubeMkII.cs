@@ -17,7 +17,7 @@ namespace CCTalk
     public class CubeMkII : ICoinHopper, IDisposable
     {
         #region Properties
-        static CCTalkClient Client { get; set; }
+        CCTalkClient Client { get; set; }
 
         protected SerialPort Port { get; set; }
 
@@ -79,9 +79,7 @@ namespace CCTalk
                     BitArray status = new BitArray(new byte[] { result[1] });                    
                     bool lowLevel = status[0];
                     bool higherLevel = status[4];
-                    if (higherLevel)
-                        if (lowLevel)
-                            HopperIsEmpty = true;
+                    HopperIsEmpty = higherLevel && lowLevel;
                 }
             }
             catch (Exception ex)
