@@ -15,7 +15,7 @@ namespace CCTalk
     public class SA595LC : ICoinHopper, IDisposable
     {
         #region Properties
-        static CCTalkClient Client { get; set; }
+        CCTalkClient Client { get; set; }
 
         protected SerialPort Port { get; set; }
 
@@ -77,9 +77,7 @@ namespace CCTalk
                     BitArray status = new BitArray(new byte[] { result[1] });                    
                     bool lowLevel = status[0];
                     bool higherLevel = status[4];
-                    if (higherLevel)
-                        if (lowLevel)
-                            HopperIsEmpty = true;
+                    HopperIsEmpty = higherLevel && lowLevel;
                 }
             }
             catch (Exception ex)
