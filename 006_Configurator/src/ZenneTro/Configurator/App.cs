@@ -115,6 +115,7 @@ namespace Configurator
             catch (Exception ex)
             {
                 Logs.Trace(ex, TraceCategoryEnum.Override);
+                Shutdown();
             }
         }
 
