@@ -86,7 +86,7 @@ namespace Configurator.Settings.Printer
 		{
 			var settings = new WindowsPrinterSettings();
 			settings.PaperSize = (this.PaperSize.SelectedIndex == 0) ? PaperSizeEnum.Width80 : PaperSizeEnum.Width58;
-			settings.FamilyName = this.FamilyName.SelectedItem.ToString();
+			settings.FamilyName = this.FamilyName.SelectedItem != null ? this.FamilyName.SelectedItem.ToString() : this.Settings.FamilyName;
 			settings.FontSize = (float)this.fntSize.Value;
 			settings.LeftMargin = this.LeftMargin.Value;
 			settings.PrintableAreaWidth = this.PrintArea.Value;
