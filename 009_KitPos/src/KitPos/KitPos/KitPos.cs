@@ -488,7 +488,10 @@ namespace KitPos
                 NetworkStream ns = TClient.GetStream();
 
                 Data = new byte[count];
-                ns.Read(Data, 0, Data.Length);
+                int offset = 0;
+                int read;
+                while (offset < Data.Length && (read = ns.Read(Data, offset, Data.Length - offset)) > 0)
+                    offset += read;
             }
             catch (Exception ex)
             {
