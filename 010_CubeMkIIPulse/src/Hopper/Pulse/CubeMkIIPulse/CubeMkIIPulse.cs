@@ -103,8 +103,9 @@ namespace CubeMkIIPulse
                         this.Port.Read(readBuff, 0, readBuff.Length);
                         result += readBuff[5];						
                     }
-                    catch
+                    catch (Exception e)
                     {
+                        Logs.Trace(e, TraceCategoryEnum.GENERAL);
                     }
                 }
             }
