@@ -284,7 +284,7 @@ namespace Helpers.System
 		[DllImport("kernel32.dll", EntryPoint = "SetTimeZoneInformation", CharSet = CharSet.Auto)]
 		private static extern bool SetTimeZoneInformation(ref TimeZoneInformation lpTimeZoneInformation);
 
-		[DllImport("advapi32.dll", EntryPoint = "InitiateSystemShutdownEx")]
+		[DllImport("advapi32.dll", EntryPoint = "InitiateSystemShutdown")]
 		private static extern int InitiateSystemShutdown(
 			String lpMachineName, String lpMessage, int dwTimeout, bool bForceAppsClosed, bool bRebootAfterShutdown
 			);
@@ -645,8 +645,8 @@ namespace Helpers.System
 					if (collection != null)
 						foreach (ManagementObject mo in collection)
 						{
-							memory = Convert.ToInt64(mo["Capacity"]) / 1024 / 1024;
-							result += String.Format(" VM: {0} MB", memory);
+							memory += Convert.ToInt64(mo["Capacity"]) / 1024 / 1024;
+							result += String.Format(" VM: {0} MB", Convert.ToInt64(mo["Capacity"]) / 1024 / 1024);
 						}
 				}
 				//Получение имени процессора
@@ -850,7 +850,7 @@ namespace Helpers.Parsers
 				int end = Source.IndexOf("hash=", start);
 				end = end == -1 ? Source.Length : end;
 				//Вычисление длины нужной строки
-				int length = end - start - 1;
+				int length = end - start - (end == Source.Length ? 0 : 1);
 				result = Source.Substring(start, length);
 			}
 			catch
