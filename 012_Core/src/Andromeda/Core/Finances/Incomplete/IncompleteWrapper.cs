@@ -59,8 +59,10 @@ namespace Core.Finances.Incomplete
                     return new IncompleteProvider().GetIncomplete(out provider, out account, out amount, out coinSum, out cashlessSum);
                 }
             }
-            catch
-            {}
+            catch (System.Exception e)
+            {
+                Logs.Trace("IncompleteWrapper.GetIncompletePayment()", e, TraceCategoryEnum.ERROR);
+            }
 
             return false;
         }
@@ -74,8 +76,10 @@ namespace Core.Finances.Incomplete
                     new IncompleteProvider().SetIncomplete(provider, account, amount, coinSum, cashlessSum);
                 }
             }
-            catch
-            {}
+            catch (System.Exception e)
+            {
+                Logs.Trace("IncompleteWrapper.SaveIncompletePayment()", e, TraceCategoryEnum.ERROR);
+            }
         }
 
         public static void ClearIncompletePayment()
@@ -87,8 +91,10 @@ namespace Core.Finances.Incomplete
                     new IncompleteProvider().ClearIncomplete();
                 }
             }
-            catch
-            {}
+            catch (System.Exception e)
+            {
+                Logs.Trace("IncompleteWrapper.ClearIncompletePayment()", e, TraceCategoryEnum.ERROR);
+            }
         }
     }
 }
