@@ -28,6 +28,8 @@ namespace Core.Settings.Custom.Interface
                     {
                         return true;
                     }
+
+                    return false;
                 }
 
                 return true;
