@@ -148,7 +148,10 @@ namespace Core.Finances.Payments
                     payment.IsSended = true;
                     payment.Signature = PaymentSigner.GetSignature(payment);
                     provider.MarkAsSendPayment(payment.TransactionId, payment.Signature);
-                    notSendedCount--;
+                    if (notSendedCount > 0)
+                    {
+                        notSendedCount--;
+                    }
                 }
             }
             if (NotSendedCountChange != null)
@@ -258,9 +261,10 @@ namespace Core.Finances.Payments
             }
             if (payment == null)
             {
-                if (InputChecker.IsOnlyDigits(number))
+                long transactionId;
+                if (InputChecker.IsOnlyDigits(number) && long.TryParse(number, out transactionId))
                 {
-                    payment = new PaymentProvider().GetPaymentByTransactionId(long.Parse(number));
+                    payment = new PaymentProvider().GetPaymentByTransactionId(transactionId);
                 }
                 if (payment == null)
                 {
@@ -292,9 +296,10 @@ namespace Core.Finances.Payments
             if (payments == null || payments.Count == 0)
             {
                 payments = new List<Payment>();
-                if (InputChecker.IsOnlyDigits(number))
+                long transactionId;
+                if (InputChecker.IsOnlyDigits(number) && long.TryParse(number, out transactionId))
                 {
-                    var found = new PaymentProvider().GetPaymentByTransactionId(long.Parse(number));
+                    var found = new PaymentProvider().GetPaymentByTransactionId(transactionId);
                     if (found != null)
                     {
                         payments.Add(found);
