@@ -85,6 +85,7 @@ namespace Core.Finances.Hopper
             }
             catch
             {
+                throw;
             }
 
             return 0;

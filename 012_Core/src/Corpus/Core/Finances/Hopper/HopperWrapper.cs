@@ -66,7 +66,7 @@ namespace Core.Finances.Hopper
             {
                 if (HopperReady)
                 {
-                    coinsCount += GetCoinsCount();
+                    coinsCount += new HopperProvider().GetCoinsCount();
 
                     if (coinsCount < 0)
                     {
