@@ -368,8 +368,8 @@ namespace Core.Finances.Payments
                                                 Amount = reader.GetDecimal(4),
                                                 PaymentDate = reader.GetDateTime(5),
                                                 IsSended = reader.GetBoolean(6),
-                                                Comment = reader.GetString(7),
-                                                ExtData = reader.GetString(8),
+                                                Comment = reader.IsDBNull(7) ? null : reader.GetString(7),
+                                                ExtData = reader.IsDBNull(8) ? null : reader.GetString(8),
                                                 Signature = reader.GetString(9)
                                             };
 
