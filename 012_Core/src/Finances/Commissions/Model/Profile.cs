@@ -53,7 +53,7 @@ namespace Core.Finances.Commissions.Model
 					if (from < ProfileRow.MinCommission.Value)
 					{
 						from = ProfileRow.MinCommission.Value;
-						if(ProfileRow.MaxCommission == null)
+						if(to < from)
 						{
 							to = from;
 						}
