@@ -188,17 +188,19 @@ namespace Core.Finances.Encashments
 
                 var encashment = EncashmentBuilder.BuildEncashment(CurrentEncashment, type);
 
+                db.AddEncashment(encashment);
+
                 switch (type)
                 {
                     case EncashmentTypeEnum.OnlyBillAcceptor:
                         // Обнуляем состояние всех купюр.
-                        CurrentEncashment.Details = CurrentEncashment.Details.Where(x => x.MoneyType == MoneyTypeEnum.Coin).ToList();
+                        CurrentEncashment.Details = CurrentEncashment.Details.Where(x => x.MoneyType != MoneyTypeEnum.Banknote).ToList();
                         db.DeleteFromCurrentEncashmentTable(MoneyTypeEnum.Banknote);
                         break;
 
                     case EncashmentTypeEnum.OnlyCoinAcceptor:
                         // Обнуляем состояние всех монет.
-                        CurrentEncashment.Details = CurrentEncashment.Details.Where(x => x.MoneyType == MoneyTypeEnum.Banknote).ToList();
+                        CurrentEncashment.Details = CurrentEncashment.Details.Where(x => x.MoneyType != MoneyTypeEnum.Coin).ToList();
                         db.DeleteFromCurrentEncashmentTable(MoneyTypeEnum.Coin);
                         break;
 
@@ -208,8 +210,6 @@ namespace Core.Finances.Encashments
                         db.ClearCurrentEncashmentTable();
                         break;
                 }
-
-                db.AddEncashment(encashment);
 
                 if (NotRegisteredCountChange != null)
                 {
