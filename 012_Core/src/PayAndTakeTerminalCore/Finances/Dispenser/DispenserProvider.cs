@@ -86,6 +86,7 @@ namespace Core.Finances.Dispenser
             }
             catch
             {
+                throw;
             }
 
             return new int[4];
