@@ -2970,7 +2970,7 @@ namespace GUIModel.Logic.Builder
                 Header = "Год (2 цифры)",
                 Name = "Год",
                 Footer = "2 цифры. Например, 16",
-                Validator = new DiapasonValidator(10, 20)
+                Validator = new DiapasonValidator(10, 99)
             });
             
             provider254.Fields = fields254;
