@@ -90,6 +90,10 @@ namespace hardware.Common.Collection
                     yield return array.ToArray();
                     array = new List<T>(size);
                 }
+                if (array.Count > 0)
+                {
+                    yield return array.ToArray();
+                }
             }
         }
     }
