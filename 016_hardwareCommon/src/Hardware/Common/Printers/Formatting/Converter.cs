@@ -52,7 +52,7 @@ namespace hardware.Common.Printers.Formatting
                     }
                     else
                     {
-                        var str = fragment.FragmentType == FragmentType.Text ? fragment.FragmentText : SEPARATOR;
+                        var str = fragment.FragmentType == FragmentType.Text ? fragment.FragmentText : fragment.FragmentType == FragmentType.Space ? " " : SEPARATOR;
                         var fontWeight = FontWeights.Normal;
                         var fontStyle = FontStyles.Normal;
                         var fontSize = 15d;
