@@ -226,7 +226,7 @@ namespace Network
 
                     decimal num = DecimalParser.Parse(answer);
 
-                    percent = Math.Truncate((double)(num * (decimal)3.22));
+                    percent = num == 99 ? 0 : Math.Truncate((double)(num * (decimal)3.22));
                     if (percent > 100)
                         percent = 100;
 
@@ -403,6 +403,7 @@ namespace Network
         {
             string res = String.Empty;
             bool result = false;
+            bool anyFailed = false;
 
             byte[] END_SIGN = {26}; 
 
@@ -412,6 +413,7 @@ namespace Network
                 port.Open();
                 foreach (string phoneNumber in phones)
                 {
+                    result = false;
                     SendATCommand("+CSMS=0", port);
                     Thread.Sleep(200);
 
@@ -456,6 +458,12 @@ namespace Network
                                         break;
                                 }
 
+                                if (!res.Contains(">"))
+                                {
+                                    anyFailed = true;
+                                    continue;
+                                }
+
                                 port.Write(text);
                                 port.Write(END_SIGN, 0, END_SIGN.Length);
 
@@ -476,6 +484,7 @@ namespace Network
                             }
                         }
                     }
+                    if (!result) anyFailed = true;
                 }
             }
             catch (Exception ex)
@@ -487,7 +496,7 @@ namespace Network
                 CloseSerialPort(port);
             }
 
-            return result;
+            return result && !anyFailed;
         }
 
         #region Privates
