@@ -57,7 +57,7 @@ namespace Network
                     try
                     {
                         instance = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Control\Class\{4D36E96D-E325-11CE-BFC1-08002BE10318}\" + name, true);
-                        if (instance.GetValue("FriendlyName").ToString() == deviceName)
+                        if (instance.GetValue("FriendlyName") != null && instance.GetValue("FriendlyName").ToString() == deviceName)
                         {
                             instance.SetValue("UserInit", APN);
                         }
