@@ -104,7 +104,7 @@ namespace ui.themes.Regional.Helpers
 
         public static void DrawProviderGrid(Grid providersGrid, IList<GUIElement> elements, MouseButtonEventHandler handler, int rowCount = 4)
         {
-            providersGrid.Children.Clear();
+            Clear(providersGrid);
 
             for (int i = 0; i < 4; i++)
             {
