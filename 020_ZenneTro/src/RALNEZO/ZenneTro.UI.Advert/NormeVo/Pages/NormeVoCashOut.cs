@@ -138,6 +138,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 		/// </summary>
         private void CashOut(CashOutHelper ca)
 		{
+			decimal refund = 0;
 			try
 			{
 				decimal from = ca.From;
@@ -153,6 +154,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 				{
 					if (response.GetInteger("RESULT") == 0)
 					{
+						refund = ca.From;
 						if (LotteryPlayer.LoggedIn)
 						{
 							LotteryPlayer.ChangeBalance(response.GetDecimal("BALANCE"));
@@ -176,6 +178,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 
 						//запрашиваем возможность выдать деньги и выдаем деньги
 						int sucess = Application.DispenseSum(from);
+						refund = from - sucess;
 						if (sucess < from && LotteryPlayer.LoggedIn)
 						{
 							decimal diff = from - sucess;
@@ -192,6 +195,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 								0, true, out checkObj);
 
 							LotteryPlayer.BalanceDelta = 0;
+							refund = 0;
 
 							//запишем чек
 							if (checkObj != null)
@@ -220,6 +224,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 					to,					
 					0, true, out checkObj2);
 
+				refund = 0;
 				this.Result = new FinanceResult() { Success = from > 0, Sum = from };
 				if (checkObj2 != null)
 				{
@@ -229,6 +234,24 @@ namespace ZenneTro.UI.Advert.NormeVo
 			catch
 			{
 				this.Result = new FinanceResult() { Success = false, Sum = 0 };
+				if (refund > 0)
+				{
+					try
+					{
+						var refundStr = NormeVoRequestBuilder.PlayerAddSummRequest(LotteryPlayer.PhoneNumber, refund);
+						using (var response = new NormeVoResponseParser(
+							this.Application.WebService.SendNormeVoPlayerRequest(NormeVoPlayerRequest.ChangeSum, refundStr)))
+						{
+							if (response.GetInteger("RESULT") == 0 && LotteryPlayer.LoggedIn)
+							{
+								LotteryPlayer.ChangeBalance(response.GetDecimal("BALANCE"));
+							}
+						}
+					}
+					catch
+					{
+					}
+				}
 			}
 			this.Page.StopWait();
 		}
