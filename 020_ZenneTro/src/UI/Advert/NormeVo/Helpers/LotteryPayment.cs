@@ -115,6 +115,7 @@ namespace ZenneTro.UI.Advert.NormeVo.Helpers
 							else
 							{
 								this.App.FiscalServerLastResponse = string.Empty;
+								throw new TimeoutException("Fiscal server response timeout");
 							}
 							
 							int extendedTagsVersion = 1;
