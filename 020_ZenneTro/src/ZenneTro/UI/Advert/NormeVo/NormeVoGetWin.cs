@@ -115,7 +115,10 @@ namespace ZenneTro.UI.Advert.NormeVo
             }
             catch
             {
-                OperationResult = new FinanceResult() { Success = false, Sum = decimal.Zero };
+                if ((OperationResult == null) || (!OperationResult.Success) || (OperationResult.Sum <= decimal.Zero))
+                {
+                    OperationResult = new FinanceResult() { Success = false, Sum = decimal.Zero };
+                }
             }
             Page.StopWait();
         }
