@@ -389,8 +389,8 @@ namespace ZenneTro.UI.Base.Implementations
                         first = "Сумма к оплате ";
                     }
                     int f = message.IndexOf(first) + first.Length;
-                    int s = message.IndexOf(second, message.IndexOf(first) + first.Length);
-                    string min = message.Substring(f, s - f);
+                    int s = f < first.Length ? -1 : message.IndexOf(second, f);
+                    string min = s < 0 ? string.Empty : message.Substring(f, s - f);
                     if (DecimalParser.IsDecimalValue(min))
                     {
                         Application.Prepayment.Provider.Provider.MinSum = DecimalParser.Parse(min);
