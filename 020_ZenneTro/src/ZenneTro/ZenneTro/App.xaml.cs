@@ -395,8 +395,9 @@ namespace ZenneTro
                     }
                 }
             }
-            catch
+            catch (Exception err)
             {
+                Logs.Trace("App.InitObjects() incomplete payment", err, TraceCategoryEnum.Error);
             }
 
             Logs.ClearLogs();
@@ -1529,9 +1530,12 @@ namespace ZenneTro
                             this.Dispatcher.BeginInvoke(
                                 new ThreadStart(() =>
                                     {
-                                        this.NotWorkWindow = new NotWorkWindow { Owner = this.NavigationWnd };
-                                        this.NotWorkWindow.Show();
-                                        Logs.Trace("NotWorkWindow opened", TraceCategoryEnum.Info);
+                                        if (this.NotWorkWindow == null)
+                                        {
+                                            this.NotWorkWindow = new NotWorkWindow { Owner = this.NavigationWnd };
+                                            this.NotWorkWindow.Show();
+                                            Logs.Trace("NotWorkWindow opened", TraceCategoryEnum.Info);
+                                        }
                                     }));
                         }
                     }
@@ -1540,9 +1544,12 @@ namespace ZenneTro
                         this.Dispatcher.BeginInvoke(
                             new ThreadStart(() =>
                                 {
-                                    this.NotWorkWindow.Close();
-                                    this.NotWorkWindow = null;
-                                    Logs.Trace("NotWorkWindow closed", TraceCategoryEnum.Info);
+                                    if (this.NotWorkWindow != null)
+                                    {
+                                        this.NotWorkWindow.Close();
+                                        this.NotWorkWindow = null;
+                                        Logs.Trace("NotWorkWindow closed", TraceCategoryEnum.Info);
+                                    }
                                 }));
                     }
                 }
