@@ -344,6 +344,7 @@ namespace ui.advert.NormeVo
             this.Dispatcher.BeginInvoke(new System.Threading.ThreadStart(() =>
             {
                 LoteryImageLoader.SetImage(CabinetImg, "button//cabinet.png", Visibility.Visible, false);
+                this.BalanceTxt.Text = LotteryPlayer.BalanceString;
                 this.BalanceAlreadyUpdate = false;
             }));
         }
