@@ -25,6 +25,7 @@ namespace ui.advert.NormeVo.Helpers
 
                 var ms = new MemoryStream();
                 render.WriteToStream(qrCode.Matrix, IMF, ms);
+                ms.Seek(0, SeekOrigin.Begin);
 
                 var image = new Bitmap(ms);
                 image.Save(ms, IMF);
@@ -57,6 +58,7 @@ namespace ui.advert.NormeVo.Helpers
 
                 var ms = new MemoryStream();
                 render.WriteToStream(qrCode.Matrix, IMF, ms);
+                ms.Seek(0, SeekOrigin.Begin);
 
                 var image = new Bitmap(ms);
                 image.Save(name, IMF);
