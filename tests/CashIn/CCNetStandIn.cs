@@ -44,8 +44,9 @@ namespace Tests.CashIn
 				case 0x30: // RESET
 					State = Disabled;
 					return Frame(0x00);
-				case 0x41: // GET_BILL_TABLE: 24 номинала по 5 байт, первый пуст
+				case 0x41: // GET_BILL_TABLE: 24 номинала по 5 байт
 					var table = new byte[120];
+					Entry(table, 0, 10, 0);
 					Entry(table, 2, 10, 0);
 					Entry(table, 3, 50, 0);
 					Entry(table, 4, 1, 2);

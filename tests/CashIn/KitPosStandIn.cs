@@ -41,7 +41,10 @@ namespace Tests.CashIn
 				var buffer = new byte[256];
 				BankRequest = Enc.GetString(buffer, 0, stream.Read(buffer, 0, buffer.Length));
 				var answer = Enc.GetBytes(BankRequest.StartsWith("PAY ") ? "APPROVED" : "DECLINED");
-				stream.Write(answer, 0, answer.Length);
+				// ответ банка приходит двумя сегментами
+				stream.Write(answer, 0, 4);
+				System.Threading.Thread.Sleep(2000);
+				stream.Write(answer, 4, answer.Length - 4);
 				stream.Read(buffer, 0, buffer.Length);
 			}
 			bank.Stop();

@@ -16,6 +16,7 @@ namespace Tests.Cashregisters
 		public bool SessionIsOpen = true;
 		public bool ShiftOver24Hours;
 		public byte OpenCheckError;
+		public byte PrinterError;
 		public int SessionNumber = 1;
 		public int CheckNumber;
 
@@ -79,6 +80,9 @@ namespace Tests.Cashregisters
 					}
 					document = null;
 					return Ok();
+				case KitCommand.PrintTextLine:
+				case KitCommand.CutTape:
+					return PrinterError != 0 ? Error(PrinterError) : Ok();
 				case KitCommand.GetShiftStatus:
 					return Ok(new byte[] { (byte)(SessionIsOpen ? 1 : 0), (byte)SessionNumber, (byte)(SessionNumber >> 8), (byte)CheckNumber, (byte)(CheckNumber >> 8) });
 				default:

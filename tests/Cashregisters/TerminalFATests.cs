@@ -5,6 +5,8 @@ using Cashregisters.TerminalFA;
 using hardware.Common.Cashregisters;
 using hardware.Common.Enums;
 using hardware.Common.PortSettings;
+using hardware.Common.Printers;
+using hardware.Common.Printers.Formatting;
 using Tests.Serial;
 using Xunit;
 
@@ -57,6 +59,22 @@ namespace Tests.Cashregisters
 				Assert.Equal(new byte[] { 0x1F, 0x04, 1, 0, 1 }, check[3].Value.Take(5));
 				Assert.Equal(new byte[] { 1, 0x10, 0x27, 0, 0, 0 }.Concat(Cp866.GetBytes("Спасибо")), check[4].Value);
 				Assert.Equal(1, ((TerminalFADevice)register).GetSessionParameters().CheckNumber);
+			}
+		}
+
+		[Fact]
+		public void ReceiptIsPrintedWholeAndPrinterErrorIsReported()
+		{
+			var standIn = new TerminalFAStandIn();
+			using (var pty = new PtyPair())
+			{
+				var printer = (IPrinter)Register(pty, standIn);
+
+				Assert.Equal(PrinterStateEnum.Regular, printer.PrintReceiptByFragments(PrintFragmentUtility.ParseText("Оплата\r\nИтого")));
+				Assert.Equal(new[] { "Оплата", "Итого" }, standIn.Commands.Where(c => c.Key == KitCommand.PrintTextLine).Select(c => Cp866.GetString(c.Value.Skip(2).ToArray())).ToArray());
+
+				standIn.PrinterError = 0x20;
+				Assert.Equal(PrinterStateEnum.PrintError, printer.PrintReceipt("Чек"));
 			}
 		}
 

@@ -70,6 +70,15 @@ namespace Tests.Coins
 					events = 1;
 					Assert.True(SpinWait.SpinUntil(() => accepted != 0, 5000));
 					Assert.Equal(10, accepted);
+
+					// Счетчик событий перешел через 255 за один опрос: новая монета все равно зачтена
+					accepted = 0;
+					events = 254;
+					Assert.True(SpinWait.SpinUntil(() => accepted != 0, 5000));
+					accepted = 0;
+					channel = 3;
+					events = 2;
+					Assert.True(SpinWait.SpinUntil(() => accepted != 0, 5000));
 					acceptor.Deactivate();
 				}
 			}
@@ -79,15 +88,21 @@ namespace Tests.Coins
 		public void CubeMkIIPaysOutCoins()
 		{
 			var standIn = new HopperStandIn("SCH2-NOENCRYPT", new byte[0]) { Stock = 100 };
+			var second = new HopperStandIn("SCH2-NOENCRYPT", new byte[0]) { Stock = 100 };
 			using (var pty = new PtyPair())
+			using (var secondPty = new PtyPair())
 			{
 				pty.Responder = standIn.Answer;
+				secondPty.Responder = second.Answer;
 				ICoinHopper hopper = new CubeMkII(pty.DevicePort, 10, DefaultSettings.GetCoinHopperPortSettings(CoinHopperModel.CubeMkIICCTalk));
+				// Второй хоппер на своем порту не перехватывает команды первого
 				using (hopper)
+				using (new CubeMkII(secondPty.DevicePort, 5, DefaultSettings.GetCoinHopperPortSettings(CoinHopperModel.CubeMkIICCTalk)))
 				{
 					Assert.True(hopper.Init());
 					Assert.Equal(23, hopper.ReturnCoins(23));
 					Assert.Equal(77, standIn.Stock);
+					Assert.Equal(100, second.Stock);
 					// Выдача идет с 8 нулевыми байтами ключа перед количеством
 					Assert.Contains(standIn.Packets, p => p[3] == (byte)Command.DispenseCoins && p[1] == 9 && p[12] == 23);
 				}
@@ -107,6 +122,11 @@ namespace Tests.Coins
 					Assert.True(hopper.Init());
 					Assert.Equal(15, hopper.ReturnCoins(20));
 					Assert.True(hopper.IsEmpty);
+
+					// Пополненный хоппер снова не пуст
+					standIn.Stock = 100;
+					Assert.Equal(5, hopper.ReturnCoins(5));
+					Assert.False(hopper.IsEmpty);
 				}
 			}
 		}

@@ -50,6 +50,9 @@ namespace Tests.Core
 			Assert.Equal("1", found.ProviderId);
 			Assert.Equal(100m, found.AmountAll);
 			Assert.Null(PaymentBaseWrapper.FindPayment("89123456789", DateTime.Today.AddDays(-1)));
+			// 20-значный счет длиннее номера транзакции: ищется как счет
+			Assert.Null(PaymentBaseWrapper.FindPayment("40817810099910004312", DateTime.Today));
+			Assert.Empty(PaymentBaseWrapper.FindPayments("40817810099910004312", DateTime.Today));
 			Assert.Contains(PaymentBaseWrapper.GetNotSendedPayments(), x => x.TransactionId == 700100);
 
 			PaymentBaseWrapper.MarkAsSendPayments(new long[] { 700100 });
@@ -62,11 +65,13 @@ namespace Tests.Core
 			EncashmentBaseWrapper.AddMoney(MoneyTypeEnum.Banknote, 100);
 			EncashmentBaseWrapper.AddMoney(MoneyTypeEnum.Banknote, 100);
 			EncashmentBaseWrapper.AddMoney(MoneyTypeEnum.Coin, 5);
+			EncashmentBaseWrapper.AddMoney(MoneyTypeEnum.Card, 300);
 
 			EncashmentBaseWrapper.Collect(EncashmentTypeEnum.OnlyBillAcceptor);
 
-			// Монеты остаются до своей выемки
+			// Монеты и оплаты картой остаются до своей выемки
 			Assert.Equal(5, EncashmentBaseWrapper.CurrentEncashment.TotalSum);
+			Assert.Contains(EncashmentBaseWrapper.CurrentEncashment.Details, x => x.MoneyType == MoneyTypeEnum.Card);
 			Encashment encashment = EncashmentBaseWrapper.GetNotRegisteredEncashments().OrderBy(x => x.Id).Last();
 			Assert.Equal(2, encashment.BanknoteCount);
 			Assert.Equal(200, encashment.BanknoteSum);

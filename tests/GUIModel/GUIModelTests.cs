@@ -80,6 +80,10 @@ namespace Tests.GUIModel
 			Assert.False(new StartWithValidator("9").Validate("8161234567"));
 			Assert.True(new DiapasonValidator(1, 12).Validate("12"));
 			Assert.False(new DiapasonValidator(1, 12).Validate("13"));
+			// Год текущего периода в поле каталога (2 цифры)
+			EnsureCatalogue();
+			var year = (TextField)GUIModelWrapper.GetProviderById("774").Provider.Fields.First(x => x.Key == "year");
+			Assert.True(year.Validator.Validate(System.DateTime.Today.ToString("yy")));
 			Assert.True(new DateFormatValidator("mmyy").Validate("0227"));
 			var date = new DateFormatValidator("ddmmyy");
 			Assert.False(date.Validate("310227"));
