@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Cashregisters.TerminalFA;
+using Cashregisters.TerminalFA.Types;
 using hardware.Common.Algoritms;
 
 namespace Tests.Cashregisters
@@ -46,7 +47,7 @@ namespace Tests.Cashregisters
 					return Ok(Encoding.ASCII.GetBytes("0000000001012345    7707083893  ").Concat(new byte[] { 0, 1, 4 }).ToArray());
 				case KitCommand.OpenCheck:
 					if (ShiftOver24Hours)
-						return Error(0x16);
+						return Error((byte)ErrorCode.Session24);
 					if (OpenCheckError != 0 || !SessionIsOpen)
 						return Error(OpenCheckError);
 					checkIsOpen = true;
@@ -54,7 +55,7 @@ namespace Tests.Cashregisters
 				case KitCommand.AddPosition:
 				case KitCommand.AgentData:
 				case KitCommand.PaymentData:
-					return checkIsOpen ? Ok() : Error(0xFF);
+					return checkIsOpen ? Ok() : Error((byte)ErrorCode.UnknownError);
 				case KitCommand.TotalPosition:
 					checkIsOpen = false;
 					CheckNumber++;
@@ -86,7 +87,7 @@ namespace Tests.Cashregisters
 				case KitCommand.GetShiftStatus:
 					return Ok(new byte[] { (byte)(SessionIsOpen ? 1 : 0), (byte)SessionNumber, (byte)(SessionNumber >> 8), (byte)CheckNumber, (byte)(CheckNumber >> 8) });
 				default:
-					return Error(0xFF);
+					return Error((byte)ErrorCode.UnknownError);
 			}
 		}
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Cashregisters.TerminalFA;
+using Cashregisters.TerminalFA.Types;
 using hardware.Common.Cashregisters;
 using hardware.Common.Enums;
 using hardware.Common.PortSettings;
@@ -73,7 +74,7 @@ namespace Tests.Cashregisters
 				Assert.Equal(PrinterStateEnum.Regular, printer.PrintReceiptByFragments(PrintFragmentUtility.ParseText("Оплата\r\nИтого")));
 				Assert.Equal(new[] { "Оплата", "Итого" }, standIn.Commands.Where(c => c.Key == KitCommand.PrintTextLine).Select(c => Cp866.GetString(c.Value.Skip(2).ToArray())).ToArray());
 
-				standIn.PrinterError = 0x20;
+				standIn.PrinterError = (byte)ErrorCode.WrongStatePrinter;
 				Assert.Equal(PrinterStateEnum.PrintError, printer.PrintReceipt("Чек"));
 			}
 		}
@@ -99,7 +100,7 @@ namespace Tests.Cashregisters
 		[Fact]
 		public void RefusedCheckRaisesMappedState()
 		{
-			var standIn = new TerminalFAStandIn { OpenCheckError = 0x21 };
+			var standIn = new TerminalFAStandIn { OpenCheckError = (byte)ErrorCode.FiscalStorageNoConnect };
 			using (var pty = new PtyPair())
 			{
 				var register = Register(pty, standIn);
