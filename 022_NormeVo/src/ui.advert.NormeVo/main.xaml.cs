@@ -97,14 +97,12 @@ namespace ui.advert.NormeVo
             this.BalanceAlreadyUpdate = false;
 
             this.BalanceTimer = new DispatcherTimer();
-            this.BalanceTimer = new DispatcherTimer();
             this.BalanceTimer.Tick += new EventHandler(this.BalanceTick);
             this.BalanceTimer.Interval = new TimeSpan(0, 0, 1);
             this.BalanceTimer.Start();
 
             this.RedrawTick(null, null);
 
-            this.RedrawTimer = new DispatcherTimer();
             this.RedrawTimer = new DispatcherTimer();
             this.RedrawTimer.Tick += new EventHandler(this.RedrawTick);
             this.RedrawTimer.Interval = new TimeSpan(0, 0, 30);
