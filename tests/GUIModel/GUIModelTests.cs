@@ -42,6 +42,11 @@ namespace Tests.GUIModel
 			Assert.Contains(rt, GUIModelWrapper.GetGroupByCode("phone").Childs);
 			Assert.Equal(10, rt.UIElement.Prority);
 			Assert.Contains(GUIModelWrapper.GetProviderById("4425"), GUIModelWrapper.GetGroupByCode("ecommerce").Childs);
+
+			// Фамилия и отчество плательщика уходят под своими ключами
+			var payer = GUIModelWrapper.GetProviderById("5000f").Provider.Fields;
+			Assert.Equal("Фамилия", payer.First(x => x.Key == "lastName").Header);
+			Assert.Equal("Отчество", payer.First(x => x.Key == "middleName").Header);
 		}
 
 		[Fact]

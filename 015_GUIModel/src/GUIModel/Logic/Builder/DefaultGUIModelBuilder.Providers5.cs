@@ -79,7 +79,7 @@ namespace GUIModel.Logic.Builder
                                                  {
                                                      FieldType = FieldTypeEnum.Regular,
                                                      RegularExpression = @"^.{1,32}$",
-                                                     Key = "middleName",
+                                                     Key = "lastName",
                                                      Name = "Фамилия",
                                                      Header = "Фамилия"
                                                  },
@@ -95,7 +95,7 @@ namespace GUIModel.Logic.Builder
                                                  {
                                                      FieldType = FieldTypeEnum.Regular,
                                                      RegularExpression = @"^.{1,32}$",
-                                                     Key = "lastName",
+                                                     Key = "middleName",
                                                      Name = "Отчество",
                                                      Header = "Отчество"
                                                  },
