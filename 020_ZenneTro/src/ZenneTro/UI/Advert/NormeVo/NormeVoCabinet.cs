@@ -202,6 +202,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 					}
 					break;
 				case NormeVoControlButton.Exit:
+					SaveCurrentBalance();
 					LotteryPlayer.LogOut();
 					this.Handle();
 
@@ -279,12 +280,13 @@ namespace ZenneTro.UI.Advert.NormeVo
 					//если уже зарегистрировали - обнулим бы, чтобы не зарегистрировать повторно
 					LotteryPlayer.BalanceDelta = 0;
 					LotteryFiscalCheck check;
-					new LotteryPayment(Application).AddPayment(
+					if (!new LotteryPayment(Application).AddPayment(
 						"4050d", 
 						LotteryPlayer.PhoneNumber.ToString(),
 						balanceDelta,
                         balanceDelta,                        
-						0, true, out check);
+						0, true, out check))
+						LotteryPlayer.BalanceDelta = balanceDelta;
                 }
 			}
 			catch(Exception)
@@ -352,6 +354,7 @@ namespace ZenneTro.UI.Advert.NormeVo
 		/// </summary>
 		public override void Handle()
 		{
+			SaveCurrentBalance();
 			//если таймаут - то его картаа больше недоступна
 			if (TimedOut)
 			{
