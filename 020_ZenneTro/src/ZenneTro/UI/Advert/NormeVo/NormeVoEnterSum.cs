@@ -182,7 +182,8 @@ namespace ZenneTro.UI.Advert.NormeVo
                     BellaTro.Static.LotteryPlayer.BalanceDelta = decimal.Zero;
                     LotteryFiscalCheck check;
                     var payment = new LotteryPayment(base.Application);
-                    payment.AddPayment("4050r", BellaTro.Static.LotteryPlayer.PhoneNumber.ToString(), returnSum, returnSum, decimal.Zero, false, out check);
+                    if (!payment.AddPayment("4050r", BellaTro.Static.LotteryPlayer.PhoneNumber.ToString(), returnSum, returnSum, decimal.Zero, false, out check))
+                        BellaTro.Static.LotteryPlayer.BalanceDelta = returnSum;
                 }
             }
             catch (Exception e)
