@@ -1,6 +1,7 @@
 using Network;
 using ZenneTro.UI.Base;
 using ZenneTro.UI.Base.Implementations;
+using ZenneTro.UI.Helpers;
 using ui.Shared.Structs;
 using ui.themes.Qiwi;
 
@@ -43,6 +44,11 @@ namespace ZenneTro.UI.Themes.RU.Qiwi
 
             if (obj == NavigationBarButton.Next)
             {
+                if (GUIElementFacade.IsFixedSummProvider(Application.Prepayment.Provider.Provider.ProviderId))
+                {
+                    Application.CurrentPageType = new QiwiEnterMoneyFixedSum(Application);
+                    return;
+                }
                 Application.CurrentPageType = new QiwiEnterMoney(Application);
                 return;
             }

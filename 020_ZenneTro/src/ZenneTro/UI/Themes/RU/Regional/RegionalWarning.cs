@@ -1,4 +1,5 @@
 using ZenneTro.UI.Base.Implementations;
+using ZenneTro.UI.Helpers;
 using ui.Shared.Structs;
 using ui.themes.Regional;
 
@@ -43,6 +44,11 @@ namespace ZenneTro.UI.Themes.RU.Regional
             }
             else if (obj == NavigationBarButton.Next)
             {
+                if (GUIElementFacade.IsFixedSummProvider(Application.Prepayment.Provider.Provider.ProviderId))
+                {
+                    Application.CurrentPageType = new RegionalEnterMoneyFixedSum(Application);
+                    return;
+                }
                 Application.CurrentPageType = new RegionalEnterMoney(Application);
             }
         }
