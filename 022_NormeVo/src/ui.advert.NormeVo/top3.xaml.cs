@@ -343,18 +343,38 @@ namespace ui.advert.NormeVo
                     {
                         subgame = s1 != s2 && s1 != s3 && s2 != s3 ? 7 : 6;
                     }
+                    if (rb_4.IsChecked == true)      // Любые 3
+                    {
+                        subgame = 4;
+                    }
+                    if (rb_5.IsChecked == true)      // Точно 3 + Любые 3
+                    {
+                        subgame = 5;
+                    }
                 }
                 else if (string.IsNullOrEmpty(s1) && string.IsNullOrEmpty(s2) || 
                     (string.IsNullOrEmpty(s1) && string.IsNullOrEmpty(s3) || string.IsNullOrEmpty(s2) && string.IsNullOrEmpty(s3)))
                 {
-                    // Если отмечено не более одного элемента, отправляем Последние 2
+                    // Если отмечено не более одного элемента, отправляем Последние 2, а для Точно 1 - его код
                     subgame = 9;
+                    if (rb_3.IsChecked == true)         // Точно 1
+                    {
+                        subgame = s1 != s2 && s1 != s3 && s2 != s3 ? 2 : 3;
+                    }
                 }
                 else
                 {
                     if (rb_6.IsChecked == true)         // Первые 2
                     {
                         subgame = 8;
+                    }
+                    if (rb_7.IsChecked == true)         // Последние 2
+                    {
+                        subgame = 9;
+                    }
+                    if (rb_8.IsChecked == true)         // Любые 2
+                    {
+                        subgame = s1 != s2 && s1 != s3 && s2 != s3 ? 7 : 6;
                     }
                     if (rb_4.IsChecked == true)         // Любые 3
                     {
