@@ -11,7 +11,7 @@ namespace Tests.CashIn
 	/// <summary>
 	/// Стенд ридера КИТ POS на pty: получив сумму, проводит банковскую сессию через хост
 	/// (подключение, запись, чтение, отключение) и сообщает результат. Банк - TCP на 127.0.0.1,
-	/// одобряет запрос, в котором есть сумма.
+	/// одобряет запрос, в котором есть сумма, а молчащий банк не отвечает, пока его не отпустят.
 	/// </summary>
 	internal sealed class KitPosStandIn
 	{
@@ -21,9 +21,12 @@ namespace Tests.CashIn
 		private byte number;
 		private int step;
 		private string request;
+		private readonly bool answers;
+		private readonly System.Threading.ManualResetEvent released = new System.Threading.ManualResetEvent(false);
 
-		public KitPosStandIn()
+		public KitPosStandIn(bool answers = true)
 		{
+			this.answers = answers;
 			bank.Start();
 			bank.BeginAcceptTcpClient(BankSession, null);
 		}
@@ -40,6 +43,11 @@ namespace Tests.CashIn
 				var stream = client.GetStream();
 				var buffer = new byte[256];
 				BankRequest = Enc.GetString(buffer, 0, stream.Read(buffer, 0, buffer.Length));
+				if (!answers)
+				{
+					released.WaitOne();
+					return;
+				}
 				var answer = Enc.GetBytes(BankRequest.StartsWith("PAY ") ? "APPROVED" : "DECLINED");
 				// ответ банка приходит двумя сегментами
 				stream.Write(answer, 0, 4);
@@ -48,6 +56,14 @@ namespace Tests.CashIn
 				stream.Read(buffer, 0, buffer.Length);
 			}
 			bank.Stop();
+		}
+
+		/// <summary>
+		/// Отпустить молчащий банк: он закрывает соединение
+		/// </summary>
+		public void Release()
+		{
+			released.Set();
 		}
 
 		public byte[] Answer(byte[] pending)

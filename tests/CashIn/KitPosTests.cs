@@ -31,27 +31,41 @@ namespace Tests.CashIn
 		[Fact]
 		public void CardPaymentFromArmingToSumAccepted()
 		{
+			// Банк молчит: чтение с хоста обрывается по таймауту, ридер получает пустой ответ, платеж не проходит
+			var silent = new KitPosStandIn(false);
+			Assert.Equal(0, Pay(silent, false));
+			Assert.Equal("PAY 300", silent.BankRequest);
+
 			var standIn = new KitPosStandIn();
-			using (var pty = new PtyPair())
+			Assert.Equal(300, Pay(standIn, true));
+			Assert.Equal("PAY 300", standIn.BankRequest);
+		}
+
+		private static int Pay(KitPosStandIn standIn, bool approved)
+		{
+			var pty = new PtyPair { Responder = standIn.Answer };
+			ICashlessDevice reader = new global::KitPos.KitPos(pty.DevicePort, "kiosk", "secret", DefaultSettings.GetCashlessPortSettings(CashlessDeviceModel.KitPos));
+			try
 			{
-				pty.Responder = standIn.Answer;
-				ICashlessDevice reader = new global::KitPos.KitPos(pty.DevicePort, "kiosk", "secret", DefaultSettings.GetCashlessPortSettings(CashlessDeviceModel.KitPos));
-				using (reader)
-				{
-					int accepted = 0;
-					var states = new List<CashlessState>();
-					reader.SumAccepted += sum => accepted = sum;
-					reader.OnChangeState += state => { lock (states) states.Add(state); };
+				int accepted = 0;
+				var states = new List<CashlessState>();
+				reader.SumAccepted += sum => accepted = sum;
+				reader.OnChangeState += state => { lock (states) states.Add(state); };
 
-					reader.StartAccept(300);
-					new Thread(reader.WorkCycle) { IsBackground = true }.Start();
+				reader.StartAccept(300);
+				new Thread(reader.WorkCycle) { IsBackground = true }.Start();
 
-					Assert.True(SpinWait.SpinUntil(() => accepted != 0, 20000));
-					Assert.Equal(300, accepted);
-					Assert.Equal("PAY 300", standIn.BankRequest);
-					lock (states)
-						Assert.Equal(new[] { CashlessState.Wait, CashlessState.Active, CashlessState.Payment, CashlessState.Wait }, states.ToArray());
-				}
+				Assert.True(SpinWait.SpinUntil(() => approved ? accepted != 0 : states.Count == 4, 60000));
+				lock (states)
+					Assert.Equal(new[] { CashlessState.Wait, CashlessState.Active, CashlessState.Payment, CashlessState.Wait }, states.ToArray());
+				return accepted;
+			}
+			finally
+			{
+				// Порт ридера, что не закрылся после платежа, держит цикл чтения, пока не пропадет устройство
+				standIn.Release();
+				pty.Dispose();
+				reader.Dispose();
 			}
 		}
 	}

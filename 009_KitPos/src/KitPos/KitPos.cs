@@ -486,6 +486,7 @@ namespace KitPos
                 int count =(cashlesAnswer.Data[1] << 8) + cashlesAnswer.Data[0];
 
                 NetworkStream ns = TClient.GetStream();
+                ns.ReadTimeout = 30000;
 
                 Data = new byte[count];
                 int offset = 0;
@@ -495,6 +496,7 @@ namespace KitPos
             }
             catch (Exception ex)
             {
+                Data = null;
                 Logs.Trace("KitPos.ServerRead() exception:" + ex.Message, TraceCategoryEnum.SerialPortReadWrite);
             }
 
