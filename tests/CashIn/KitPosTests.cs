@@ -32,6 +32,7 @@ namespace Tests.CashIn
 		public void CardPaymentFromArmingToSumAccepted()
 		{
 			// Банк молчит: чтение с хоста обрывается по таймауту, ридер получает пустой ответ, платеж не проходит
+			// (он первый: драйвер отбивает вторую активацию безнала в пределах 5 с)
 			var silent = new KitPosStandIn(false);
 			Assert.Equal(0, Pay(silent, false));
 			Assert.Equal("PAY 300", silent.BankRequest);
